@@ -1,0 +1,139 @@
+using UnityEngine;
+using System.Collections;
+using DG.Tweening;
+
+public class Fairy : MonoBehaviour {
+	private Vector3[] movePos;
+	public Transform Parents;
+	
+	private float fTweenTime;
+	private float fNextTime;
+	
+	private float fClickDelayTime;
+	
+	private GameObject obj;
+	
+	private int nTouchCount = 3;
+	private int nCurrentTouchCount;
+	private Vector3 posVec;
+
+	private void Awake()
+	{
+		fNextTime = 300;
+		movePos = new Vector3[Parents.childCount];
+		for(int i = 0 ; i < Parents.childCount ; i++)
+		{
+			movePos[i] = Parents.GetChild(i).localPosition;
+		}
+		Invoke("FairyFlyFunc", fNextTime);
+	}
+
+	//요정 알파값 변화 include 보상
+	public void ClickFairy()
+	{
+		nCurrentTouchCount++;
+		
+		//투명도 변경
+		if(nCurrentTouchCount == 1)
+		{
+			transform.GetComponent<UITexture>().alpha = 200.0f / 255.0f;		//200/255 
+		}
+		else if(nCurrentTouchCount == 2)
+		{
+			transform.GetComponent<UITexture>().alpha = 150.0f / 255.0f;
+		}
+		else // >= 3
+		{
+			transform.GetComponent<UITexture>().alpha = 125.0f / 255.0f;
+		}
+		
+		posVec = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+		posVec.z = 0.0f;
+
+		int nResult = UnityEngine.Random.Range (1, 101);
+
+		if(nResult <= 30)
+		{
+			obj = ObjectPoolManager.Instance.Get ("UIItem");
+			obj.GetComponent<UIItem>().nItemIndex = 0;
+			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [0];
+			obj.transform.position = transform.position;
+			obj.GetComponent<UIItem> ().OnActiveFairy (posVec);
+		}
+		else if(nResult <= 40)
+		{
+			obj = ObjectPoolManager.Instance.Get ("UIItem");
+			obj.GetComponent<UIItem>().nItemIndex = 1;
+			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [1];
+			obj.transform.position = transform.position;
+			obj.GetComponent<UIItem> ().OnActiveFairy (posVec);
+		}
+		else if(nResult <= 55)
+		{
+			obj = ObjectPoolManager.Instance.Get ("UIItem");
+			obj.GetComponent<UIItem>().nItemIndex = 2;
+			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [2];
+			obj.transform.position = transform.position;
+			obj.GetComponent<UIItem> ().OnActiveFairy (posVec);
+		}
+		else if(nResult <= 70)
+		{
+			obj = ObjectPoolManager.Instance.Get ("UIItem");
+			obj.GetComponent<UIItem>().nItemIndex = 3;
+			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [3];
+			obj.transform.position = transform.position;
+			obj.GetComponent<UIItem> ().OnActiveFairy (posVec);
+		}
+		else if(nResult <= 90)
+		{
+			StartCoroutine (JewelSpawn_Cor (3));
+		}
+		else if(nResult <= 100)
+		{
+			StartCoroutine (JewelSpawn_Cor (5));
+		}
+		else
+		{
+			GameObject tempObj = ObjectPoolManager.Instance.Get ("Gold");
+			tempObj.GetComponent<Gold>().lGold = DataManager.Instance.GetEnemyGold(false);
+			tempObj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [5];
+			tempObj.transform.position = transform.position;
+			tempObj.GetComponent<Gold> ().OnActiveFairy (posVec);
+		}
+
+		//터치수 초기화
+		if(nCurrentTouchCount >= nTouchCount)
+		{
+			nCurrentTouchCount = 0;
+			transform.GetComponent<BoxCollider>().enabled = false;
+			transform.DOLocalMove(new Vector3(0, 1000, 0),1f);
+			Invoke("FairyFlyFunc", fNextTime);
+		}
+	}
+
+	private IEnumerator JewelSpawn_Cor(int nCount)
+	{
+		for (int i = 0; i < nCount; i++) 
+		{
+			obj = ObjectPoolManager.Instance.Get ("UIItem");
+			obj.GetComponent<UIItem>().nItemIndex = 0;
+			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [0];
+			obj.transform.position = transform.position;
+			float fXTemp = UnityEngine.Random.Range(0.001f, 0.01f);
+			obj.GetComponent<UIItem> ().OnActiveFairy (new Vector3(posVec.x + fXTemp, posVec.y + fXTemp));
+			yield return new WaitForEndOfFrame ();
+		}
+		yield return null;
+	}
+
+	//요정 위치 랜덤 이동 , 투명도 원상복귀
+	public void FairyFlyFunc()
+	{
+		transform.GetComponent<UITexture>().alpha = 255.0f/255.0f;	
+		nCurrentTouchCount = 0;
+	
+		int Num = UnityEngine.Random.Range(0,Parents.childCount);
+		transform.localPosition = movePos[Num];
+		transform.GetComponent<BoxCollider>().enabled = true;
+	}
+}
