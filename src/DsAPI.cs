@@ -24,7 +24,7 @@ public class DsAPI{
 	private const string VERIFYONESTORE_FNAME 		 	= "verifyOneStorePayLoad";
 	private IDictionary<int, MadRalvarenResponseDelegate> _delegateList;
 	private MadRalvarenRequestErrorDelegate _errorDelegate = null;
-	private string _url = "https://pf.payverify.example";
+	private string _url = PunchServer.Url("https://pf.payverify.example");
 	private string _serviceName = "madTest";
 	private string _ralvarenKey = "12345";
 	private bool _checkApply = false;

@@ -52,7 +52,7 @@ public class GameManager : MonoBehaviour {
 	string startContents2;
 	string startTouchText;
 
-	private const string url = "https://pf.gamestudio.example";
+	private static string url => PunchServer.Url("https://pf.gamestudio.example");
 	private const int ivSize = 32;
 	public const string serviceName = "punch";
 	public const string ralvarenKey = "YOUR_SERVICE_KEY";

@@ -37,7 +37,7 @@ public class IAPMgr : MonoBehaviour
 		DontDestroyOnLoad (this.gameObject);
 	}
 
-	const string url = "https://pf.examplestudio.example";
+	static string url => PunchServer.Url("https://pf.examplestudio.example");
 	const int ivSize = 32;
 	public const string serviceName = "punch";
 	public const string ralvarenKey = "YOUR_SERVICE_KEY";

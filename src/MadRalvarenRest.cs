@@ -13,7 +13,7 @@ public class MadRalvarenRest : MonoBehaviour {
     public delegate void MadRalvarenRestDelegate(int id, string resJson);
     public event MadRalvarenRestDelegate OnRalvarenResponse = null;
 
-    private const string url = "https://api.coupon-service.example";
+    private static string url => PunchServer.Url("https://api.coupon-service.example");
     private const int ivSize = 32;
     public const string serviceName = "punch";
     public const string ralvarenKey = "YOUR_SERVICE_KEY";

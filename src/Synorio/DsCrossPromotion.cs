@@ -31,7 +31,7 @@ namespace Synorio
         // CONSTANTS
         //#############################################################################
 
-        public static readonly string BASE_DSCROSSPROMOTION_URL = "http://crosspromo.example/api/";
+        public static string BASE_DSCROSSPROMOTION_URL => PunchServer.Url("http://crosspromo.example/api/");
 		public static readonly string WEBVIEW_CHECK_REDIRECTION_URL = "crosspromo.example";
 
         public static readonly string SAVE_DSPROMOTIONINFO = "DSPromoInfo";
