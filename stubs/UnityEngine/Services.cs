@@ -15,19 +15,20 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
+		static double t, ut;
+		public static float time { get { return (float)t; } }
+		public static float unscaledTime { get { return (float)ut; } }
+		public static float realtimeSinceStartup { get { return (float)ut; } }
 		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0; frameCount = 0; fixedDeltaTime = 0.02f; timeScale = 1f; }
+		internal static void Reset() { deltaTime = unscaledDeltaTime = 0; t = ut = 0; frameCount = 0; fixedDeltaTime = 0.02f; timeScale = 1f; }
 		internal static void Advance(float dt)
 		{
 			frameCount++;
 			unscaledDeltaTime = dt; deltaTime = dt * timeScale;
-			time += deltaTime; unscaledTime += dt; realtimeSinceStartup += dt;
+			t += (double)dt * timeScale; ut += dt;
 		}
 	}
 

@@ -1,0 +1,2 @@
+// The game's singletons are static: tests run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
