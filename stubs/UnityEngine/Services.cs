@@ -83,7 +83,7 @@ namespace UnityEngine
 
 	public static partial class PlayerPrefs
 	{
-		internal class Store { public string path; public Dictionary<string, int> i = new Dictionary<string, int>(); public Dictionary<string, float> f = new Dictionary<string, float>(); public Dictionary<string, string> s = new Dictionary<string, string>(); }
+		internal class Store { [JsonIgnore] public string path; public Dictionary<string, int> i = new Dictionary<string, int>(); public Dictionary<string, float> f = new Dictionary<string, float>(); public Dictionary<string, string> s = new Dictionary<string, string>(); }
 		internal static Store cache;
 		static Store Prefs
 		{
@@ -189,12 +189,14 @@ namespace UnityEngine
 			for (var t = target.GetType(); t != null; t = t.BaseType)
 			{
 				var f = t.GetField(name, all | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(target, value.ToObject(f.FieldType)); return; }
+				if (f != null) { f.SetValue(target, Value(value, f.FieldType)); return; }
 				var p = t.GetProperty(name, all | BindingFlags.DeclaredOnly);
-				if (p != null && p.CanWrite) { p.SetValue(target, value.ToObject(p.PropertyType)); return; }
+				if (p != null && p.CanWrite) { p.SetValue(target, Value(value, p.PropertyType)); return; }
 			}
 			throw new ArgumentException("Prefab: " + target.GetType().Name + " has no member " + name);
 		}
+		/// <summary>A field value from JSON; a string for an engine object field is a Resources path (art gets a blank placeholder).</summary>
+		static object Value(JToken v, Type t) { return v.Type == JTokenType.String && typeof(Object).IsAssignableFrom(t) ? Resources.Load((string)v, t) : v.ToObject(t); }
 	}
 
 	public static partial class JsonUtility
