@@ -334,3 +334,49 @@ public class stagesheetData
 	public string Diesound { get { return diesound; } set { diesound = value; } }
 	public string Hitsound { get { return hitsound; } set { hitsound = value; } }
 }
+/// <summary>
+/// Reads a sheet from Resources/Sheets/&lt;name&gt;.csv: the first line names the fields, each
+/// further line is one row (row index = line number - 1; an empty line is an empty row). Cells
+/// hold no commas; a missing or empty cell leaves the field at its default.
+/// </summary>
+public static class CSVReader
+{
+	public static T[] Read<T>(string name) where T : new()
+	{
+		string text = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Sheets/" + name).text.Replace("\r", "");
+		string[] lines = text.TrimEnd('\n').Split('\n');
+		string[] header = lines[0].Split(',');
+		System.Reflection.FieldInfo[] fields = new System.Reflection.FieldInfo[header.Length];
+		for (int i = 0; i < header.Length; i++)
+			fields[i] = typeof(T).GetField(header[i], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		T[] rows = new T[lines.Length - 1];
+		for (int r = 1; r < lines.Length; r++)
+		{
+			rows[r - 1] = new T();
+			string[] cells = lines[r].Split(',');
+			for (int i = 0; i < cells.Length && i < fields.Length; i++)
+			{
+				if (cells[i].Length > 0)
+					fields[i].SetValue(rows[r - 1], System.Convert.ChangeType(cells[i], fields[i].FieldType, System.Globalization.CultureInfo.InvariantCulture));
+			}
+		}
+		return rows;
+	}
+}
+/// <summary>
+/// The sheet containers: each holds its rows in dataArray, read when the container is made.
+/// </summary>
+[System.Serializable]
+public class bossmodesheet { public bossmodesheetData[] dataArray = CSVReader.Read<bossmodesheetData>("bossmodesheet"); }
+[System.Serializable]
+public class buddy1 { public buddy1Data[] dataArray = CSVReader.Read<buddy1Data>("buddy1"); }
+[System.Serializable]
+public class buddy2 { public buddy2Data[] dataArray = CSVReader.Read<buddy2Data>("buddy2"); }
+[System.Serializable]
+public class charactersheet { public charactersheetData[] dataArray = CSVReader.Read<charactersheetData>("charactersheet"); }
+[System.Serializable]
+public class characterskinsheet { public characterskinsheetData[] dataArray = CSVReader.Read<characterskinsheetData>("characterskinsheet"); }
+[System.Serializable]
+public class languagesheet { public languagesheetData[] dataArray = CSVReader.Read<languagesheetData>("languagesheet"); }
+[System.Serializable]
+public class stagesheet { public stagesheetData[] dataArray = CSVReader.Read<stagesheetData>("stagesheet"); }
