@@ -51,7 +51,7 @@ public class HomePage : MonoBehaviour {
 
 		string gpgUserId = string.Empty;
 
-		gpgUserId = TalretixSocial.instance.getGpgUserId ();
+		gpgUserId = NuclickerSocial.instance.getGpgUserId ();
 
 		userIdText.text = "id : " + gpgUserId;
 	}

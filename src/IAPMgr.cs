@@ -3,7 +3,6 @@ using UnityEngine.Purchasing;
 using System.Collections;
 using System.Collections.Generic;
 
-using Security.Cryptography;
 
 public class IAPMgr : MonoBehaviour
 {
@@ -187,7 +186,7 @@ public class IAPMgr : MonoBehaviour
 			
 		string userId = string.Empty;
 
-		userId = TalretixSocial.instance.getGpgUserId ();
+		userId = NuclickerSocial.instance.getGpgUserId ();
 
 		MadIAP.instance.userId = userId;
 
