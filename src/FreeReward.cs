@@ -62,6 +62,7 @@ public class FreeReward : MonoBehaviour
 
     public void OnClickCloseBtn()
     {
+        ADPage.SetActive(false);
     }
    
     public void OnClickWatchBtn()

@@ -659,6 +659,7 @@ public class GameManager : MonoBehaviour {
 			DataManager.Instance.AddJewel (200);
 			ShopRewardPage.instance.OnClickShopJewelRewardPageBtn(7);
 
+			DataManager.Instance.snsLinkReward = true;
 			DataManager.Instance.SaveData(DataManager.Instance.snsLinkReward, "snsLinkReward");
 			yield break;
 		}
@@ -685,7 +686,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void IosAppExit () {
-
+		Application.Quit();
 	}
 
 

@@ -64,6 +64,7 @@ public class RalvarenTest : MonoBehaviour {
 
         if (true == Res.item.Equals("쥬얼100개"))
         {
+            DataManager.Instance.AddJewel(100);
         }
     }
 

@@ -439,6 +439,7 @@ public class Shop : MonoBehaviour
 	}
 
 	public void OnClickAutoTouchBtn() {
+		IAPMgr.instance.clickBuyIAP ("autotouch", iapAutoTouchBuy);
 	}
 
 	//Purchase
@@ -639,6 +640,16 @@ public class Shop : MonoBehaviour
 			DataManager.Instance.SaveData (true, "bSuperSet2");
 			
 			PriminumSerRewardPage.instance.OnClickActiveReward (2);
+			GPGSManager.instance.SaveDataNopopup ();
+		} else {
+			failIap ();
+		}
+	}
+
+	public void iapAutoTouchBuy(bool success) {
+		if (success) {
+			DisActiveAutoTouchBtn ();
+			AutoTouchBuyReward.instance.OnActiveReward ();
 			GPGSManager.instance.SaveDataNopopup ();
 		} else {
 			failIap ();
