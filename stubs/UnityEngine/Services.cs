@@ -250,6 +250,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
+		public static string identifier { get { return "com.local.game"; } }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		/// <summary>The saved-data folder: env PUNCH_DATA (default "save" in the working folder), read at each use.</summary>
 		public static string persistentDataPath { get { return Path.GetFullPath(Environment.GetEnvironmentVariable("PUNCH_DATA") is string s && s != "" ? s : "save"); } }

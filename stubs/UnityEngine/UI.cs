@@ -88,43 +88,6 @@ namespace UnityEngine.UI
 	}
 }
 
-namespace UnityEngine.SocialPlatforms
-{
-	public interface IAchievement
-	{
-		string id { get; set; }
-		double percentCompleted { get; set; }
-		bool completed { get; }
-		bool hidden { get; }
-		DateTime lastReportedDate { get; }
-		void ReportProgress(Action<bool> callback);
-	}
-	public interface IScore
-	{
-		string leaderboardID { get; set; }
-		long value { get; set; }
-		DateTime date { get; }
-		string formattedValue { get; }
-		string userID { get; }
-		int rank { get; }
-		void ReportScore(Action<bool> callback);
-	}
-	public interface IUserProfile
-	{
-		string userName { get; }
-		string id { get; }
-		bool isFriend { get; }
-		Texture2D image { get; }
-	}
-	public interface ILocalUser : IUserProfile
-	{
-		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
-		bool underage { get; }
-		IUserProfile[] friends { get; }
-	}
-}
-
 // Named only (Shop.cs has `using UnityEngine.Networking;`, IAPMgr.cs `using Security.Cryptography;`): nothing in them is used.
 namespace UnityEngine.Networking { internal static class NamedOnly { } }
 namespace Security.Cryptography { internal static class NamedOnly { } }
