@@ -1,5 +1,5 @@
 // Stands in for UnityEngine's built-in components and assets: renderers, sprites, textures, audio, TextMesh,
-// 2D colliders and Rigidbody2D (with the physics step and trigger contacts), Camera, RectTransform, ScriptableObject.
+// 2D box colliders and Rigidbody2D (with the physics step and trigger contacts), Camera, RectTransform, ScriptableObject.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,23 +9,17 @@ namespace UnityEngine
 	public partial class Renderer : Component
 	{
 		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 	}
 	public partial class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
-	public partial class MeshRenderer : Renderer { }
 
 	public partial class TextMesh : Component
 	{
 		public string text = "";
 		public Color color = Color.white;
 		public int fontSize;
-		public float characterSize = 1;
 	}
 
 	public partial class Texture : Object
@@ -53,88 +47,64 @@ namespace UnityEngine
 			return false;
 		}
 		static int BE(byte[] d, int at, int n) { int v = 0; for (int k = 0; k < n; k++) v = v << 8 | d[at + k]; return v; }
-		public void Apply() { }
 	}
 
 	public partial class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100)
-		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture == null ? "" : texture.name };
-		}
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture == null ? "" : texture.name }; }
 	}
 
-	public partial class AudioClip : Object
-	{
-		public float length { get { return 0; } }
-	}
+	public partial class AudioClip : Object { }
 	public partial class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
-		public bool mute, loop, playOnAwake = true;
+		public float volume = 1;
+		public bool mute, loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public partial class Collider2D : Behaviour
 	{
-		public bool isTrigger;
 		public Vector2 offset;
 	}
 	public partial class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 	}
 	public partial class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 	}
-	public partial class BoxCollider : Collider
-	{
-		public Vector3 center, size = Vector3.one;
-	}
+	public partial class BoxCollider : Collider { }
 
-	public enum ForceMode2D { Force = 0, Impulse = 1 }
-	public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
 	public partial class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float angularVelocity, mass = 1, gravityScale = 1, drag;
-		public bool isKinematic, simulated = true;
-		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
-		public void AddForce(Vector2 force, ForceMode2D mode) { velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1); }
+		/// <summary>A force over one physics step (mass 1).</summary>
+		public void AddForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
 	}
 
-	/// <summary>One physics step: Rigidbody2D velocity (with gravity for non-kinematic bodies) moves its object, then
-	/// each pair of enabled BoxCollider2D on active objects that starts overlapping gets OnTriggerEnter2D on both sides.</summary>
-	public static partial class Physics2D
+	/// <summary>One physics step: Rigidbody2D velocity moves its object, then each pair of enabled BoxCollider2D on active
+	/// objects that starts overlapping gets OnTriggerEnter2D on both sides (box = position + offset, size times scale).</summary>
+	static class Contacts2D
 	{
-		public static Vector2 gravity = new Vector2(0, -9.81f);
 		static HashSet<(BoxCollider2D, BoxCollider2D)> contacts = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 		internal static void Clear() { contacts.Clear(); }
 		internal static void Step(float dt)
 		{
 			foreach (var rb in EngineLoop.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()))
-			{
-				if (!rb.simulated) continue;
-				if (!rb.isKinematic) rb.velocity += gravity * rb.gravityScale * dt;
 				rb.transform.position += (Vector3)(rb.velocity * dt);
-			}
 			var cols = EngineLoop.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<BoxCollider2D>()).Where(c => c.enabled).ToArray();
-			var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 			var boxes = cols.Select(Box).ToArray();
+			var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 			for (int i = 0; i < cols.Length; i++)
 				for (int j = i + 1; j < cols.Length; j++)
-					if (cols[i].gameObject != cols[j].gameObject && boxes[i].xMin <= boxes[j].xMax && boxes[j].xMin <= boxes[i].xMax && boxes[i].yMin <= boxes[j].yMax && boxes[j].yMin <= boxes[i].yMax)
+					if (cols[i].gameObject != cols[j].gameObject && Math.Abs(boxes[i].x - boxes[j].x) * 2 <= boxes[i].width + boxes[j].width
+						&& Math.Abs(boxes[i].y - boxes[j].y) * 2 <= boxes[i].height + boxes[j].height)
 						now.Add((cols[i], cols[j]));
 			foreach (var (a, b) in now.Where(p => !contacts.Contains(p)).ToList())
 			{
@@ -148,12 +118,12 @@ namespace UnityEngine
 			if (self.destroyed || other.destroyed || !self.gameObject.activeInHierarchy) return;
 			foreach (var m in self.gameObject.GetComponents<MonoBehaviour>()) EngineLoop.Send(m, "OnTriggerEnter2D", new object[] { other });
 		}
+		// centre and size
 		static Rect Box(BoxCollider2D c)
 		{
 			var s = c.transform.lossyScale;
-			var size = new Vector2(Math.Abs(c.size.x * s.x), Math.Abs(c.size.y * s.y));
-			var centre = c.transform.position + new Vector3(c.offset.x * s.x, c.offset.y * s.y, 0);
-			return new Rect(centre.x - size.x / 2, centre.y - size.y / 2, size.x, size.y);
+			var p = c.transform.position;
+			return new Rect(p.x + c.offset.x * s.x, p.y + c.offset.y * s.y, Math.Abs(c.size.x * s.x), Math.Abs(c.size.y * s.y));
 		}
 	}
 
@@ -161,40 +131,31 @@ namespace UnityEngine
 	public partial class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public bool orthographic = true;
-		public Color backgroundColor = Color.black;
-		public static Camera main { get { return FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); } }
+		public static Camera main { get { return FindObjectsOfType(typeof(Camera), false).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); } }
 		float UnitsPerPixel { get { return orthographicSize * 2 / Screen.height; } }
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			var c = transform.position;
 			return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, c.z + p.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			var c = transform.position;
-			return new Vector3((p.x - c.x) / UnitsPerPixel + Screen.width / 2f, (p.y - c.y) / UnitsPerPixel + Screen.height / 2f, p.z - c.z);
-		}
 	}
 
 	public partial class RectTransform : Transform
 	{
-		public Vector2 sizeDelta = new Vector2(100, 100), anchorMin = new Vector2(.5f, .5f), anchorMax = new Vector2(.5f, .5f), pivot = new Vector2(.5f, .5f);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+		public Vector2 sizeDelta = new Vector2(100, 100);
+		/// <summary>Centred on its pivot.</summary>
+		public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
 	}
 
 	public partial class ScriptableObject : Object
 	{
-		public static ScriptableObject CreateInstance(Type type)
+		public static T CreateInstance<T>() where T : ScriptableObject
 		{
-			var o = (ScriptableObject)Activator.CreateInstance(type, true);
-			o.name = "";
+			var o = (T)Activator.CreateInstance(typeof(T), true);
 			EngineLoop.Send(o, "Awake", null);
 			EngineLoop.Send(o, "OnEnable", null);
 			return o;
 		}
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 	}
 
 	public sealed partial class SerializeField : Attribute { }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static event Action OnReset;
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Object> toDestroy = new List<Object>();
-		internal static List<(float at, Action act)> delayed = new List<(float, Action)>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static bool loaded;
 		static float fixedAcc;
@@ -35,7 +34,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var go in objects) { go.destroyed = true; foreach (var c in go.comps) c.destroyed = true; }
-			objects.Clear(); toDestroy.Clear(); delayed.Clear(); invokes.Clear(); Coroutine.all.Clear(); Physics2D.Clear();
+			objects.Clear(); toDestroy.Clear(); invokes.Clear(); Coroutine.all.Clear(); Contacts2D.Clear();
 			loaded = false; QuitRequested = false; PointerHeld = false; PendingKeys.Clear(); fixedAcc = 0;
 			PointerPosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
 			Time.Reset(); Input.Reset(); Random.InitState(0); Resources.cache.Clear(); PlayerPrefs.cache = null;
@@ -63,12 +62,11 @@ namespace UnityEngine
 			Time.Advance(FrameTime);
 			Input.Advance(PointerHeld, PendingKeys);
 			PendingKeys.Clear();
-			foreach (var d in delayed.Where(d => d.at <= Time.time).ToList()) { delayed.Remove(d); d.act(); }
 			foreach (var m in Live()) if (!m.started && m.isActiveAndEnabled) { m.started = true; Send(m, "Start", null); }
 			for (fixedAcc += Time.deltaTime; fixedAcc >= Time.fixedDeltaTime - 1e-5f; fixedAcc -= Time.fixedDeltaTime)
 			{
 				Each(Live(), "FixedUpdate");
-				Physics2D.Step(Time.fixedDeltaTime);
+				Contacts2D.Step(Time.fixedDeltaTime);
 			}
 			Each(Live(), "Update");
 			foreach (var inv in invokes.Where(i => i.due <= Time.time + 1e-5f).ToList())
@@ -227,7 +225,6 @@ namespace UnityEngine
 				if (cur is IEnumerator nested) { stack.Push(nested); continue; }
 				wait = cur; frame = Time.frameCount;
 				if (cur is WaitForSeconds w) until = Time.time + w.seconds;
-				if (cur is WaitForSecondsRealtime wr) until = Time.realtimeSinceStartup + wr.seconds;
 				return;
 			}
 		}
@@ -236,9 +233,7 @@ namespace UnityEngine
 			if (wait is WaitForEndOfFrame) return endOfFrame;
 			if (endOfFrame) return false;
 			if (wait is WaitForSeconds) return Time.time >= until - 1e-5f;
-			if (wait is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= until - 1e-5f;
 			if (wait is Coroutine c) return c.done;
-			if (wait is CustomYieldInstruction y) return !y.keepWaiting;
 			return Time.frameCount > frame;
 		}
 		internal static void Run(bool endOfFrame)
@@ -251,32 +246,6 @@ namespace UnityEngine
 	public partial class YieldInstruction { }
 	public sealed partial class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public sealed partial class WaitForEndOfFrame : YieldInstruction { }
-	public sealed partial class WaitForFixedUpdate : YieldInstruction { }
-	public partial class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		internal float seconds;
-		public WaitForSecondsRealtime(float time) { seconds = time; }
-		public override bool keepWaiting { get { return false; } }
-	}
-	public abstract partial class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
-	public sealed partial class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> p;
-		public WaitUntil(Func<bool> predicate) { p = predicate; }
-		public override bool keepWaiting { get { return !p(); } }
-	}
-	public sealed partial class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> p;
-		public WaitWhile(Func<bool> predicate) { p = predicate; }
-		public override bool keepWaiting { get { return p(); } }
-	}
 
 	/// <summary>Instantiate: a deep copy of a GameObject tree (or of a component's object) with serialized field values,
 	/// references inside the copied tree pointing to the copy.</summary>
@@ -305,7 +274,7 @@ namespace UnityEngine
 		}
 		static GameObject Tree(GameObject src, Dictionary<object, object> map)
 		{
-			var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer };
+			var go = new GameObject(src.name, false) { tag = src.tag };
 			if (!src.activeSelf) go.SetActive(false);
 			map[src] = go;
 			if (src.transform is RectTransform) go.AddComponent(typeof(RectTransform));

@@ -11,8 +11,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] string _name;
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public HideFlags hideFlags;
-		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
 		static bool Dead(Object o) { return o is null || o.destroyed; }
 		public static implicit operator bool(Object o) { return !Dead(o); }
@@ -23,28 +21,17 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static Object Instantiate(Object original) { return Clone.Copy(original, null, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone.Copy(original, parent, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Copy(original, null, position, rotation); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone.Copy(original, parent, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Copy(original, null, null, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone.Copy(original, parent, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone.Copy(original, null, position, rotation); }
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
-		{
-			if (Dead(obj)) return;
-			if (t > 0) EngineLoop.delayed.Add((Time.time + t, () => Destroy(obj)));
-			else if (!EngineLoop.toDestroy.Contains(obj)) EngineLoop.toDestroy.Add(obj);
-		}
-		public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
+		/// <summary>Carried out at the end of the frame (EngineLoop.Flush).</summary>
+		public static void Destroy(Object obj) { if (!Dead(obj) && !EngineLoop.toDestroy.Contains(obj)) EngineLoop.toDestroy.Add(obj); }
 		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object FindObjectOfType(Type type) { return FindObjectOfType(type, false); }
 		public static Object FindObjectOfType(Type type, bool includeInactive) { return FindObjectsOfType(type, includeInactive).FirstOrDefault(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) { return FindObjectsOfType(type, false); }
-		public static Object[] FindObjectsOfType(Type type, bool includeInactive)
+		internal static Object[] FindObjectsOfType(Type type, bool includeInactive)
 		{
 			var r = new List<Object>();
 			foreach (var go in EngineLoop.objects.ToArray())
@@ -55,10 +42,8 @@ namespace UnityEngine
 				}
 			return r.ToArray();
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}
 
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
 
 	public sealed partial class GameObject : Object
 	{
@@ -66,7 +51,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool asset, loaded;
 		[NonSerialized] bool active = true;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
@@ -122,7 +106,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return comps.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { return comps.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public Component[] GetComponents(Type type) { return comps.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
@@ -135,17 +118,7 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return GetComponentsInChildren(type, includeInactive).FirstOrDefault(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component GetComponentInParent(Type type)
-		{
-			for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent(type); if (c != null) return c; }
-			return null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
-		public void SendMessage(string methodName, object value = null)
-		{
-			foreach (var c in comps.OfType<MonoBehaviour>().ToArray()) EngineLoop.Send(c, methodName, value == null ? new object[0] : new[] { value });
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -160,9 +133,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return EngineLoop.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.tag == tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return EngineLoop.objects.Where(g => !g.destroyed && g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 
 	public partial class Component : Object
@@ -175,15 +145,12 @@ namespace UnityEngine
 		public bool CompareTag(string t) { return _go.tag == t; }
 		public Component GetComponent(Type type) { return _go.GetComponent(type); }
 		public T GetComponent<T>() { return _go.GetComponent<T>(); }
-		public Component GetComponent(string type) { return _go.GetComponent(type); }
 		public Component[] GetComponents(Type type) { return _go.GetComponents(type); }
 		public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return _go.GetComponentInChildren(type, includeInactive); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return _go.GetComponentInChildren<T>(includeInactive); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return _go.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return _go.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName, object value = null) { _go.SendMessage(methodName, value); }
 	}
 
 	public partial class Transform : Component, IEnumerable
@@ -222,12 +189,8 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-		public Transform root { get { return _parent == null ? this : _parent.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-		public void SetAsLastSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
-		public void SetAsFirstSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(0, this); } }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		public Transform Find(string n)
 		{
@@ -239,11 +202,8 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string n) { return Find(n); }
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
 
-		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
+		internal Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 		public Vector3 position
 		{
 			get { return _parent == null ? localPosition : _parent.TransformPoint(localPosition); }
@@ -254,22 +214,14 @@ namespace UnityEngine
 			get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			var v = Quaternion.Inverse(rotation) * (p - position);
 			var s = lossyScale;
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
-		public void Translate(Vector3 v) { position += rotation * v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 	}
 
 	public partial class Behaviour : Component
@@ -288,10 +240,9 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken, started, onEnabled;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			var r = EngineLoop.Send(this, methodName, value == null ? new object[0] : new[] { value }, false) as IEnumerator;
+			var r = EngineLoop.Send(this, methodName, null, false) as IEnumerator;
 			return r == null ? null : Coroutine.Start(this, r, methodName);
 		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
@@ -305,6 +256,5 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 		public bool IsInvoking() { return EngineLoop.invokes.Any(i => i.owner == this); }
 		public bool IsInvoking(string methodName) { return EngineLoop.invokes.Any(i => i.owner == this && i.method == methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

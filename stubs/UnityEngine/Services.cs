@@ -14,20 +14,17 @@ namespace UnityEngine
 	public static partial class Time
 	{
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		static double t, ut;
 		public static float time { get { return (float)t; } }
-		public static float unscaledTime { get { return (float)ut; } }
 		public static float realtimeSinceStartup { get { return (float)ut; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		internal static void Reset() { deltaTime = unscaledDeltaTime = 0; t = ut = 0; frameCount = 0; fixedDeltaTime = 0.02f; timeScale = 1f; }
+		internal static void Reset() { deltaTime = 0; t = ut = 0; frameCount = 0; fixedDeltaTime = 0.02f; timeScale = 1f; }
 		internal static void Advance(float dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = dt; deltaTime = dt * timeScale;
+			deltaTime = dt * timeScale;
 			t += (double)dt * timeScale; ut += dt;
 		}
 	}
@@ -35,17 +32,14 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public partial struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static partial class Input
 	{
 		static bool held, prevHeld;
 		static HashSet<KeyCode> keys = new HashSet<KeyCode>(), prevKeys = new HashSet<KeyCode>();
-		public static bool multiTouchEnabled = true;
 		internal static void Reset() { held = prevHeld = false; keys.Clear(); prevKeys.Clear(); }
 		internal static void Advance(bool nowHeld, HashSet<KeyCode> pressed)
 		{
@@ -60,12 +54,10 @@ namespace UnityEngine
 		public static Touch GetTouch(int index)
 		{
 			if (index >= touchCount) throw new ArgumentException("Index out of bounds.");
-			return new Touch { position = mousePosition, tapCount = 1, phase = !prevHeld ? TouchPhase.Began : held ? TouchPhase.Stationary : TouchPhase.Ended };
+			return new Touch { position = mousePosition, phase = !prevHeld ? TouchPhase.Began : held ? TouchPhase.Stationary : TouchPhase.Ended };
 		}
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !prevKeys.Contains(key); }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && prevKeys.Contains(key); }
-		public static bool anyKeyDown { get { return keys.Count > 0 || GetMouseButtonDown(0); } }
 	}
 
 	public enum KeyCode
@@ -83,7 +75,7 @@ namespace UnityEngine
 
 	public static partial class PlayerPrefs
 	{
-		internal class Store { [JsonIgnore] public string path; public Dictionary<string, int> i = new Dictionary<string, int>(); public Dictionary<string, float> f = new Dictionary<string, float>(); public Dictionary<string, string> s = new Dictionary<string, string>(); }
+		internal class Store { [JsonIgnore] public string path; public Dictionary<string, int> i = new Dictionary<string, int>(); public Dictionary<string, string> s = new Dictionary<string, string>(); }
 		internal static Store cache;
 		static Store Prefs
 		{
@@ -96,30 +88,23 @@ namespace UnityEngine
 				return cache;
 			}
 		}
-		public static void Save()
+		static void Save()
 		{
 			var st = Prefs;
 			Directory.CreateDirectory(Path.GetDirectoryName(st.path));
 			File.WriteAllText(st.path, JsonConvert.SerializeObject(st));
 		}
-		static void Set(Action<Store> a, string key) { var st = Prefs; st.i.Remove(key); st.f.Remove(key); st.s.Remove(key); a(st); Save(); }
-		public static void SetInt(string key, int value) { Set(st => st.i[key] = value, key); }
-		public static void SetFloat(string key, float value) { Set(st => st.f[key] = value, key); }
+		static void Set(Action<Store> a, string key) { var st = Prefs; st.i.Remove(key); st.s.Remove(key); a(st); Save(); }
 		public static void SetString(string key, string value) { Set(st => st.s[key] = value, key); }
 		public static int GetInt(string key, int defaultValue = 0) { return Prefs.i.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0) { return Prefs.f.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Prefs.s.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static bool HasKey(string key) { var st = Prefs; return st.i.ContainsKey(key) || st.f.ContainsKey(key) || st.s.ContainsKey(key); }
 		public static void DeleteKey(string key) { Set(st => { }, key); }
-		public static void DeleteAll() { var st = Prefs; st.i.Clear(); st.f.Clear(); st.s.Clear(); Save(); }
 	}
 
 	public partial class TextAsset : Object
 	{
 		public string text { get; private set; }
 		public byte[] bytes { get; private set; }
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { this.text = text; bytes = System.Text.Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] data) { bytes = data; text = System.Text.Encoding.UTF8.GetString(data); }
 		public override string ToString() { return text; }
 	}
@@ -154,7 +139,6 @@ namespace UnityEngine
 			if (r != null && !(r is GameObject) && !(r is Component)) r.name = name;
 			return cache[key] = r;
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 
 	/// <summary>Builds a GameObject from the prefab JSON of DESIGN.md ("Prefabs").</summary>
@@ -223,24 +207,16 @@ namespace UnityEngine
 		public static string ToJson(object obj, bool prettyPrint) { return obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings); }
 		public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
 		public static object FromJson(string json, Type type) { return JsonConvert.DeserializeObject(json, type, settings); }
-		public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, settings); }
 	}
 
 	/// <summary>Writes to standard error.</summary>
 	public static partial class Debug
 	{
-		public static bool isDebugBuild = true;
 		static void Write(string kind, object message) { Console.Error.WriteLine(kind + (message == null ? "Null" : message.ToString())); }
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Write("", message); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
-		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
-		public static void LogError(object message, Object context) { Write("Error: ", message); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
-		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
-		public static void LogWarningFormat(string format, params object[] args) { Write("Warning: ", string.Format(format, args)); }
-		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -248,8 +224,6 @@ namespace UnityEngine
 	public static partial class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		/// <summary>The saved-data folder: env PUNCH_DATA (default "save" in the working folder), read at each use.</summary>
 		public static string persistentDataPath { get { return Path.GetFullPath(Environment.GetEnvironmentVariable("PUNCH_DATA") is string s && s != "" ? s : "save"); } }
