@@ -21,7 +21,7 @@ public class EngineProbe : MonoBehaviour
 		b.Add<EngineProbe>().gameObject.AddComponent<BoxCollider2D>();
 		var shot = b.Add("Shot", typeof(BoxCollider2D), typeof(Rigidbody2D));
 		shot.transform.position = new Vector3(-3, 0, 0);
-		b.Set(shot.GetComponent<Rigidbody2D>(), "gravityScale", 0f).velocity = new Vector2(3, 0);
+		shot.GetComponent<Rigidbody2D>().velocity = new Vector2(3, 0);
 	}
 }
 
