@@ -55,21 +55,6 @@ namespace UnityEngine.UI
 	}
 }
 
-namespace UnityEngine.SocialPlatforms
-{
-	public interface IAchievement
-	{
-		string id { get; set; }
-		double percentCompleted { get; set; }
-		bool completed { get; }
-	}
-	public interface IScore
-	{
-		string leaderboardID { get; set; }
-		long value { get; set; }
-	}
-}
-
 // Named only (Shop.cs has `using UnityEngine.Networking;`, IAPMgr.cs `using Security.Cryptography;`): nothing in them is used.
 namespace UnityEngine.Networking { internal static class NamedOnly { } }
 namespace Security.Cryptography { internal static class NamedOnly { } }
