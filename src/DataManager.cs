@@ -9,7 +9,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-public class DataManager : MonoBehaviour
+public partial class DataManager : MonoBehaviour
 {
 	public static DataManager Instance;
 
@@ -228,13 +228,18 @@ public class DataManager : MonoBehaviour
 	// ---- Upgrades: row = level of the character sheet ----
 	charactersheetData Row(int nLevel) { return characterSheet.dataArray[nLevel]; }
 
+	// What the other managers show of a level-up (DataManagerViews.cs).
+	partial void GoldPaid(long lCost);
+	partial void PunchOpened(int nPunchIndex);
+	partial void AttackSpeedChanged();
+	partial void BunnoTouchChanged();
+
 	// Pays the cost when the gold covers it and the level is under its cap; tells whether it did.
 	bool PayLevelUp(int nLevel, int nMax, long lCost)
 	{
 		if (nLevel >= nMax || lGold < lCost)
 			return false;
-		if (StageManager.Instance)
-			StageManager.Instance.GoldChange(-lCost);
+		GoldPaid(lCost);
 		lGold -= lCost;
 		SaveData(lGold, "lGold");
 		return true;
@@ -275,11 +280,7 @@ public class DataManager : MonoBehaviour
 			nPunchCollectCount++;
 			SaveData(nMaxPunchIndex, "nMaxPunchIndex");
 			SaveData(nPunchCollectCount, "nPunchCollectCount");
-			if (IllustratedBook.instance)
-			{
-				IllustratedBook.instance.EnablePunchSkin(nMaxPunchIndex);
-				IllustratedBook.instance.SetExclamationMarkState(true);
-			}
+			PunchOpened(nMaxPunchIndex);
 		}
 	}
 
@@ -295,8 +296,7 @@ public class DataManager : MonoBehaviour
 			return;
 		nAttackSpeedLevel++;
 		SaveData(nAttackSpeedLevel, "nAttackSpeedLevel");
-		if (PlayerManager.Instance)
-			PlayerManager.Instance.UpdateAutoAttackSpeed();
+		AttackSpeedChanged();
 	}
 
 	public int GetCriticalChanceLevel() { return nCriticalChanceLevel; }
@@ -342,8 +342,7 @@ public class DataManager : MonoBehaviour
 			return;
 		nBunnoTouchLevel++;
 		SaveData(nBunnoTouchLevel, "nBunnoTouchLevel");
-		if (PlayerManager.Instance)
-			PlayerManager.Instance.UpdateMaxBunnoCount();
+		BunnoTouchChanged();
 	}
 
 	public int GetBunnoTimeLevel() { return nBunnoTimeSecondLevel; }
