@@ -108,6 +108,17 @@ public partial class DataManager : MonoBehaviour
 		bReady = true;
 	}
 
+	void OnApplicationPause(bool bPause)
+	{
+		if (bPause)
+			SaveData(true);
+	}
+
+	void OnApplicationQuit()
+	{
+		SaveData(true);
+	}
+
 	static string Tag(string key)
 	{
 		return "File.txt?tag=" + key;
