@@ -55,34 +55,34 @@ public class Fairy : MonoBehaviour {
 		if(nResult <= 30)
 		{
 			obj = ObjectPoolManager.Instance.Get ("UIItem");
-			obj.GetComponent<UIItem>().nItemIndex = 0;
+			obj.GetComponent<Item>().nItemIndex = 0;
 			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [0];
 			obj.transform.position = transform.position;
-			obj.GetComponent<UIItem> ().OnActiveFairy (posVec);
+			obj.GetComponent<Item> ().OnActiveFairy (posVec);
 		}
 		else if(nResult <= 40)
 		{
 			obj = ObjectPoolManager.Instance.Get ("UIItem");
-			obj.GetComponent<UIItem>().nItemIndex = 1;
+			obj.GetComponent<Item>().nItemIndex = 1;
 			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [1];
 			obj.transform.position = transform.position;
-			obj.GetComponent<UIItem> ().OnActiveFairy (posVec);
+			obj.GetComponent<Item> ().OnActiveFairy (posVec);
 		}
 		else if(nResult <= 55)
 		{
 			obj = ObjectPoolManager.Instance.Get ("UIItem");
-			obj.GetComponent<UIItem>().nItemIndex = 2;
+			obj.GetComponent<Item>().nItemIndex = 2;
 			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [2];
 			obj.transform.position = transform.position;
-			obj.GetComponent<UIItem> ().OnActiveFairy (posVec);
+			obj.GetComponent<Item> ().OnActiveFairy (posVec);
 		}
 		else if(nResult <= 70)
 		{
 			obj = ObjectPoolManager.Instance.Get ("UIItem");
-			obj.GetComponent<UIItem>().nItemIndex = 3;
+			obj.GetComponent<Item>().nItemIndex = 3;
 			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [3];
 			obj.transform.position = transform.position;
-			obj.GetComponent<UIItem> ().OnActiveFairy (posVec);
+			obj.GetComponent<Item> ().OnActiveFairy (posVec);
 		}
 		else if(nResult <= 90)
 		{
@@ -116,11 +116,11 @@ public class Fairy : MonoBehaviour {
 		for (int i = 0; i < nCount; i++) 
 		{
 			obj = ObjectPoolManager.Instance.Get ("UIItem");
-			obj.GetComponent<UIItem>().nItemIndex = 0;
+			obj.GetComponent<Item>().nItemIndex = 0;
 			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [0];
 			obj.transform.position = transform.position;
 			float fXTemp = UnityEngine.Random.Range(0.001f, 0.01f);
-			obj.GetComponent<UIItem> ().OnActiveFairy (new Vector3(posVec.x + fXTemp, posVec.y + fXTemp));
+			obj.GetComponent<Item> ().OnActiveFairy (new Vector3(posVec.x + fXTemp, posVec.y + fXTemp));
 			yield return new WaitForEndOfFrame ();
 		}
 		yield return null;

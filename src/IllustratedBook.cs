@@ -981,9 +981,9 @@ public class IllustratedBook : MonoBehaviour
 			return;
 		}
 		DataManager.Instance.fAddAttackRate += 10f;
-		if (ReinforcePanel.instance)
+		if (ReinforcePage.instance)
 		{
-			ReinforcePanel.instance.UpdateAll();
+			ReinforcePage.instance.UpdateAll();
 		}
 	}
 
@@ -995,9 +995,9 @@ public class IllustratedBook : MonoBehaviour
 			return;
 		}
 		DataManager.Instance.fAddAttackRate += 50f;
-		if(ReinforcePanel.instance)
+		if(ReinforcePage.instance)
         {
-			ReinforcePanel.instance.UpdateAll();
+			ReinforcePage.instance.UpdateAll();
 		}
 	}
 

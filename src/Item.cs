@@ -27,6 +27,12 @@ public class Item : MonoBehaviour
         fTime = 1;
     }
 
+    public void OnActiveFairy(Vector3 pos)
+    {
+        transform.localPosition = pos;
+        fTime = 1.0f;
+    }
+
     public void OnDisable()
     {
         switch (nItemIndex)
