@@ -3,6 +3,7 @@ using UnityEngine.Purchasing;
 using System.Collections;
 using System.Collections.Generic;
 
+using Security.Cryptography;
 
 public class IAPMgr : MonoBehaviour
 {
