@@ -22,6 +22,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Clone.Copy(original, null, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Copy(original, null, position, rotation); }
+		public static Object Instantiate(Object original, Transform parent) { return Clone.Copy(original, parent, null, null); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Copy(original, null, null, null); }
 
 		/// <summary>Carried out at the end of the frame (EngineLoop.Flush).</summary>

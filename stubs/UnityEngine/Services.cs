@@ -88,7 +88,7 @@ namespace UnityEngine
 				return cache;
 			}
 		}
-		static void Save()
+		public static void Save()
 		{
 			var st = Prefs;
 			Directory.CreateDirectory(Path.GetDirectoryName(st.path));
@@ -96,6 +96,7 @@ namespace UnityEngine
 		}
 		static void Set(Action<Store> a, string key) { var st = Prefs; st.i.Remove(key); st.s.Remove(key); a(st); Save(); }
 		public static void SetString(string key, string value) { Set(st => st.s[key] = value, key); }
+		public static void SetInt(string key, int value) { Set(st => st.i[key] = value, key); }
 		public static int GetInt(string key, int defaultValue = 0) { return Prefs.i.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Prefs.s.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static void DeleteKey(string key) { Set(st => { }, key); }
