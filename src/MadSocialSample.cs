@@ -314,6 +314,7 @@ public class MadSocialSample : MonoBehaviour {
 	private void onGpgSendLeaderboard(){
 		Debug.Log("onGpgSendLeaderboard");
 		_btnGpg[GpgButton.SendLeaderboard].interactable = false;
+		_gpgMgr.sendLeaderboard("aaaaa", "sssss", 5, onGpgSendLeaderboardCallback);
 	}
 	
 	private void onGpgSendLeaderboardCallback(bool success){
@@ -431,6 +432,7 @@ public class MadSocialSample : MonoBehaviour {
 	private void onIOSGCSendLeaderboard(){
 		Debug.Log("onIOSGCSendLeaderboard");
 		_btnIOSGC[IOSGCButton.SendLeaderboard].interactable = false;
+		_iosGcMgr.sendLeaderboard("aaaaa", "sssss", 5, onIOSGCSendLeaderboardCallback);
 	}
 	
 	private void onIOSGCSendLeaderboardCallback(bool success){
