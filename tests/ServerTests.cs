@@ -124,6 +124,27 @@ public class ServerTests : IDisposable
 		Assert.Equal(0, JSON.Parse(Post("getMailList", list.ToString()))["result"].AsArray.Count);
 	}
 
+	// DsAPI as MadIAP uses it: a payload the server issued passes its receipt check once, then answers detail 3 (already
+	// verified, consumed by MadIAP); a payload never issued fails with detail 1.
+	[Fact]
+	public void IssuedPayloadIsVerifiedOnce()
+	{
+		DsAPI.instance.setRalvarenService(PunchServer.Url("https://pf.examplestudio.example"), "punch", "YOUR_SERVICE_KEY");
+		var answers = new List<string>();
+		DsAPI.instance.requestGooglePayLoad("u1", MadUtil.instance.getHash("jewel1"), 1000, (id, json) => answers.Add(json));
+		FramesUntil(() => answers.Count == 1);
+		string payload = (string)MadUtil.instance.jsonObjToJsonStr<Dictionary<string, object>>(answers[0])["developerPayLoad"];
+		foreach (string sent in new[] { payload, payload, "forged" })
+		{
+			string json = JsonWriter.Serialize(new Dictionary<string, string> { { "productId", "jewel1" }, { "developerPayload", sent } });
+			string receipt = JsonWriter.Serialize(new Dictionary<string, string> { { "Payload", JsonWriter.Serialize(new Dictionary<string, string> { { "json", json } }) } });
+			int count = answers.Count + 1;
+			DsAPI.instance.requestGoogleVerifyReceipt("jewel1", receipt, (id, res) => answers.Add(res));
+			FramesUntil(() => answers.Count == count);
+		}
+		Assert.Equal(new[] { "{\"success\":true,\"detail\":0}", "{\"success\":false,\"detail\":3}", "{\"success\":false,\"detail\":1}" }, answers.GetRange(1, 3));
+	}
+
 	// DsCrossPromotion asks its address (now the stand-in) with its exclusion list and gets the next promotion's key and reward.
 	[Fact]
 	public void PromotionAnswersFromTheServersData()
