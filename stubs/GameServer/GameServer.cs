@@ -31,11 +31,9 @@ public class GameServer : IDisposable
 	{
 		int port = int.Parse(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "8080");
 		string data = args.Length > 1 ? args[1] : Environment.GetEnvironmentVariable("GAME_SERVER_DATA") ?? Path.Combine(AppContext.BaseDirectory, "server-data.json");
-		using (new GameServer(port, data))
-		{
-			Console.WriteLine("Game server on http://127.0.0.1:" + port + " with data " + data + " (PUNCH_SERVER=http://127.0.0.1:" + port + " points the game here; Ctrl+C ends it)");
-			Thread.Sleep(Timeout.Infinite);
-		}
+		new GameServer(port, data);
+		Console.WriteLine("Game server on http://127.0.0.1:" + port + " with data " + data + " (PUNCH_SERVER=http://127.0.0.1:" + port + " points the game here; Ctrl+C ends it)");
+		Thread.Sleep(Timeout.Infinite);
 	}
 
 	public GameServer(int port, string dataFile)
@@ -50,7 +48,7 @@ public class GameServer : IDisposable
 				HttpListenerContext context;
 				try { context = await listener.GetContextAsync(); }
 				catch (Exception) { return; }
-				lock (this) Handle(context);
+				Handle(context);
 			}
 		});
 	}
