@@ -94,16 +94,15 @@ namespace UnityEngine
 	{
 		static HashSet<(BoxCollider2D, BoxCollider2D)> contacts = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 		internal static void Clear() { contacts.Clear(); }
-		internal static void Step(float dt)
+		internal static void Step(float dt, List<Rigidbody2D> bodies, List<BoxCollider2D> colliders)
 		{
-			foreach (var rb in EngineLoop.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()))
-				rb.transform.position += (Vector3)(rb.velocity * dt);
-			var cols = EngineLoop.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<BoxCollider2D>()).Where(c => c.enabled).ToArray();
+			foreach (var rb in bodies) if (!rb.destroyed && rb.gameObject.activeInHierarchy) rb.transform.position += (Vector3)(rb.velocity * dt);
+			var cols = colliders.FindAll(c => c.enabled && !c.destroyed && c.gameObject.activeInHierarchy);
 			var boxes = cols.Select(Box).ToArray();
 			var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
-			for (int i = 0; i < cols.Length; i++)
-				for (int j = i + 1; j < cols.Length; j++)
-					if (cols[i].gameObject != cols[j].gameObject && Math.Abs(boxes[i].x - boxes[j].x) * 2 <= boxes[i].width + boxes[j].width
+			for (int i = 0; i < cols.Count; i++)
+				for (int j = i + 1; j < cols.Count; j++)
+					if (!ReferenceEquals(cols[i].gameObject, cols[j].gameObject) && Math.Abs(boxes[i].x - boxes[j].x) * 2 <= boxes[i].width + boxes[j].width
 						&& Math.Abs(boxes[i].y - boxes[j].y) * 2 <= boxes[i].height + boxes[j].height)
 						now.Add((cols[i], cols[j]));
 			foreach (var (a, b) in now.Where(p => !contacts.Contains(p)).ToList())

@@ -50,11 +50,30 @@ namespace UnityEngine
 					foreach (var c in go.comps.ToArray()) Wake(c);
 		}
 
-		static IEnumerable<MonoBehaviour> Live()
+		static readonly string[] loopMessages = { "Start", "FixedUpdate", "Update", "LateUpdate" };
+		static readonly Dictionary<Type, MethodInfo[]> loops = new Dictionary<Type, MethodInfo[]>();
+		/// <summary>The frame messages a behaviour has (null when none).</summary>
+		static MethodInfo[] Loop(MonoBehaviour m)
 		{
-			return objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<MonoBehaviour>()).Where(m => m.enabled && !m.destroyed).ToArray();
+			if (m.loop != null) return m.loop.Length == 0 ? null : m.loop;
+			var t = m.GetType();
+			if (!loops.TryGetValue(t, out var l))
+			{
+				l = loopMessages.Select(n => Method(Methods(n, 0), t, n, 0)).ToArray();
+				if (l.All(x => x == null)) l = new MethodInfo[0];
+				loops[t] = l;
+			}
+			m.loop = l;
+			return l.Length == 0 ? null : l;
 		}
-		static void Each(IEnumerable<MonoBehaviour> list, string msg) { foreach (var m in list) if (m.isActiveAndEnabled && !m.destroyed) Send(m, msg, null); }
+		static void Each(List<MonoBehaviour> list, int msg)
+		{
+			foreach (var m in list)
+			{
+				var mi = m.loop[msg];
+				if (mi != null && !m.destroyed && m.isActiveAndEnabled) Call(m, mi, null);
+			}
+		}
 
 		/// <summary>One frame of 1/30 s: time, input, Start, fixed steps (physics, triggers), Update, Invoke, coroutines, LateUpdate, OnFrame.</summary>
 		public static void Frame()
@@ -62,13 +81,20 @@ namespace UnityEngine
 			Time.Advance(FrameTime);
 			Input.Advance(PointerHeld, PendingKeys);
 			PendingKeys.Clear();
-			foreach (var m in Live()) if (!m.started && m.isActiveAndEnabled) { m.started = true; Send(m, "Start", null); }
+			var live = new List<MonoBehaviour>(); var bodies = new List<Rigidbody2D>(); var boxes = new List<BoxCollider2D>();
+			foreach (var g in objects.ToArray())
+				if (g.activeInHierarchy)
+					foreach (var c in g.comps)
+						if (c is MonoBehaviour m) { if (m.enabled && Loop(m) != null) live.Add(m); }
+						else if (c is Rigidbody2D rb) bodies.Add(rb);
+						else if (c is BoxCollider2D box) boxes.Add(box);
+			foreach (var m in live) if (!m.started && !m.destroyed && m.isActiveAndEnabled) { m.started = true; Call(m, m.loop[0], null); }
 			for (fixedAcc += Time.deltaTime; fixedAcc >= Time.fixedDeltaTime - 1e-5f; fixedAcc -= Time.fixedDeltaTime)
 			{
-				Each(Live(), "FixedUpdate");
-				Contacts2D.Step(Time.fixedDeltaTime);
+				Each(live, 1);
+				Contacts2D.Step(Time.fixedDeltaTime, bodies, boxes);
 			}
-			Each(Live(), "Update");
+			Each(live, 2);
 			foreach (var inv in invokes.Where(i => i.due <= Time.time + 1e-5f).ToList())
 			{
 				if (!invokes.Contains(inv)) continue;
@@ -76,7 +102,7 @@ namespace UnityEngine
 				if (inv.owner.destroyed) invokes.Remove(inv); else Send(inv.owner, inv.method, null);
 			}
 			Coroutine.Run(false);
-			Each(Live(), "LateUpdate");
+			Each(live, 3);
 			Coroutine.Run(true);
 			Flush();
 			OnFrame?.Invoke();
@@ -154,21 +180,30 @@ namespace UnityEngine
 			else if (m.onEnabled) { m.onEnabled = false; Send(m, "OnDisable", null); }
 		}
 
-		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-		internal static MethodInfo Method(Type t, string name, int argc)
+		static readonly Dictionary<(string, int), Dictionary<Type, MethodInfo>> methods = new Dictionary<(string, int), Dictionary<Type, MethodInfo>>();
+		static Dictionary<Type, MethodInfo> Methods(string name, int argc)
 		{
-			if (methods.TryGetValue((t, name, argc), out var mi)) return mi;
+			if (!methods.TryGetValue((name, argc), out var d)) methods[(name, argc)] = d = new Dictionary<Type, MethodInfo>();
+			return d;
+		}
+		static MethodInfo Method(Dictionary<Type, MethodInfo> cache, Type t, string name, int argc)
+		{
+			if (cache.TryGetValue(t, out var mi)) return mi;
 			for (var b = t; b != null && mi == null; b = b.BaseType)
 				mi = b.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 					.Where(x => x.Name == name && !x.IsGenericMethodDefinition).OrderBy(x => x.GetParameters().Length == argc ? 0 : 1)
 					.FirstOrDefault(x => x.GetParameters().Length == argc || x.GetParameters().Length == 0);
-			return methods[(t, name, argc)] = mi;
+			return cache[t] = mi;
 		}
 
 		/// <summary>Calls a message by name as Unity does (any visibility; an IEnumerator result runs as a coroutine); exceptions are logged.</summary>
 		public static object Send(object target, string name, object[] args, bool coroutine = true)
 		{
-			var mi = Method(target.GetType(), name, args == null ? 0 : args.Length);
+			int argc = args == null ? 0 : args.Length;
+			return Call(target, Method(Methods(name, argc), target.GetType(), name, argc), args, coroutine);
+		}
+		static object Call(object target, MethodInfo mi, object[] args, bool coroutine = true)
+		{
 			if (mi == null) return null;
 			object r;
 			try { r = mi.Invoke(target, mi.GetParameters().Length == 0 ? null : args); }

@@ -69,7 +69,17 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)comps[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
-		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				for (var g = this; ; g = g.transform.parent.gameObject)
+				{
+					if (!g.active || g.destroyed) return false;
+					if (g.transform.parent is null) return true;
+				}
+			}
+		}
 		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
@@ -238,6 +248,7 @@ namespace UnityEngine
 	public partial class MonoBehaviour : Behaviour
 	{
 		[NonSerialized] internal bool awoken, started, onEnabled;
+		[NonSerialized] internal System.Reflection.MethodInfo[] loop;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName)
