@@ -159,6 +159,8 @@ namespace UnityEngine
 		public const float Deg2Rad = (float)Math.PI / 180f, Rad2Deg = 180f / (float)Math.PI;
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
+		public static int Min(int a, int b) { return Math.Min(a, b); }
+		public static float Sin(float f) { return (float)Math.Sin(f); }
 	}
 
 	public static partial class Random
