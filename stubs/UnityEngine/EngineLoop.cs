@@ -138,8 +138,8 @@ namespace UnityEngine
 			foreach (Transform ch in go.transform) Kill(ch.gameObject);
 			foreach (var m in go.comps.OfType<MonoBehaviour>().ToArray()) if (m.awoken) Send(m, "OnDestroy", null);
 			foreach (var c in go.comps.ToArray()) Gone(c);
-			go.destroyed = true;
 			objects.Remove(go);
+			go.destroyed = true;
 		}
 		static void Gone(Component c)
 		{

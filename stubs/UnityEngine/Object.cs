@@ -184,7 +184,7 @@ namespace UnityEngine
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
-			if (p == _parent) return;
+			if (ReferenceEquals(p, _parent)) return;
 			bool before = gameObject.activeInHierarchy;
 			Vector3 pos = position; Quaternion rot = rotation; Vector3 sc = lossyScale;
 			if (_parent != null) _parent.children.Remove(this);
