@@ -109,10 +109,16 @@ public class Runner
 		EngineLoop.Flush();
 	}
 
+	static Type[] types;
+	static int loadedAssemblies;
+	/// <summary>The project's types (game, host, tests), then the stand-ins'.</summary>
 	static Type[] Types()
 	{
 		try { Assembly.Load("Game"); } catch (FileNotFoundException) { }
-		return AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && !a.FullName.StartsWith("System") && !a.FullName.StartsWith("Microsoft") && !a.FullName.StartsWith("xunit"))
+		var all = AppDomain.CurrentDomain.GetAssemblies();
+		if (types != null && all.Length == loadedAssemblies) return types;
+		loadedAssemblies = all.Length;
+		return types = all.Where(a => !a.IsDynamic && !new[] { "System", "Microsoft", "xunit", "Newtonsoft", "netstandard", "mscorlib" }.Any(a.FullName.StartsWith))
 			.OrderBy(a => a == typeof(GameObject).Assembly ? 1 : 0).SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } }).ToArray();
 	}
 	static Type FindType(string name)
