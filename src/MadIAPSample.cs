@@ -14,7 +14,7 @@ using UnityEngine.Purchasing;
 
 public class MadIAPSample : MonoBehaviour {
 	public Dropdown _dropDown;
-	private string _ralvarenReqUrl = "https://pf.synorio.example";
+	private string _ralvarenReqUrl = PunchServer.Url("https://pf.synorio.example");
 	private string _ralvarenServiceName = "madTest";
 	private string _ralvarenKey = "12345";
 

@@ -20,4 +20,26 @@ static class SampleScenes
 			Buttons(b, go, p + "Panel/" + p + "Login", p + "Panel/" + p + "ShowAchievement", p + "Panel/" + p + "ShowLeaderBoard",
 				p + "Panel/" + p + "AchievementEvent", p + "Panel/" + p + "LeaderboardEvent");
 	}
+
+	[Scene("MadIAPSample")]
+	static void MadIAP(SceneBuilder b)
+	{
+		Buttons(b, b.Add("MadIAPSample", typeof(MadIAPSample)), "Panel/Button1");
+	}
+
+	[Scene("DsCrossPromoSample")]
+	static void DsCrossPromo(SceneBuilder b)
+	{
+		b.Add("DsCrossPromoSample", typeof(DsCrossPromoSample));
+	}
+
+	// HitFX as the pools hand it out (ObjectPoolManager.Get HitFX), HitFXTest on an object of the HitFX pool's name (Free
+	// returns an object to the pool of its name).
+	[Scene("Effects")]
+	static void Effects(SceneBuilder b)
+	{
+		b.Add<DataManager>();
+		b.Add<ObjectPoolManager>();
+		b.Add("HitFX", typeof(SpriteRenderer), typeof(HitFXTest));
+	}
 }
