@@ -1,14 +1,15 @@
 /*
  * Posts a function call to the Ralvaren service the way MadRalvarenRest does (form fields
- * serviceName, function, data encrypted by MadCrypt, length), off the main thread. Each post gets a
- * new id and is answered once, in an Update on the main thread after post returned, with the
- * decrypted reply; a failed post is answered with an empty text and its error kept for getError.
+ * serviceName, function, data encrypted by MadCrypt, length; the call is made during post, as
+ * MadRalvarenRest makes it). Each post gets a new id and is answered once, in the next Update on
+ * the main thread, with the decrypted reply; a failed post is answered with an empty text and its
+ * error kept for getError.
  */
 using System;
-using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
 using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 
 namespace Mad {
@@ -27,8 +28,8 @@ namespace Mad {
 		string _url, _serviceName, _ralvarenKey;
 		bool _checkApply = false;
 		string _checkKey = string.Empty;
-		readonly ConcurrentQueue<Action> _answers = new ConcurrentQueue<Action>();
-		readonly ConcurrentDictionary<int, HttpRequestError> _errors = new ConcurrentDictionary<int, HttpRequestError>();
+		readonly Queue<Action> _answers = new Queue<Action>();
+		readonly Dictionary<int, HttpRequestError> _errors = new Dictionary<int, HttpRequestError>();
 
 		public static DsHttpsObject Instance {
 			get {
@@ -67,35 +68,32 @@ namespace Mad {
 
 		public int post(string functionName, string jsonBody, DsHttpsDelegate callback) {
 			int id = ++_lastId;
-			string url = _url, serviceName = _serviceName, key = _ralvarenKey;
-			Task.Run(async () => {
-				string answer = string.Empty;
-				try {
-					string body = "serviceName=" + serviceName + "&function=" + functionName + "&data=" + MadCrypt.AESEncrypt256(jsonBody, key, ivSize) + "&length=" + jsonBody.Length;
-					using (HttpResponseMessage res = await _client.PostAsync(url, new StringContent(body, Encoding.UTF8, "application/x-www-form-urlencoded"))) {
-						string text = await res.Content.ReadAsStringAsync();
-						if (res.IsSuccessStatusCode && text.Length > 0) {
-							answer = MadCrypt.AESDecrypt256(text, key, ivSize);
-						} else {
-							_errors[id] = new HttpRequestError { reqStatusCode = (int)res.StatusCode, msg = text.Length > 0 ? text : "response length <= 0" };
-						}
+			string answer = string.Empty;
+			try {
+				string body = "serviceName=" + _serviceName + "&function=" + functionName + "&data=" + MadCrypt.AESEncrypt256(jsonBody, _ralvarenKey, ivSize) + "&length=" + jsonBody.Length;
+				HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Post, _url) { Content = new StringContent(body, Encoding.UTF8, "application/x-www-form-urlencoded") };
+				using (HttpResponseMessage res = _client.Send(req)) {
+					string text = new StreamReader(res.Content.ReadAsStream()).ReadToEnd();
+					if (res.IsSuccessStatusCode && text.Length > 0) {
+						answer = MadCrypt.AESDecrypt256(text, _ralvarenKey, ivSize);
+					} else {
+						_errors[id] = new HttpRequestError { reqStatusCode = (int)res.StatusCode, msg = text.Length > 0 ? text : "response length <= 0" };
 					}
-				} catch (Exception e) {
-					_errors[id] = new HttpRequestError { reqStatusCode = 0, msg = e.Message };
 				}
-				_answers.Enqueue(() => {
-					if (callback != null) {
-						callback(id, answer);
-					}
-				});
+			} catch (Exception e) {
+				_errors[id] = new HttpRequestError { reqStatusCode = 0, msg = e.Message };
+			}
+			_answers.Enqueue(() => {
+				if (callback != null) {
+					callback(id, answer);
+				}
 			});
 			return id;
 		}
 
 		void Update() {
-			Action answer;
-			while (_answers.TryDequeue(out answer)) {
-				answer();
+			while (_answers.Count > 0) {
+				_answers.Dequeue()();
 			}
 		}
 	}
