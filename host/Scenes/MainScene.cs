@@ -26,6 +26,8 @@ partial class MainScene
 		AddPlatform(b);
 		AddServer(b);
 		AddPages(b);
+		AddGameJobs(b);
+		AddPlatformJobs(b);
 	}
 
 	static partial void AddData(SceneBuilder b);
@@ -33,4 +35,6 @@ partial class MainScene
 	static partial void AddPlatform(SceneBuilder b);
 	static partial void AddServer(SceneBuilder b);
 	static partial void AddPages(SceneBuilder b);
+	static partial void AddGameJobs(SceneBuilder b);
+	static partial void AddPlatformJobs(SceneBuilder b);
 }
