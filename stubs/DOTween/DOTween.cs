@@ -84,7 +84,7 @@ namespace DG.Tweening
 			float p = duration <= 0f ? 1f : position / duration;
 			if (!linear) p = p * (2f - p);
 			Vector3 v = curve != null ? curve(startValue, endValue, p) : startValue + (endValue - startValue) * p;
-			if (snapping) v = new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z));
+			if (snapping) v = new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z));
 			setter(v);
 		}
 	}
@@ -208,7 +208,7 @@ namespace DG.Tweening
 
 		public static Tweener DORotate (this Transform target, Vector3 endValue, float duration)
 		{
-			return new Tweener(target, () => target.rotation.eulerAngles, v => target.rotation = Quaternion.Euler(v), endValue, duration);
+			return new Tweener(target, () => target.eulerAngles, v => target.rotation = Quaternion.Euler(v), endValue, duration);
 		}
 
 		/// <summary>Moves to endValue at an even pace while hopping numJumps times, each peaking jumpPower above the line.</summary>

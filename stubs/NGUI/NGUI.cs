@@ -14,8 +14,8 @@ public class UIWidget : MonoBehaviour
 	/// <summary>Places the widget's rectangle (centre pivot) at x, y with the given size.</summary>
 	public void SetRect (float x, float y, float width, float height)
 	{
-		this.width = (int)System.Math.Round(width);
-		this.height = (int)System.Math.Round(height);
+		this.width = Mathf.RoundToInt(width);
+		this.height = Mathf.RoundToInt(height);
 		transform.localPosition = new Vector3(x + width * 0.5f, y + height * 0.5f, transform.localPosition.z);
 	}
 }
@@ -37,7 +37,7 @@ public class UITexture : UIWidget
 public class UIButton : MonoBehaviour
 {
 	public Color defaultColor = Color.white;
-	public Color disabledColor = Color.gray;
+	public Color disabledColor = Color.grey;
 	bool mIsEnabled = true;
 
 	/// <summary>Whether the button takes clicks (NGUI switches its collider).</summary>

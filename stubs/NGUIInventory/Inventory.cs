@@ -39,7 +39,7 @@ public class InvDatabase : MonoBehaviour
 {
 	public List<InvBaseItem> items = new List<InvBaseItem>();
 
-	public static InvDatabase[] list { get { return System.Array.ConvertAll(FindObjectsOfType(typeof(InvDatabase), false), o => (InvDatabase)o); } }
+	public static InvDatabase[] list { get { return FindObjectsOfType<InvDatabase>(); } }
 
 	public static InvBaseItem FindByID (int id)
 	{
