@@ -10,5 +10,6 @@ partial class MainScene
 		b.Add<SpriteManager>();
 		b.Add<UITextureSpriteManager>();
 		b.Add<SoundManager>();
+		b.Add<ReviewPop>();
 	}
 }
