@@ -7,9 +7,31 @@ partial class MainScene
 {
 	static partial void AddGameplay(SceneBuilder b)
 	{
+		b.Add<ObjectPoolManager>();
 		b.Add<SpriteManager>();
 		b.Add<UITextureSpriteManager>();
 		b.Add<SoundManager>();
+
+		GameObject potions = b.Add("PotionBtns");
+		b.Add<SpeedBtn>(potions);
+		b.Add<DropBtn>(potions);
+		BunnoBtn bunno = b.Add<BunnoBtn>(potions);
+		bunno.BunnoBackGround = b.Add("BunnoBackGround", bunno.gameObject, typeof(UISprite), typeof(BunnoBackGroundEffect));
+		bunno.BunnoBackGround.SetActive(false);
+
+		ReinforcePage reinforce = b.Add<ReinforcePage>();
+		b.Add<PunchLevelUpBtn>(reinforce.gameObject);
+		b.Add<AttackSpeedUpBtn>(reinforce.gameObject);
+		b.Add<CriticalChanceUpBtn>(reinforce.gameObject);
+		b.Add<CriticalRateUpBtn>(reinforce.gameObject);
+		b.Add<BunnoCountUpBtn>(reinforce.gameObject);
+		b.Add<BunnoTimeUpBtn>(reinforce.gameObject);
+		reinforce.gameObject.SetActive(false);
+
+		b.Add<SkinPieceRewardPage>();
+		b.Add<RetryPop>();
 		b.Add<ReviewPop>();
+		b.Add<hotTimePopup>();
+		b.Add<ChapterWarning>().gameObject.SetActive(false);
 	}
 }
