@@ -8,6 +8,6 @@ partial class MainScene
 	static void InAppPurchaserScene(SceneBuilder b)
 	{
 		Build(b);
-		b.Add<InAppPurchaser>(Object.FindObjectOfType<GameManager>(true)?.gameObject);
+		b.Add<InAppPurchaser>(((GameManager)Object.FindObjectOfType(typeof(GameManager), true))?.gameObject);
 	}
 }
