@@ -111,4 +111,17 @@ public class SamplesTests : IDisposable
 		Assert.Equal("True", ShowWhen("DsCrossPromotion._resDsPromotionRewardPaid.success", "True"));
 		Assert.Equal("User Cash : 100\nreward :100\ninactive", Show("DsCrossPromoSample._textUserCash", "DsCrossPromoSample._textGetReward", "DsCrossPromoSample._btnPromo"));
 	}
+
+	// Job 33: a HitFX from its pool grows and goes back after 0.05 s, HitFXTest after 0.5 s; SetMap puts the numbered
+	// background on the map's texture; FbSetting.instance, without its asset, is a new setting.
+	[Fact]
+	public void EffectsGoBackToTheirPoolSetMapShowsItsBackgroundAndFbSettingIsMade()
+	{
+		Start("Effects", "wait 0.1\ncall ObjectPoolManager.Get HitFX");
+		Assert.Equal("active\n(1.0, 1.0, 1.0)\nactive", Show("HitFX.gameObject", "HitFX.transform.localScale", "HitFXTest.gameObject"));
+		Do("wait 0.1");
+		Assert.Equal("inactive\n(1.5, 1.5, 1.0)\nactive", Show("HitFX.gameObject", "HitFX.transform.localScale", "HitFXTest.gameObject"));
+		Do("wait 0.5\ncall MapManager.SetMap 3\nwait 0.1");
+		Assert.Equal("inactive\nBG3\n (MadSocial.Editor.FbSetting)", Show("HitFXTest.gameObject", "UITexture.mainTexture.name", "FbSetting.instance"));
+	}
 }
