@@ -12,7 +12,7 @@ public class DataManagerTests
 		return DataManager.Instance;
 	}
 
-	// The upgrade button's handler pays the level's cost and raises the level; it refuses when the gold is short and at the cap.
+	// The attack speed button pays the level's cost and raises the level; it refuses when the gold is short and at the cap.
 	[Fact]
 	public void LevelUpPaysItsCostAndRefusesShortGoldAndTheCap()
 	{
@@ -21,17 +21,17 @@ public class DataManagerTests
 		var d = DataManager.Instance;
 		d.lGold = 1000;
 		long cost = d.GetSpeedLevelUpCost();
-		r.Execute("call DataManager.SpeedLevelUp");
+		r.Execute("call AttackSpeedUpBtn.OnClickSpeedLevelUpBtn");
 		Assert.Equal(1, d.GetAttackSpeedLevel());
 		Assert.Equal(1000 - cost, d.lGold);
 
 		d.lGold = d.GetSpeedLevelUpCost() - 1;
-		r.Execute("call DataManager.SpeedLevelUp");
+		r.Execute("call AttackSpeedUpBtn.OnClickSpeedLevelUpBtn");
 		Assert.Equal(1, d.GetAttackSpeedLevel());
 
 		d.SetAttackSeedLevel(100);
 		d.lGold = 1000000000;
-		r.Execute("call DataManager.SpeedLevelUp");
+		r.Execute("call AttackSpeedUpBtn.OnClickSpeedLevelUpBtn");
 		Assert.Equal(100, d.GetAttackSpeedLevel());
 		Assert.Equal(1000000000, d.lGold);
 	}
