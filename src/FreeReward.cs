@@ -131,7 +131,7 @@ public class FreeReward : MonoBehaviour
         else
             nCurrentRewardIndex++;
 
-        DataManager.Instance.SaveData(nCurrentRewardIndex, "nRewardIndex");
+        DataManager.Instance.SaveData(DataManager.Instance.nRewardIndex = nCurrentRewardIndex, "nRewardIndex");
 
         // 받기 버튼 가리기
         RewardBtn.enabled = false;
