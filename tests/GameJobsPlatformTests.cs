@@ -307,7 +307,7 @@ public class GameJobsPlatformTests : IDisposable
 		Assert.Contains("igaworkPopup successTrue", logged.ToString());
 	}
 
-	// Without the server, the boot still ends: no time, no ban, no mail; a cloud load says it failed.
+	// Without the server, the boot still ends: no time, no ban, no mail; a cloud load says it failed (empty answers).
 	[Fact]
 	public void WithoutTheServerBootEndsAndCloudLoadFails()
 	{
@@ -316,6 +316,7 @@ public class GameJobsPlatformTests : IDisposable
 		runner.Start(shown);
 		Do("wait 4");
 		Assert.Equal("inactive\n0\ninactive", Show("GameManager.title", "GameManager.LOCAL_SECOND", "MessagePopup.gameObject"));
+		GPGSManager.instance.TitleLabel.text = GPGSManager.instance.stateText.text = "";
 		Do("call GPGSManager.LoadBtn\ncall GPGSManager.YesBtn");
 		Until(() => Show("GPGSManager.TitleLabel") == Lang(512));
 		Assert.Equal(Lang(513), Show("GPGSManager.stateText"));
