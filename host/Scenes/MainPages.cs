@@ -22,6 +22,8 @@ partial class MainScene
 		GameObject ui = b.Add("UI");
 		stage.StageLabel = b.Add<UILabel>(ui, "StageLabel");
 		stage.ChapterLabel = b.Add<UILabel>(ui, "ChapterLabel");
+		stage.PrologueBlackPanel = Off(b.Add("PrologueBlackPanel", ui));
+		stage.PrologueTextBox = Off(b.Add("PrologueTextBox", ui));
 		stage.PrologueEndPopup = Off(b.Add("PrologueEndPopup", ui));
 		b.Add<UILabel>(stage.PrologueEndPopup, "Text");
 		b.Add("CloseBtn", stage.PrologueEndPopup, typeof(UIButton), typeof(UILabel));
