@@ -52,4 +52,61 @@ public class GameJobsTests
 			Play(Prologue + "show StageManager.PrologueEndPopup\ncall StageManager.ClosePrologueEndpopup\nshow DataManager.bPrologue\n"
 				+ "show DataManager.nSpeedPotion\nshow StageManager.ChapterLabel"));
 	}
+
+	// Job 3: taps throw punches that kill enemies, which drop gold and advance the stage.
+	[Fact]
+	public void PunchesKillEnemiesForGoldAndAdvanceTheStage()
+	{
+		string[] shown = Play("wait 3\ntap 30\nwait 2\nshow DataManager.lGold\nshow StageManager.ChapterLabel", null, Played);
+		Assert.True(long.Parse(shown[0]) > 0);
+		Assert.NotEqual("ko:Stage 1 /10", shown[1]);
+	}
+
+	// Job 5: an upgrade pays gold and raises its level, the mark shows while one is affordable; too little gold buys none.
+	[Fact]
+	public void UpgradesPayGoldAndStopWhenGoldIsShort()
+	{
+		Assert.Equal(new[] { "active", "2", "1" }, Play("wait 3\nshow GameManager.ExclamationMark\ncall PunchLevelUpBtn.OnClickPunchLevelUpBtn\n"
+			+ "call AttackSpeedUpBtn.OnClickSpeedLevelUpBtn\nshow DataManager.GetPunchLevel()\nshow DataManager.GetAttackSpeedLevel()",
+			null, d => { Played(d); d.lGold = 100000; }));
+		Assert.Equal(new[] { "inactive", "1", "0" }, Play("wait 3\nshow GameManager.ExclamationMark\ncall PunchLevelUpBtn.OnClickPunchLevelUpBtn\n"
+			+ "show DataManager.GetPunchLevel()\nshow DataManager.lGold", null, Played));
+	}
+
+	// Job 6, 7: a speed potion button uses one (its count saved); the auto attack toggle turns auto attack on.
+	[Fact]
+	public void PotionButtonUsesOneAndTheToggleTurnsAutoAttackOn()
+	{
+		Assert.Equal(new[] { "2", "True" }, Play("wait 3\ncall SpeedBtn.OnClickSpeedBtn\nshow DataManager.nSpeedPotion\n"
+			+ "call UIToggle.OnClick\nshow PlayerManager.bPmAutoAttack", null, d => { Played(d); d.nSpeedPotion = 3; }));
+	}
+
+	// Job 9: a jewel buddy costs its jewels, gives its bonus while it stays and leaves after its time.
+	[Fact]
+	public void JewelBuddyIsRentedForJewelsAndLeavesAfterItsTime()
+	{
+		Assert.Equal(new[] { "60", "active", "25", "inactive", "0" }, Play("wait 3\ncall BuddyPage.OnClickBuddy1\nshow DataManager.nJewel\n"
+			+ "show FreeBuddy.gameObject\nshow DataManager.fAddBuddyAttackRate\nwait 112\nshow FreeBuddy.gameObject\nshow DataManager.fAddBuddyAttackRate",
+			null, d => { Played(d); d.nJewel = 100; }));
+	}
+
+	// Job 13: potions for jewels, the message when jewels are short, a jewel pack answered unpaid shows the failure.
+	[Fact]
+	public void ShopSellsPotionsForJewelsAndAnUnpaidPackGivesNothing()
+	{
+		Assert.Equal(new[] { "5", "1", "active", "active", "5" }, Play("wait 3\ncall Shop.OnClickShopPage\ncall Shop.OnClickPotionBuyBtn1\n"
+			+ "show DataManager.nJewel\nshow DataManager.nBunnoPotion\ncall Shop.OnClickPotionBuyBtn1\nshow MessagePopup.gameObject\n"
+			+ "call Shop.OnClickJewelBuyBtn1\nwait 1\nshow GPGSManager.ResultBox\nshow DataManager.nJewel", null, d => { Played(d); d.nJewel = 30; d.lGold = 10; }));
+	}
+
+	// Job 17: the home page shows the version; a language change is saved and its restart ends the app; the exit
+	// popup quits.
+	[Fact]
+	public void HomePageChangesTheLanguageAndRestartsAndTheExitPopupQuits()
+	{
+		string save = NewSave();
+		Assert.Equal(new[] { "active", "ver : 1.0.0(1)" }, Play("wait 3\ncall HomePage.OnClickHomeBtn\nshow HomePage.HomePagePanel\nshow HomePage.verText\n"
+			+ "call HomePage.OnClcikEnglish\ncall HomePage.OnClickReStartBtn\nshow DataManager.languageType", save, Played));
+		Assert.Equal(new[] { "E_ENG" }, Play("wait 3\nshow DataManager.languageType\ncall ExitPopup.OnClickClose\nshow DataManager.languageType", save));
+	}
 }

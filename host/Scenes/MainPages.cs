@@ -53,7 +53,9 @@ partial class MainScene
 
 		// Toggles: auto attack and auto potion.
 		stage.AutoBtnPos = b.Add("AutoClickToggle", ui, typeof(UIToggle), typeof(AutoClickToggle));
-		b.Add("AutoPotionToggle", ui, typeof(UIToggle), typeof(AutoPotionToggle));
+		stage.AutoBtnPos.GetComponent<UIToggle>().onChange.Add(new EventDelegate(stage.AutoBtnPos.GetComponent<AutoClickToggle>(), "OnChangeToggle"));
+		GameObject autoPotion = b.Add("AutoPotionToggle", ui, typeof(UIToggle), typeof(AutoPotionToggle));
+		autoPotion.GetComponent<UIToggle>().onChange.Add(new EventDelegate(autoPotion.GetComponent<AutoPotionToggle>(), "OnChangeToggle"));
 		b.Add("TouchArea", ui, typeof(ButtonClickScript));
 
 		// Home page: the menu entries (11, each with a label), the sound and music toggles (child 1 a sprite).
