@@ -7,6 +7,15 @@ public class GameJobsTests
 {
 	static string NewSave() { return Path.Combine(Path.GetTempPath(), "punch-jobs-" + Guid.NewGuid().ToString("N")); }
 
+	// A save folder holding these saved values (Easy Save 2's File.txt).
+	static string Saved(string json)
+	{
+		string save = NewSave();
+		Directory.CreateDirectory(save);
+		File.WriteAllText(Path.Combine(save, "File.txt"), json.Replace('\'', '"'));
+		return save;
+	}
+
 	// Runs the Main scene on the save folder; setup changes the loaded save before the first frame. Returns what
 	// `show` printed, one line each.
 	static string[] Play(string commands, string save = null, Action<DataManager> setup = null)
@@ -108,5 +117,36 @@ public class GameJobsTests
 		Assert.Equal(new[] { "active", "ver : 1.0.0(1)" }, Play("wait 3\ncall HomePage.OnClickHomeBtn\nshow HomePage.HomePagePanel\nshow HomePage.verText\n"
 			+ "call HomePage.OnClcikEnglish\ncall HomePage.OnClickReStartBtn\nshow DataManager.languageType", save, Played));
 		Assert.Equal(new[] { "E_ENG" }, Play("wait 3\nshow DataManager.languageType\ncall ExitPopup.OnClickClose\nshow DataManager.languageType", save));
+	}
+
+	// Job 8, 11, 12: a gold buddy unlocks at its punch level and levels up for gold; a skin is equipped and its
+	// stats apply; the daily achievement pays 50 jewels once.
+	[Fact]
+	public void GoldBuddyLevelsUpSkinEquipsAndDailyAchievementPays()
+	{
+		Assert.Equal(new[] { "1", "active", "2", "80000", "5", "5", "550", "inactive" }, Play("wait 3\ncall GoldBuddyManager.OnClickBuddy1LevelUpBtn\n"
+			+ "show GoldBuddyManager.Buddy1Number\nshow GoldBuddyManager.buddy1Obj\ncall GoldBuddyManager.OnClickBuddy1LevelUpBtn\n"
+			+ "show GoldBuddyManager.Buddy1Number\nshow DataManager.lGold\ncall IllustratedBook.OnClickEquipBtn2 5\n"
+			+ "show DataManager.nCurrentCharacterSkinIndex\nshow DataManager.fAddAttackRate\ncall AchievementsPage.OnClickJuwelBtn1\n"
+			+ "show DataManager.nJewel\nshow AchievementsPage.ExclamationMark",
+			null, d => { Played(d); d.nJewel = 500; d.lGold = 100000; d.nMaxPunchLevel = 60; }));
+	}
+
+	// Job 10: the chapter boss's timer runs out back to stage 10; boss mode 1 starts with its first-time story.
+	[Fact]
+	public void BossTimerRunsOutAndBossModeStartsWithItsStory()
+	{
+		Assert.Equal(new[] { "active", "inactive", "ko:Stage 10 /10", "True", "1", "ko:Dialogue line 264" }, Play("wait 3\ncall BossBtn.OnClickBossBtn\n"
+			+ "wait 2\nshow BossTimeBar.gameObject\nwait 40\nshow BossTimeBar.gameObject\nshow StageManager.ChapterLabel\n"
+			+ "call BossModePage.Active\ncall BossModeBtn.Click\nwait 2\ntap\nwait 1\nshow EnemyManager.bBossMode\n"
+			+ "show DataManager.nBossModechallengeCount\nshow StageManager.PrologueCenterLabel", Saved("{'bPrologue':true,'bBossHideCheck':true,'nStage':10}")));
+	}
+
+	// Job 14: the first free reward is ready after its 10 s, an ad watched gives its 20 jewels and the next step.
+	[Fact]
+	public void FreeRewardIsTakenThroughAnAdOnceItsTimeIsUp()
+	{
+		Assert.Equal(new[] { "inactive", "active", "20", "1" }, Play("wait 3\nshow FreeReward.RewardReadyObj\nwait 11\n"
+			+ "show FreeReward.RewardReadyObj\ncall FreeReward.OnClickWatchBtn\nwait 2\nshow DataManager.nJewel\nshow DataManager.nRewardIndex", null, Played));
 	}
 }
