@@ -112,6 +112,17 @@ public class SamplesTests : IDisposable
 		Assert.Equal("User Cash : 100\nreward :100\ninactive", Show("DsCrossPromoSample._textUserCash", "DsCrossPromoSample._textGetReward", "DsCrossPromoSample._btnPromo"));
 	}
 
+	// Job 30: InAppPurchaser, under GameManager, counts in the boot and initialises its own store; a buy goes to the store
+	// and comes back unpaid (nothing to reward); a restore is refused off iOS.
+	[Fact]
+	public void InAppPurchaserCountsInTheBootBuysUnpaidAndRestoresOnlyOnIOS()
+	{
+		Start("InAppPurchaser", "wait 2\ncall InAppPurchaser.BuyProductID jewel1\nwait 0.1\ncall InAppPurchaser.RestorePurchase");
+		Assert.Equal("True\nPurchasing product asychronously: 'jewel1'\n0", Show("GameManager.GetInitState()", "InAppPurchaser.texttestLabel", "InAppPurchaser.nPerChaseId"));
+		Assert.Contains("OnPurchaseFailed: FAIL. Product: 'jewel1', PurchaseFailureReason: PaymentDeclined", logged.ToString());
+		Assert.Contains("RestorePurchases FAIL. Not supported on this platform. Current = Android", logged.ToString());
+	}
+
 	// Job 33: a HitFX from its pool grows and goes back after 0.05 s, HitFXTest after 0.5 s; SetMap puts the numbered
 	// background on the map's texture; FbSetting.instance, without its asset, is a new setting.
 	[Fact]
