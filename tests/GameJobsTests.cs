@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The game's jobs (shared/JOBS.md 1-26) through the host's Main scene, one short test each, grouped by area.
+public class GameJobsTests
+{
+	static string NewSave() { return Path.Combine(Path.GetTempPath(), "punch-jobs-" + Guid.NewGuid().ToString("N")); }
+
+	// Runs the Main scene on the save folder; setup changes the loaded save before the first frame. Returns what
+	// `show` printed, one line each.
+	static string[] Play(string commands, string save = null, Action<DataManager> setup = null)
+	{
+		var r = new Runner("Main", save ?? NewSave());
+		var output = new StringWriter();
+		r.Start(output);
+		if (setup != null) setup(DataManager.Instance);
+		foreach (string line in commands.Split('\n')) r.Execute(line);
+		r.End();
+		return output.ToString().TrimEnd('\n').Split('\n');
+	}
+
+	// A save past the prologue, at chapter 1 stage 1.
+	static void Played(DataManager d) { d.bPrologue = true; d.bBossHideCheck = true; }
+
+	// The prologue from the boot: six typed lines, a board, a line, two boards and an upgrade, three lines, the popup.
+	const string Prologue = "wait 3\nwait 2\ntap\nwait 2\ntap\nwait 3\ntap\nwait 2\ntap\nwait 2\ntap\nwait 2\ntap\ntap 20\nwait 2\ntap\n"
+		+ "tap 20\nwait 2\ntap 20\nwait 2\ncall ReinforcePage.Active\ncall PunchLevelUpBtn.OnClickPunchLevelUpBtn\nwait 1\n"
+		+ "tap\nwait 3\ntap\nwait 3\ntap\nwait 3\ntap\nwait 1\n";
+
+	// Job 1, 23: a new save boots into the prologue with the title gone; the prologue's end and the gold punched
+	// survive a restart, which resumes at the saved chapter and stage.
+	[Fact]
+	public void BootStartsThePrologueOnANewSaveAndResumesAnExistingOne()
+	{
+		string save = NewSave();
+		Assert.Equal(new[] { "inactive", "True", "active", "False" },
+			Play("wait 3\nshow GameManager.title\nshow GameManager.bInit\nshow StageManager.PrologueTextBox\nshow DataManager.bPrologue", save));
+		Play(Prologue + "call StageManager.ClosePrologueEndpopup\ntap 30\nwait 2", save);
+		string[] resumed = Play("wait 3\nshow DataManager.bPrologue\nshow StageManager.PrologueTextBox\nshow StageManager.ChapterLabel\nshow DataManager.lGold", save);
+		Assert.Equal(new[] { "True", "inactive" }, resumed[..2]);
+		Assert.NotEqual("ko:Stage 1 /10", resumed[2]);
+		Assert.True(long.Parse(resumed[3]) > 0);
+	}
+
+	// Job 2: typed lines advanced by taps, three boards punched down, an upgrade, the end popup; closing it saves the
+	// prologue as seen, gives 30 speed potions and starts chapter 1.
+	[Fact]
+	public void PrologueEndsWithItsPopupAndThirtySpeedPotions()
+	{
+		Assert.Equal(new[] { "active", "True", "30", "ko:Stage 1 /10" },
+			Play(Prologue + "show StageManager.PrologueEndPopup\ncall StageManager.ClosePrologueEndpopup\nshow DataManager.bPrologue\n"
+				+ "show DataManager.nSpeedPotion\nshow StageManager.ChapterLabel"));
+	}
+
+	// Job 3: taps throw punches that kill enemies, which drop gold and advance the stage.
+	[Fact]
+	public void PunchesKillEnemiesForGoldAndAdvanceTheStage()
+	{
+		string[] shown = Play("wait 3\ntap 30\nwait 2\nshow DataManager.lGold\nshow StageManager.ChapterLabel", null, Played);
+		Assert.True(long.Parse(shown[0]) > 0);
+		Assert.NotEqual("ko:Stage 1 /10", shown[1]);
+	}
+
+	// Job 5: an upgrade pays gold and raises its level, the mark shows while one is affordable; too little gold buys none.
+	[Fact]
+	public void UpgradesPayGoldAndStopWhenGoldIsShort()
+	{
+		Assert.Equal(new[] { "active", "2", "1" }, Play("wait 3\nshow GameManager.ExclamationMark\ncall PunchLevelUpBtn.OnClickPunchLevelUpBtn\n"
+			+ "call AttackSpeedUpBtn.OnClickSpeedLevelUpBtn\nshow DataManager.GetPunchLevel()\nshow DataManager.GetAttackSpeedLevel()",
+			null, d => { Played(d); d.lGold = 100000; }));
+		Assert.Equal(new[] { "inactive", "1", "0" }, Play("wait 3\nshow GameManager.ExclamationMark\ncall PunchLevelUpBtn.OnClickPunchLevelUpBtn\n"
+			+ "show DataManager.GetPunchLevel()\nshow DataManager.lGold", null, Played));
+	}
+
+	// Job 6, 7: a speed potion button uses one (its count saved); the auto attack toggle turns auto attack on.
+	[Fact]
+	public void PotionButtonUsesOneAndTheToggleTurnsAutoAttackOn()
+	{
+		Assert.Equal(new[] { "2", "True" }, Play("wait 3\ncall SpeedBtn.OnClickSpeedBtn\nshow DataManager.nSpeedPotion\n"
+			+ "call UIToggle.OnClick\nshow PlayerManager.bPmAutoAttack", null, d => { Played(d); d.nSpeedPotion = 3; }));
+	}
+
+	// Job 9: a jewel buddy costs its jewels, gives its bonus while it stays and leaves after its time.
+	[Fact]
+	public void JewelBuddyIsRentedForJewelsAndLeavesAfterItsTime()
+	{
+		Assert.Equal(new[] { "60", "active", "25", "inactive", "0" }, Play("wait 3\ncall BuddyPage.OnClickBuddy1\nshow DataManager.nJewel\n"
+			+ "show FreeBuddy.gameObject\nshow DataManager.fAddBuddyAttackRate\nwait 112\nshow FreeBuddy.gameObject\nshow DataManager.fAddBuddyAttackRate",
+			null, d => { Played(d); d.nJewel = 100; }));
+	}
+
+	// Job 13: potions for jewels, the message when jewels are short, a jewel pack answered unpaid shows the failure.
+	[Fact]
+	public void ShopSellsPotionsForJewelsAndAnUnpaidPackGivesNothing()
+	{
+		Assert.Equal(new[] { "5", "1", "active", "active", "5" }, Play("wait 3\ncall Shop.OnClickShopPage\ncall Shop.OnClickPotionBuyBtn1\n"
+			+ "show DataManager.nJewel\nshow DataManager.nBunnoPotion\ncall Shop.OnClickPotionBuyBtn1\nshow MessagePopup.gameObject\n"
+			+ "call Shop.OnClickJewelBuyBtn1\nwait 1\nshow GPGSManager.ResultBox\nshow DataManager.nJewel", null, d => { Played(d); d.nJewel = 30; d.lGold = 10; }));
+	}
+
+	// Job 17: the home page shows the version; a language change is saved and its restart ends the app; the exit
+	// popup quits.
+	[Fact]
+	public void HomePageChangesTheLanguageAndRestartsAndTheExitPopupQuits()
+	{
+		string save = NewSave();
+		Assert.Equal(new[] { "active", "ver : 1.0.0(1)" }, Play("wait 3\ncall HomePage.OnClickHomeBtn\nshow HomePage.HomePagePanel\nshow HomePage.verText\n"
+			+ "call HomePage.OnClcikEnglish\ncall HomePage.OnClickReStartBtn\nshow DataManager.languageType", save, Played));
+		Assert.Equal(new[] { "E_ENG" }, Play("wait 3\nshow DataManager.languageType\ncall ExitPopup.OnClickClose\nshow DataManager.languageType", save));
+	}
+}
