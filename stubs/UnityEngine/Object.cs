@@ -123,7 +123,7 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
 			var r = new List<Component>();
-			if (includeInactive || activeInHierarchy) r.AddRange(GetComponents(type));
+			r.AddRange(GetComponents(type));
 			foreach (Transform ch in transform) if (includeInactive || ch.gameObject.activeInHierarchy) r.AddRange(ch.gameObject.GetComponentsInChildren(type, includeInactive));
 			return r.ToArray();
 		}
