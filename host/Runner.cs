@@ -97,6 +97,9 @@ public class Runner
 		if (ended) return;
 		ended = true;
 		Broadcast("OnApplicationQuit");
+		// then the scene is unloaded, as Unity does at quit (OnDisable/OnDestroy: DsCrossPromotion ends its request thread there)
+		foreach (var go in EngineLoop.Objects.Where(g => g.transform.parent == null).ToArray()) UnityEngine.Object.Destroy(go);
+		EngineLoop.Flush();
 	}
 
 	void Frame() { EngineLoop.Frame(); Check(); }
