@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs 8-13 (buddies, boss mode, collection book, achievements, shop) through the host's Main scene, from a save that
+// has seen the prologue.
+public class GameJobs8to13Tests
+{
+	static Runner Boot(string json)
+	{
+		var dir = Path.Combine(Path.GetTempPath(), "punch-jobs8-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(Path.Combine(dir, "File.txt"), "{\"bPrologue\":true," + json + "}");
+		var r = new Runner("Main", dir);
+		r.Start(TextWriter.Null);
+		r.Execute("wait 3");
+		return r;
+	}
+
+	static void Do(Runner r, string lines) { foreach (var line in lines.Split('\n')) r.Execute(line); }
+
+	static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+	// Job 8: buddy 1 unlocks at its punch level for free, levels up only with the gold its level costs, then throws
+	// fists that hit the enemy.
+	[Fact]
+	public void GoldBuddyUnlocksLevelsUpWithGoldAndShoots()
+	{
+		var r = Boot("\"nPunchLevel\":100,\"nMaxPunchLevel\":100,\"lGold\":19999");
+		var d = DataManager.Instance;
+		var gold = GoldBuddyManager.instance;
+		Assert.True(gold.buddy1Btn.enabled);
+		Assert.False(gold.buddy2Btn.enabled);
+		r.Execute("call GoldBuddyManager.OnClickBuddy1LevelUpBtn");
+		Assert.Equal(1, d.nBuddy1Number);
+		Assert.Equal(19999, d.lGold);
+		Assert.True(gold.buddy1Obj.activeSelf);
+		r.Execute("wait 0.3");
+		Assert.False(gold.buddy1Btn.enabled);
+		d.lGold = 20001;
+		r.Execute("wait 0.3");
+		Assert.True(gold.buddy1Btn.enabled);
+		r.Execute("call GoldBuddyManager.OnClickBuddy1LevelUpBtn");
+		Assert.Equal(2, d.nBuddy1Number);
+		Assert.Equal(1, d.lGold);
+		Assert.Equal(1000, gold.buddy1Obj.GetComponent<GoldBuddy>().lDamage);
+		int kills = d.nEnemyKillCount;
+		r.Execute("wait 10");
+		Assert.True(d.nEnemyKillCount > kills);
+	}
+
+	// Job 9: a companion rented for jewels gives its bonus for its time, then leaves and its button shows the price
+	// again; a companion dearer than the jewels left cannot be rented.
+	[Fact]
+	public void JewelBuddyIsRentedForItsTimeAndNeedsItsJewels()
+	{
+		var r = Boot("\"nJewel\":45");
+		var d = DataManager.Instance;
+		Func<int, bool> buyable = i => BuddyManager.instance.BuddyParents.transform.GetChild(i).GetComponentInChildren<UIButton>().isEnabled;
+		r.Execute("call BuddyPage.OnClickBuddyPageBtn");
+		Assert.True(buyable(0));
+		r.Execute("call BuddyPage.OnClickBuddy1");
+		Assert.Equal(5, d.nJewel);
+		Assert.Equal(25, d.fAddBuddyAttackRate);
+		Assert.False(buyable(0));
+		Assert.False(buyable(1));
+		r.Execute("wait 111");
+		Assert.Equal(0, d.fAddBuddyAttackRate);
+		Assert.False(BuddyManager.instance.transform.GetChild(0).gameObject.activeSelf);
+		Assert.Equal(BuddyPage.instance.BuyBtnLabel2.text.Replace("30", "40"), BuddyPage.instance.BuyBtnLabel1.text);
+		Assert.False(buyable(0));
+	}
+
+	// Job 10: a mode locked by punch level stays shut and one dearer than the jewels brings the popup instead of a
+	// fight; the free mode 1 runs its bosses: a kill pays its gold, the timer running out brings the retry popup,
+	// giving up returns to the main mode.
+	[Fact]
+	public void BossModeRunsItsBossesAndChecksLockAndJewels()
+	{
+		var r = Boot("\"nJewel\":10,\"nPunchLevel\":300,\"nMaxPunchLevel\":20");
+		var d = DataManager.Instance;
+		r.Execute("call BossModePage.Active");
+		r.Execute("wait 0.1");
+		Assert.False(GameObject.Find("BossModeBtn3").GetComponent<UIButton>().isEnabled);
+		var mode2 = Find<BossModeBtn>("BossModeBtn2");
+		Assert.True(mode2.GetComponent<UIButton>().isEnabled);
+		mode2.Click();
+		Assert.True(mode2.textPopup.activeSelf);
+		Assert.False(BossModePage.instance.gameObject.activeSelf);
+		Assert.Equal(10, d.nJewel);
+		Assert.False(EnemyManager.Instance.bBossMode);
+
+		r.Execute("call BossModePage.Active");
+		r.Execute("wait 0.5");
+		r.Execute("call BossModeBtn.Click");
+		r.Execute("wait 1.5");
+		r.Execute("tap");
+		r.Execute("wait 1");
+		Assert.True(d.arFirstBossMode[0]);
+		Do(r, "tap 3\nwait 3\ntap 3\nwait 2");
+		Assert.True(EnemyManager.Instance.bBossMode);
+		r.Execute("tap 10");
+		Assert.True(BossModeReward.instance.gameObject.activeSelf);
+		Assert.Equal("X 400", BossModeReward.instance.GoldLabel.text);
+		Assert.Equal(1, d.nBossModKillCount);
+		r.Execute("wait 6");
+		Assert.Equal(400, d.lGold);
+		Assert.False(RetryPop.instance.gameObject.activeSelf);
+		r.Execute("wait 40");
+		Assert.True(RetryPop.instance.gameObject.activeSelf);
+		r.Execute("call BossBtn.OnClickBossBtn");
+		r.Execute("wait 2");
+		r.Execute("tap");
+		Assert.False(EnemyManager.Instance.bBossMode);
+		Assert.False(RetryPop.instance.gameObject.activeSelf);
+		Assert.Equal(2, d.nBossModechallengeCount);
+	}
+}
