@@ -116,4 +116,38 @@ public class GameJobs8to13Tests
 		Assert.False(RetryPop.instance.gameObject.activeSelf);
 		Assert.Equal(2, d.nBossModechallengeCount);
 	}
+
+	// Job 11: an unowned skin cannot be equipped; an owned one is, its bonuses becoming DataManager's, and its piece
+	// boxes light up to its pieces; an unlocked punch is equipped and becomes the player's, a locked one stays shut.
+	[Fact]
+	public void CollectionBookEquipsOwnedSkinsAndUnlockedPunches()
+	{
+		var skins = new bool[101]; skins[0] = skins[11] = true;
+		var pieces = new int[101]; pieces[11] = 3; pieces[12] = 1;
+		var r = Boot("\"arSkin\":" + System.Text.Json.JsonSerializer.Serialize(skins) + ",\"arCharacterSkinPiece\":" + System.Text.Json.JsonSerializer.Serialize(pieces) + ",\"nMaxPunchIndex\":2");
+		var d = DataManager.Instance;
+		var book = IllustratedBook.instance;
+		Func<int, Color> box = i => book.SkinPieceBox[i].GetComponent<UISprite>().color;
+		r.Execute("call IllustratedBook.OnClickIllustratedBookBtn");
+		r.Execute("call IllustratedBook.UpdateSkinPiece 12");
+		Assert.False(book.EquipBtn.GetComponent<UIButton>().isEnabled);
+		Assert.True(book.SkinPieceBox[1].activeSelf);
+		Assert.False(book.SkinPieceBox[2].activeSelf);
+		Assert.Equal(Color.white, box(0));
+		Assert.Equal(Color.black, box(1));
+		r.Execute("call IllustratedBook.UpdateSkinPiece 11");
+		Assert.True(book.EquipBtn.GetComponent<UIButton>().isEnabled);
+		r.Execute("call IllustratedBook.OnClickEquipBtn");
+		Assert.Equal(11, d.nCurrentCharacterSkinIndex);
+		Assert.Equal(d.characterSkinSheet.dataArray[11].Attackrate, d.fAddAttackRate);
+		Assert.Equal(d.GetLanguage(127), book.EquiptnLabel.text);
+
+		Func<int, GameObject> punch = i => book.PunchParent.transform.GetChild(i).gameObject;
+		Assert.False(punch(2).GetComponentInChildren<UIButton>().isEnabled);
+		punch(1).GetComponentInChildren<PunchSkinBtn>().OnClickPunchSkinChangeBtn();
+		Assert.Equal(2, d.nCurrentPunchIndex);
+		Assert.Equal(d.characterSheet.dataArray[d.arPunchIndex[2]].Punchnameeng, ((Sprite)typeof(Player).GetField("PunchSprite", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(UnityEngine.Object.FindObjectOfType(typeof(Player)))).name);
+		Assert.Equal(Color.green, punch(1).GetComponentInChildren<UIButton>().defaultColor);
+		Assert.Equal(Color.white, punch(0).GetComponentInChildren<UIButton>().defaultColor);
+	}
 }
