@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -149,5 +150,62 @@ public class GameJobs8to13Tests
 		Assert.Equal(d.characterSheet.dataArray[d.arPunchIndex[2]].Punchnameeng, ((Sprite)typeof(Player).GetField("PunchSprite", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(UnityEngine.Object.FindObjectOfType(typeof(Player)))).name);
 		Assert.Equal(Color.green, punch(1).GetComponentInChildren<UIButton>().defaultColor);
 		Assert.Equal(Color.white, punch(0).GetComponentInChildren<UIButton>().defaultColor);
+	}
+
+	// Job 12: the daily row pays 50 jewels once; a tier reached pays 3 jewels and moves to the next tier, which is
+	// not reached yet, so its claim button is off again.
+	[Fact]
+	public void AchievementsPayReachedRowsOnce()
+	{
+		var r = Boot("\"nJewel\":0,\"nBossModechallengeCount\":10");
+		var d = DataManager.Instance;
+		var page = AchievementsPage.instance;
+		Func<int, UIButton> claim = i => page.ParentGrid.transform.GetChild(i).GetComponentInChildren<UIButton>();
+		r.Execute("call AchievementsPage.OnClickAchievementsPageBtn");
+		Assert.True(claim(0).enabled);
+		Assert.True(claim(8).enabled);
+		Assert.True(page.ExclamationMark.activeSelf);
+		r.Execute("call AchievementsPage.OnClickJuwelBtn1");
+		Assert.Equal(50, d.nJewel);
+		Assert.False(d.bDaily);
+		Assert.False(claim(0).enabled);
+		r.Execute("call AchievementsPage.OnClickJuwelBtn9");
+		Assert.Equal(53, d.nJewel);
+		Assert.Equal(1, d.nBossModeChallengeCountIndex);
+		Assert.False(claim(8).enabled);
+		Assert.Equal("10 / 20", page.ParentGrid.transform.GetChild(8).GetComponentInChildren<UISlider>().GetComponentInChildren<UILabel>().text);
+	}
+
+	// Job 13: potions and the skin-piece draw cost jewels, and too few jewels bring the message popup instead; a jewel
+	// pack is bought through the store, which answers unpaid: the failure popup, no jewels.
+	[Fact]
+	public void ShopSellsForJewelsAndAnUnpaidPackFails()
+	{
+		var r = Boot("\"nJewel\":170,\"nPunchLevel\":50");
+		var d = DataManager.Instance;
+		r.Execute("call Shop.OnClickShopPage");
+		r.Execute("call Shop.OnClickPotionBuyBtn4");
+		Assert.True(MessagePopup.instance.gameObject.activeSelf);
+		Assert.Equal(d.GetLanguage(251), MessagePopup.instance.textLabel.text);
+		Assert.Equal(170, d.nJewel);
+		r.Execute("call MessagePopup.OnClickDisActiveBtn");
+		int pieces = d.dicCharacterSkinPiece.Values.Sum();
+		r.Execute("call Shop.OnClickSkinBuyBtn");
+		Assert.Equal(20, d.nJewel);
+		Assert.Equal(pieces + 1, d.dicCharacterSkinPiece.Values.Sum());
+		r.Execute("wait 5");
+		r.Execute("call Shop.OnClickSkinBuyBtn");
+		Assert.True(MessagePopup.instance.gameObject.activeSelf);
+		Assert.Equal(20, d.nJewel);
+		int speed = d.nSpeedPotion;
+		r.Execute("call Shop.OnClickPotionBuyBtn2");
+		Assert.Equal(5, d.nJewel);
+		Assert.Equal(speed + 1, d.nSpeedPotion);
+		Assert.True(ShopRewardPage.instance.gameObject.activeSelf);
+		r.Execute("call Shop.OnClickJewelBuyBtn1");
+		r.Execute("wait 1");
+		Assert.True(GPGSManager.instance.ResultBox.activeSelf);
+		Assert.Equal(d.GetLanguage(429), GPGSManager.instance.TitleLabel.text);
+		Assert.Equal(5, d.nJewel);
 	}
 }
