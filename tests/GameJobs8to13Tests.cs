@@ -75,7 +75,7 @@ public class GameJobs8to13Tests
 
 	// Job 10: a mode locked by punch level stays shut and one dearer than the jewels brings the popup instead of a
 	// fight; the free mode 1 runs its bosses: a kill pays its gold, the timer running out brings the retry popup,
-	// giving up returns to the main mode.
+	// retry fights the same boss again, giving up returns to the main mode.
 	[Fact]
 	public void BossModeRunsItsBossesAndChecksLockAndJewels()
 	{
@@ -110,6 +110,11 @@ public class GameJobs8to13Tests
 		Assert.False(RetryPop.instance.gameObject.activeSelf);
 		r.Execute("wait 40");
 		Assert.True(RetryPop.instance.gameObject.activeSelf);
+		Assert.Empty(ObjectPoolManager.Instance.GetComponentsInChildren<Boss>());
+		r.Execute("call RetryPop.OnClickRetryBtn");
+		Assert.False(RetryPop.instance.gameObject.activeSelf);
+		Assert.Equal(9000, ObjectPoolManager.Instance.GetComponentsInChildren<Boss>().Single().lHp);
+		r.Execute("wait 2");
 		r.Execute("call BossBtn.OnClickBossBtn");
 		r.Execute("wait 2");
 		r.Execute("tap");
@@ -177,7 +182,7 @@ public class GameJobs8to13Tests
 	}
 
 	// Job 13: potions and the skin-piece draw cost jewels, and too few jewels bring the message popup instead; a jewel
-	// pack is bought through the store, which answers unpaid: the failure popup, no jewels.
+	// pack is bought through the store, which answers unpaid: the failure popup, no jewels; restore gives nothing.
 	[Fact]
 	public void ShopSellsForJewelsAndAnUnpaidPackFails()
 	{
@@ -207,5 +212,19 @@ public class GameJobs8to13Tests
 		Assert.True(GPGSManager.instance.ResultBox.activeSelf);
 		Assert.Equal(d.GetLanguage(429), GPGSManager.instance.TitleLabel.text);
 		Assert.Equal(5, d.nJewel);
+		r.Execute("call IAPMgr.restoreBtn");
+		r.Execute("wait 1");
+		Assert.False(d.restore);
+		Assert.Equal(5, d.nJewel);
+	}
+
+	// A gold buddy at its last level cannot level up further, however much gold there is.
+	[Fact]
+	public void GoldBuddyStopsAtItsLastLevel()
+	{
+		Boot("\"nBuddy1Number\":50,\"lGold\":999999999999");
+		Assert.Equal(GoldBuddyManager.instance.buddy1sheet.dataArray.Length - 1, GoldBuddyManager.instance.Buddy1Number);
+		Assert.False(GoldBuddyManager.instance.buddy1Btn.enabled);
+		Assert.Equal(Color.gray, GoldBuddyManager.instance.buddy1Btn.defaultColor);
 	}
 }
