@@ -105,6 +105,7 @@ public class GameJobs8to13Tests
 		Assert.True(BossModeReward.instance.gameObject.activeSelf);
 		Assert.Equal("X 400", BossModeReward.instance.GoldLabel.text);
 		Assert.Equal(1, d.nBossModKillCount);
+		Assert.Equal(d.arSkin[2], BossModeReward.instance.SkinSpriteObj.activeSelf);
 		r.Execute("wait 6");
 		Assert.Equal(400, d.lGold);
 		Assert.False(RetryPop.instance.gameObject.activeSelf);
@@ -157,8 +158,8 @@ public class GameJobs8to13Tests
 		Assert.Equal(Color.white, punch(0).GetComponentInChildren<UIButton>().defaultColor);
 	}
 
-	// Job 12: the daily row pays 50 jewels once; a tier reached pays 3 jewels and moves to the next tier, which is
-	// not reached yet, so its claim button is off again.
+	// Job 12: the daily row pays 50 jewels once, 20 minutes of play pay 1; a tier reached pays 3 jewels and moves to
+	// the next tier, which is not reached yet, so its claim button is off again.
 	[Fact]
 	public void AchievementsPayReachedRowsOnce()
 	{
@@ -174,8 +175,14 @@ public class GameJobs8to13Tests
 		Assert.Equal(50, d.nJewel);
 		Assert.False(d.bDaily);
 		Assert.False(claim(0).enabled);
+		Assert.False(claim(1).enabled);
+		r.Execute("wait 1201");
+		Assert.True(claim(1).enabled);
+		r.Execute("call AchievementsPage.OnClickJuwelBtn2");
+		Assert.Equal(51, d.nJewel);
+		Assert.False(claim(1).enabled);
 		r.Execute("call AchievementsPage.OnClickJuwelBtn9");
-		Assert.Equal(53, d.nJewel);
+		Assert.Equal(54, d.nJewel);
 		Assert.Equal(1, d.nBossModeChallengeCountIndex);
 		Assert.False(claim(8).enabled);
 		Assert.Equal("10 / 20", page.ParentGrid.transform.GetChild(8).GetComponentInChildren<UISlider>().GetComponentInChildren<UILabel>().text);
