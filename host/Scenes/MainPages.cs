@@ -8,6 +8,12 @@ partial class MainScene
 {
 	static partial void AddPages(SceneBuilder b)
 	{
+		// The stage boss's button comes before GameManager, so that its Init waits a frame and sets the button after
+		// the time bar's OnEnable (which puts it in its give-up state) has run.
+		GameObject ui = b.Add("UI");
+		GameObject bossBtn = b.Add("BossBtn", ui, typeof(UIButton), typeof(BossBtn));
+		b.Add<UILabel>(bossBtn, "Label");
+
 		// GameManager: its children are exactly StageManager, EnemyManager, PlayerManager and IAPMgr.
 		GameObject gmObj = b.Add("GameManager");
 		StageManager stage = b.Add<StageManager>(gmObj, "StageManager");
@@ -19,7 +25,6 @@ partial class MainScene
 		gm.LoadingObj = Off(b.Add("Loading", typeof(UISprite)));
 
 		// HUD and prologue objects of StageManager.
-		GameObject ui = b.Add("UI");
 		stage.StageLabel = b.Add<UILabel>(ui, "StageLabel");
 		stage.ChapterLabel = b.Add<UILabel>(ui, "ChapterLabel");
 		stage.PrologueBlackPanel = Off(b.Add("PrologueBlackPanel", ui));
@@ -42,9 +47,7 @@ partial class MainScene
 		stage.textureObjL = Off(b.Add("TextureL", ui, typeof(UITexture)));
 		stage.textureObjR = Off(b.Add("TextureR", ui, typeof(UITexture)));
 
-		// The stage boss: its button, its timer bar, and the labels EnemyManager hides in boss mode.
-		GameObject bossBtn = b.Add("BossBtn", ui, typeof(UIButton), typeof(BossBtn));
-		b.Add<UILabel>(bossBtn, "Label");
+		// The stage boss: its timer bar, and the labels EnemyManager hides in boss mode.
 		enemy.bossBtn = bossBtn;
 		enemy.BossTimeSlider = Off(b.Add("BossTimeBar", ui, typeof(UISlider), typeof(BossTimeBar))).GetComponent<UISlider>();
 		enemy.WarningObject = ((ChapterWarning)UnityEngine.Object.FindObjectOfType(typeof(ChapterWarning), true)).gameObject;
