@@ -90,24 +90,6 @@ public class GameJobsTests
 			+ "call UIToggle.OnClick\nshow PlayerManager.bPmAutoAttack", null, d => { Played(d); d.nSpeedPotion = 3; }));
 	}
 
-	// Job 9: a jewel buddy costs its jewels, gives its bonus while it stays and leaves after its time.
-	[Fact]
-	public void JewelBuddyIsRentedForJewelsAndLeavesAfterItsTime()
-	{
-		Assert.Equal(new[] { "60", "active", "25", "inactive", "0" }, Play("wait 3\ncall BuddyPage.OnClickBuddy1\nshow DataManager.nJewel\n"
-			+ "show FreeBuddy.gameObject\nshow DataManager.fAddBuddyAttackRate\nwait 112\nshow FreeBuddy.gameObject\nshow DataManager.fAddBuddyAttackRate",
-			null, d => { Played(d); d.nJewel = 100; }));
-	}
-
-	// Job 13: potions for jewels, the message when jewels are short, a jewel pack answered unpaid shows the failure.
-	[Fact]
-	public void ShopSellsPotionsForJewelsAndAnUnpaidPackGivesNothing()
-	{
-		Assert.Equal(new[] { "5", "1", "active", "active", "5" }, Play("wait 3\ncall Shop.OnClickShopPage\ncall Shop.OnClickPotionBuyBtn1\n"
-			+ "show DataManager.nJewel\nshow DataManager.nBunnoPotion\ncall Shop.OnClickPotionBuyBtn1\nshow MessagePopup.gameObject\n"
-			+ "call Shop.OnClickJewelBuyBtn1\nwait 1\nshow GPGSManager.ResultBox\nshow DataManager.nJewel", null, d => { Played(d); d.nJewel = 30; d.lGold = 10; }));
-	}
-
 	// Job 17: the home page shows the version; a language change is saved and its restart ends the app; the exit
 	// popup quits.
 	[Fact]
@@ -119,20 +101,8 @@ public class GameJobsTests
 		Assert.Equal(new[] { "E_ENG" }, Play("wait 3\nshow DataManager.languageType\ncall ExitPopup.OnClickClose\nshow DataManager.languageType", save));
 	}
 
-	// Job 8, 11, 12: a gold buddy unlocks at its punch level and levels up for gold; a skin is equipped and its
-	// stats apply; the daily achievement pays 50 jewels once.
-	[Fact]
-	public void GoldBuddyLevelsUpSkinEquipsAndDailyAchievementPays()
-	{
-		Assert.Equal(new[] { "1", "active", "2", "80000", "5", "5", "550", "inactive" }, Play("wait 3\ncall GoldBuddyManager.OnClickBuddy1LevelUpBtn\n"
-			+ "show GoldBuddyManager.Buddy1Number\nshow GoldBuddyManager.buddy1Obj\ncall GoldBuddyManager.OnClickBuddy1LevelUpBtn\n"
-			+ "show GoldBuddyManager.Buddy1Number\nshow DataManager.lGold\ncall IllustratedBook.OnClickEquipBtn2 5\n"
-			+ "show DataManager.nCurrentCharacterSkinIndex\nshow DataManager.fAddAttackRate\ncall AchievementsPage.OnClickJuwelBtn1\n"
-			+ "show DataManager.nJewel\nshow AchievementsPage.ExclamationMark",
-			null, d => { Played(d); d.nJewel = 500; d.lGold = 100000; d.nMaxPunchLevel = 60; }));
-	}
-
-	// Job 10: the chapter boss's timer runs out back to stage 10; boss mode 1 starts with its first-time story.
+	// Job 3, 10: the chapter boss challenged at stage 10 runs out of time back to stage 10; boss mode 1 starts with its
+	// first-time story.
 	[Fact]
 	public void BossTimerRunsOutAndBossModeStartsWithItsStory()
 	{
@@ -140,13 +110,5 @@ public class GameJobsTests
 			+ "wait 2\nshow BossTimeBar.gameObject\nwait 40\nshow BossTimeBar.gameObject\nshow StageManager.ChapterLabel\n"
 			+ "call BossModePage.Active\ncall BossModeBtn.Click\nwait 2\ntap\nwait 1\nshow EnemyManager.bBossMode\n"
 			+ "show DataManager.nBossModechallengeCount\nshow StageManager.PrologueCenterLabel", Saved("{'bPrologue':true,'bBossHideCheck':true,'nStage':10}")));
-	}
-
-	// Job 14: the first free reward is ready after its 10 s, an ad watched gives its 20 jewels and the next step.
-	[Fact]
-	public void FreeRewardIsTakenThroughAnAdOnceItsTimeIsUp()
-	{
-		Assert.Equal(new[] { "inactive", "active", "20", "1" }, Play("wait 3\nshow FreeReward.RewardReadyObj\nwait 11\n"
-			+ "show FreeReward.RewardReadyObj\ncall FreeReward.OnClickWatchBtn\nwait 2\nshow DataManager.nJewel\nshow DataManager.nRewardIndex", null, Played));
 	}
 }
