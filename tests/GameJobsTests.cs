@@ -1,5 +1,8 @@
+extern alias server;
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 // The game's jobs (shared/JOBS.md 1-26) through the host's Main scene, one short test each, grouped by area.
@@ -110,5 +113,27 @@ public class GameJobsTests
 			+ "wait 2\nshow BossTimeBar.gameObject\nwait 40\nshow BossTimeBar.gameObject\nshow StageManager.ChapterLabel\n"
 			+ "call BossModePage.Active\ncall BossModeBtn.Click\nwait 2\ntap\nwait 1\nshow EnemyManager.bBossMode\n"
 			+ "show DataManager.nBossModechallengeCount\nshow StageManager.PrologueCenterLabel", Saved("{'bPrologue':true,'bBossHideCheck':true,'nStage':10}")));
+	}
+
+	// Job 17 (coupon): the server's answer to a coupon that names 100 jewels pays them; a used one pays nothing more.
+	[Fact]
+	public void CouponNamingAHundredJewelsPaysThemOnce()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		string file = NewSave() + ".json";
+		File.WriteAllText(file, "{'services':{'punch':'YOUR_SERVICE_KEY'},'coupons':{'PUNCH100':'쥬얼100개'}}".Replace('\'', '"'));
+		using (new server::GameServer(port, file))
+		{
+			Environment.SetEnvironmentVariable("PUNCH_SERVER", "http://127.0.0.1:" + port);
+			try
+			{
+				Assert.Equal(new[] { "100", "100" }, Play("wait 3\ncall RalvarenTest.CouponUse PUNCH100 me\nwait 1\nshow DataManager.nJewel\n"
+					+ "call RalvarenTest.CouponUse PUNCH100 me\nwait 1\nshow DataManager.nJewel", null, Played));
+			}
+			finally { Environment.SetEnvironmentVariable("PUNCH_SERVER", null); }
+		}
 	}
 }
