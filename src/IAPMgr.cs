@@ -56,6 +56,7 @@ public class IAPMgr : MonoBehaviour
 			productInfo.addProductInfo( "skin2",     "skin2.vip", MadIAP.StoreType.GOOGLE);
 			productInfo.addProductInfo( "superset1", "superset1.vip", MadIAP.StoreType.GOOGLE);
 			productInfo.addProductInfo( "superset2", "superset2.vip", MadIAP.StoreType.GOOGLE);
+			productInfo.addProductInfo( "autotouch", "autotouch.vip", MadIAP.StoreType.GOOGLE);
 		}
 		else
 		{
@@ -68,6 +69,7 @@ public class IAPMgr : MonoBehaviour
 			productInfo.addProductInfo( "skin2",     "skin2", MadIAP.StoreType.GOOGLE);
 			productInfo.addProductInfo( "superset1", "superset1", MadIAP.StoreType.GOOGLE);
 			productInfo.addProductInfo( "superset2", "superset2", MadIAP.StoreType.GOOGLE);
+			productInfo.addProductInfo( "autotouch", "autotouch", MadIAP.StoreType.GOOGLE);
 		}
 
 		IDictionary<ProductType, MadIAP.PurchaseProductInfo> productTypeInfo = new Dictionary<ProductType, MadIAP.PurchaseProductInfo>();

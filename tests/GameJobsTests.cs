@@ -136,4 +136,14 @@ public class GameJobsTests
 			finally { Environment.SetEnvironmentVariable("PUNCH_SERVER", null); }
 		}
 	}
+
+	// Job 13 (auto touch): the auto-touch pack is bought through the store like the others; answered unpaid it shows
+	// the failure, and the store takes the next buy.
+	[Fact]
+	public void AutoTouchPackAnsweredUnpaidShowsTheFailureAndFreesTheStore()
+	{
+		Assert.Equal(new[] { "active", "ko:Purchase failed", "active", "0" }, Play("wait 3\ncall GPGSManager.OnClickCloseResultBox\n"
+			+ "call Shop.OnClickAutoTouchBtn\nwait 1\nshow GPGSManager.ResultBox\nshow GPGSManager.TitleLabel\ncall GPGSManager.OnClickCloseResultBox\n"
+			+ "call Shop.OnClickJewelBuyBtn1\nwait 1\nshow GPGSManager.ResultBox\nshow DataManager.nJewel", null, d => { Played(d); d.lGold = 10; }));
+	}
 }
