@@ -74,6 +74,15 @@ public class GameJobsTests
 		Assert.NotEqual("ko:Stage 1 /10", shown[1]);
 	}
 
+	// Job 4: hits fill the rage gauge; a full gauge starts rage mode for its time (5 s at level 0), then it empties.
+	[Fact]
+	public void HitsFillTheRageGaugeAndRageEndsWithItsTime()
+	{
+		Assert.Equal(new[] { "100 / 100", "active", "0 / 100", "inactive" }, Play("wait 3\ntap 170\nwait 1\n"
+			+ "show PlayerManager.bunnoLabel\nshow BunnoBtn.BunnoBackGround\nwait 6\nshow PlayerManager.bunnoLabel\n"
+			+ "show BunnoBtn.BunnoBackGround", null, Played));
+	}
+
 	// Job 5: an upgrade pays gold and raises its level, the mark shows while one is affordable; too little gold buys none.
 	[Fact]
 	public void UpgradesPayGoldAndStopWhenGoldIsShort()
