@@ -10,10 +10,7 @@ public class GameJobs8to13Tests
 {
 	static Runner Boot(string json)
 	{
-		var dir = Path.Combine(Path.GetTempPath(), "punch-jobs8-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, "File.txt"), "{\"bPrologue\":true," + json + "}");
-		var r = new Runner("Main", dir);
+		var r = new Runner("Main", TestSetup.Save("{\"bPrologue\":true," + json + "}"));
 		r.Start(TextWriter.Null);
 		r.Execute("wait 3");
 		return r;

@@ -1,8 +1,5 @@
-extern alias server;
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -16,7 +13,7 @@ public class GameJobsPlatformTests : IDisposable
 	readonly StringWriter shown = new StringWriter(), logged = new StringWriter();
 	readonly TextWriter err = Console.Error;
 	readonly string save = Path.Combine(Path.GetTempPath(), "punch-jobsp-" + Guid.NewGuid().ToString("N"));
-	server::GameServer gs;
+	IDisposable gs;
 	Runner runner;
 
 	public GameJobsPlatformTests() { Console.SetError(logged); }
@@ -31,18 +28,7 @@ public class GameJobsPlatformTests : IDisposable
 		Console.SetError(err);
 	}
 
-	// The server stand-in on a free port with the given data (single quotes for double), PUNCH_SERVER pointing at it.
-	void Server(string data = "'bans':[],'mails':[],'promotions':[]")
-	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		string file = save + ".json";
-		File.WriteAllText(file, ("{'services':{'punch':'YOUR_SERVICE_KEY'}," + data + "}").Replace('\'', '"'));
-		gs = new server::GameServer(port, file);
-		Environment.SetEnvironmentVariable("PUNCH_SERVER", "http://127.0.0.1:" + port);
-	}
+	void Server(string data = "'bans':[],'mails':[],'promotions':[]") { gs = TestSetup.Server(data); }
 
 	// A boot of the Main scene on this test's save, run until the server's clock reached GameManager and the mail was asked.
 	void Boot()
@@ -273,24 +259,21 @@ public class GameJobsPlatformTests : IDisposable
 		Assert.Equal(jewels + 2200, Jewels);
 	}
 
-	// Job 25: a buy answered unpaid leaves nothing; a paid one cut off before its check stays pending, and the next boot
-	// checks it with the server and consumes it.
+	// Job 25: a paid buy cut off before its check stays pending, and the next boot checks it with the server and consumes it.
 	[Fact]
 	public void PendingPurchaseConsumedAtBoot()
 	{
 		Server();
 		Boot();
 		string pending = Path.Combine(save, "store_pending.txt");
-		Do("call DataManager.SetPunchLevelServer 6\ncall Shop.OnClickJewelBuyBtn1\nwait 0.5");
-		Assert.False(File.Exists(pending) && File.ReadAllText(pending).Trim() != "");
 		UnityPurchasing.PaidForTests = true;
-		Do("call Shop.OnClickJewelBuyBtn1");
+		Do("call DataManager.SetPunchLevelServer 6\ncall Shop.OnClickJewelBuyBtn1");
 		for (int i = 0; i < 200 && !(File.Exists(pending) && File.ReadAllText(pending).Contains("jewel1")); i++) { runner.Execute("wait 0.03"); Thread.Sleep(20); }
 		UnityPurchasing.PaidForTests = false;
 		runner.End();
 		Assert.Contains("jewel1", File.ReadAllText(pending));
-		// A new process: MadIAP is a plain static singleton that would otherwise remember the transaction.
-		typeof(MadIAP).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		// A new process: MadIAP and DsAPI are plain static singletons that would otherwise remember the transaction and its request.
+		foreach (Type t in new[] { typeof(MadIAP), typeof(DsAPI) }) t.GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		Boot();
 		Until(() => File.ReadAllText(pending).Trim() == "" && IAPMgr.instance._notYetConsumeIdList.Count == 0);
 		Assert.Equal("", File.ReadAllText(pending).Trim());

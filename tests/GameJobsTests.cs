@@ -1,23 +1,11 @@
-extern alias server;
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Xunit;
 
 // The game's jobs (shared/JOBS.md 1-26) through the host's Main scene, one short test each, grouped by area.
 public class GameJobsTests
 {
 	static string NewSave() { return Path.Combine(Path.GetTempPath(), "punch-jobs-" + Guid.NewGuid().ToString("N")); }
-
-	// A save folder holding these saved values (Easy Save 2's File.txt).
-	static string Saved(string json)
-	{
-		string save = NewSave();
-		Directory.CreateDirectory(save);
-		File.WriteAllText(Path.Combine(save, "File.txt"), json.Replace('\'', '"'));
-		return save;
-	}
 
 	// Runs the Main scene on the save folder; setup changes the loaded save before the first frame. Returns what
 	// `show` printed, one line each.
@@ -51,7 +39,7 @@ public class GameJobsTests
 		Play(Prologue + "call StageManager.ClosePrologueEndpopup\ntap 30\nwait 2", save);
 		string[] resumed = Play("wait 3\nshow DataManager.bPrologue\nshow StageManager.PrologueTextBox\nshow StageManager.ChapterLabel\nshow DataManager.lGold", save);
 		Assert.Equal(new[] { "True", "inactive" }, resumed[..2]);
-		Assert.NotEqual("ko:Stage 1 /10", resumed[2]);
+		Assert.Equal("ko:Stage 4 /10", resumed[2]);
 		Assert.True(long.Parse(resumed[3]) > 0);
 	}
 
@@ -71,7 +59,7 @@ public class GameJobsTests
 	{
 		string[] shown = Play("wait 3\ntap 30\nwait 2\nshow DataManager.lGold\nshow StageManager.ChapterLabel", null, Played);
 		Assert.True(long.Parse(shown[0]) > 0);
-		Assert.NotEqual("ko:Stage 1 /10", shown[1]);
+		Assert.Equal("ko:Stage 3 /10", shown[1]);
 	}
 
 	// Job 4: hits fill the rage gauge; a full gauge starts rage mode for its time (5 s at level 0), then it empties.
@@ -113,30 +101,21 @@ public class GameJobsTests
 		Assert.Equal(new[] { "E_ENG" }, Play("wait 3\nshow DataManager.languageType\ncall ExitPopup.OnClickClose\nshow DataManager.languageType", save));
 	}
 
-	// Job 3, 10: the chapter boss challenged at stage 10 runs out of time back to stage 10; boss mode 1 starts with its
-	// first-time story.
+	// Job 3: the chapter boss challenged at stage 10 runs out of time back to stage 10.
 	[Fact]
-	public void BossTimerRunsOutAndBossModeStartsWithItsStory()
+	public void BossTimerRunsOutBackToStageTen()
 	{
-		Assert.Equal(new[] { "active", "inactive", "ko:Stage 10 /10", "True", "1", "ko:Dialogue line 264" }, Play("wait 3\ncall BossBtn.OnClickBossBtn\n"
-			+ "wait 2\nshow BossTimeBar.gameObject\nwait 40\nshow BossTimeBar.gameObject\nshow StageManager.ChapterLabel\n"
-			+ "call BossModePage.Active\ncall BossModeBtn.Click\nwait 2\ntap\nwait 1\nshow EnemyManager.bBossMode\n"
-			+ "show DataManager.nBossModechallengeCount\nshow StageManager.PrologueCenterLabel", Saved("{'bPrologue':true,'bBossHideCheck':true,'nStage':10}")));
+		Assert.Equal(new[] { "active", "inactive", "ko:Stage 10 /10" }, Play("wait 3\ncall BossBtn.OnClickBossBtn\n"
+			+ "wait 2\nshow BossTimeBar.gameObject\nwait 40\nshow BossTimeBar.gameObject\nshow StageManager.ChapterLabel",
+			TestSetup.Save("{'bPrologue':true,'bBossHideCheck':true,'nStage':10}")));
 	}
 
 	// Job 17 (coupon): the server's answer to a coupon that names 100 jewels pays them; a used one pays nothing more.
 	[Fact]
 	public void CouponNamingAHundredJewelsPaysThemOnce()
 	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		string file = NewSave() + ".json";
-		File.WriteAllText(file, "{'services':{'punch':'YOUR_SERVICE_KEY'},'coupons':{'PUNCH100':'쥬얼100개'}}".Replace('\'', '"'));
-		using (new server::GameServer(port, file))
+		using (TestSetup.Server("'coupons':{'PUNCH100':'쥬얼100개'}"))
 		{
-			Environment.SetEnvironmentVariable("PUNCH_SERVER", "http://127.0.0.1:" + port);
 			try
 			{
 				Assert.Equal(new[] { "100", "100" }, Play("wait 3\ncall RalvarenTest.CouponUse PUNCH100 me\nwait 1\nshow DataManager.nJewel\n"

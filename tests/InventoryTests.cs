@@ -15,10 +15,7 @@ public class InventoryTests
 			+ "call UIStorageSlot.OnClick\ncall UIEquipmentSlot.OnClick\ncall UIStorageSlot.OnClick\nwait 0.1\n"
 			+ "show UIEquipmentSlot.label\nshow UIStorageSlot.label\nshow InvAttachmentPoint.mChild.name\nshow InvAttachmentPoint.transform.childCount\n"
 			+ "call EquipRandomItem.OnClick\nshow InvEquipment.equippedItems").Split('\n');
-		Assert.Matches(@"^\[\w+ Sword \(level \d+\), \w+ Shield \(level \d+\)\]$", lines[0]);
-		Assert.Matches(@"^\w+ Sword \(level \d+\)$", lines[1]);
-		Assert.Equal(new[] { "Sword(Clone)", "null", "Common Axe (level 12)", lines[1], "Axe(Clone)", "1" }, lines[2..8]);
-		Assert.NotEqual(lines[0].Replace("Sword", "Axe"), lines[8]);
-		Assert.Matches(@"^\[(\w+ (Sword|Axe|Shield|Helmet) \(level \d+\)(, )?)+\]$", lines[8]);
+		Assert.Equal(new[] { "[Rare Sword (level 9), Enchanted Shield (level 11)]", "Rare Sword (level 9)", "Sword(Clone)", "null", "Common Axe (level 12)",
+			"Rare Sword (level 9)", "Axe(Clone)", "1", "[Improved Sword (level 10), Enchanted Shield (level 11)]" }, lines);
 	}
 }

@@ -1,8 +1,5 @@
-extern alias server;
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 
@@ -12,18 +9,13 @@ public class SamplesTests : IDisposable
 {
 	readonly StringWriter shown = new StringWriter(), logged = new StringWriter();
 	readonly TextWriter err = Console.Error;
-	readonly server::GameServer gs;
+	readonly IDisposable gs;
 	Runner runner;
 
 	// The server stand-in on a free port (its data file as shipped), PUNCH_SERVER pointing at it, the log kept.
 	public SamplesTests()
 	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		gs = new server::GameServer(port, Path.Combine(AppContext.BaseDirectory, "server-data.json"));
-		Environment.SetEnvironmentVariable("PUNCH_SERVER", "http://127.0.0.1:" + port);
+		gs = TestSetup.Server();
 		Console.SetError(logged);
 	}
 
@@ -52,16 +44,21 @@ public class SamplesTests : IDisposable
 	string Show(params string[] what)
 	{
 		shown.GetStringBuilder().Clear();
-		foreach (var w in what)
-			try { runner.Execute("show " + w); }
-			catch (ArgumentException) { }
+		foreach (var w in what) runner.Execute("show " + w);
 		return shown.ToString().TrimEnd('\n');
 	}
 
-	// Runs frames for up to 10 s of real time until `show what` prints expected; returns what it printed last.
+	// Runs frames for up to 10 s of real time until `show what` prints expected (until then what it shows may not be
+	// there yet); returns what it prints then.
 	string ShowWhen(string what, string expected)
 	{
-		for (int i = 0; i < 200 && Show(what) != expected; i++) { runner.Execute("wait 0.1"); Thread.Sleep(50); }
+		for (int i = 0; i < 200; i++)
+		{
+			try { if (Show(what) == expected) break; }
+			catch (ArgumentException) { }
+			runner.Execute("wait 0.1");
+			Thread.Sleep(50);
+		}
 		return Show(what);
 	}
 
