@@ -234,4 +234,15 @@ public class GameJobs8to13Tests
 		Assert.False(GoldBuddyManager.instance.buddy1Btn.enabled);
 		Assert.Equal(Color.gray, GoldBuddyManager.instance.buddy1Btn.defaultColor);
 	}
+
+	// A skin of 11-20 is two pieces, as its two boxes in the collection book: the second piece drawn makes it owned.
+	[Fact]
+	public void SecondPieceOfASkinOf11To20MakesItOwned()
+	{
+		var pieces = new int[101]; pieces[12] = 1;
+		var r = Boot("\"arCharacterSkinPiece\":" + System.Text.Json.JsonSerializer.Serialize(pieces));
+		r.Execute("call SkinPieceRewardPage.OnClickSkinReward 12");
+		Assert.Equal("2 / 2", SkinPieceRewardPage.instance.PieceLabel.text);
+		Assert.True(DataManager.Instance.arSkin[12]);
+	}
 }
