@@ -128,19 +128,28 @@ public class Runner
 	{
 		return Types().FirstOrDefault(t => t.Name == name || t.FullName == name) ?? throw new ArgumentException("No type " + name);
 	}
-	/// <summary>The scene's object of that type, active or not.</summary>
-	static object Target(Type t) { return typeof(UnityEngine.Object).IsAssignableFrom(t) ? UnityEngine.Object.FindObjectOfType(t, true) : null; }
+	/// <summary>The scene's object of that type, active or not; Type@Name: the one on the object of that name.</summary>
+	static object Target(string name)
+	{
+		var w = name.Split('@');
+		var t = FindType(w[0]);
+		if (!typeof(UnityEngine.Object).IsAssignableFrom(t)) return null;
+		return w.Length == 1 ? UnityEngine.Object.FindObjectOfType(t, true) : EngineLoop.Objects.Where(g => g.name == w[1]).Select(g => g.GetComponent(t)).FirstOrDefault(c => c);
+	}
 
-	/// <summary>call Type.Method [args]: on the scene's object of that type (or static), arguments converted to the parameter types.</summary>
+	/// <summary>call Type[@Name][.member...].Method [args]: on the scene's object of that type (or static), or on the value of the
+	/// member path as show walks it, arguments converted to the parameter types.</summary>
 	void Call(string text)
 	{
 		var parts = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		int dot = parts[0].LastIndexOf('.');
-		var type = FindType(parts[0].Substring(0, dot));
+		var path = parts[0].Substring(0, dot);
+		object target = path.Contains('.') ? Show(path) ?? throw new ArgumentException(path + " is null") : null;
+		var type = target?.GetType() ?? FindType(path.Split('@')[0]);
 		var args = parts.Skip(1).ToArray();
 		var mi = type.GetMethods(Any).FirstOrDefault(x => x.Name == parts[0].Substring(dot + 1) && x.GetParameters().Length == args.Length)
 			?? throw new ArgumentException("No method " + parts[0] + " with " + args.Length + " arguments");
-		object target = mi.IsStatic ? null : Target(type) ?? throw new ArgumentException("No " + type.Name + " in the scene");
+		if (!mi.IsStatic) target ??= Target(path) ?? throw new ArgumentException("No " + path + " in the scene");
 		var ps = mi.GetParameters();
 		try { mi.Invoke(target, args.Select((a, i) => Convert(a, ps[i].ParameterType)).ToArray()); }
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
@@ -152,20 +161,20 @@ public class Runner
 		return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>show Type.member[.member...]: a static member or one on the scene's object of that type.</summary>
+	/// <summary>show Type[@Name].member[.member...]: a static member or one on the scene's object of that type (and name).</summary>
 	static object Show(string path)
 	{
 		var names = path.Split('.');
-		var type = FindType(names[0]);
+		var type = FindType(names[0].Split('@')[0]);
 		object v = null;
 		for (int i = 1; i < names.Length; i++)
 		{
 			if (i == 1 && Member(type, names[1], null, out v)) continue;
-			if (i == 1) v = Target(type) ?? throw new ArgumentException("No " + type.Name + " in the scene");
+			if (i == 1) v = Target(names[0]) ?? throw new ArgumentException("No " + names[0] + " in the scene");
 			if (v == null || v is UnityEngine.Object o && !o) throw new ArgumentException(path + ": null before " + names[i]);
 			if (!Member(v.GetType(), names[i], v, out v)) throw new ArgumentException(path + ": no member " + names[i]);
 		}
-		return names.Length == 1 ? Target(type) : v;
+		return names.Length == 1 ? Target(names[0]) : v;
 	}
 	static bool Member(Type t, string n, object target, out object value)
 	{

@@ -155,4 +155,14 @@ public class GameJobsTests
 			+ "call Shop.OnClickAutoTouchBtn\nwait 1\nshow GPGSManager.ResultBox\nshow GPGSManager.TitleLabel\ncall GPGSManager.OnClickCloseResultBox\n"
 			+ "call Shop.OnClickJewelBuyBtn1\nwait 1\nshow GPGSManager.ResultBox\nshow DataManager.nJewel", null, d => { Played(d); d.lGold = 10; }));
 	}
+
+	// Job 17, 6: the exit popup, opened as a button wired to its object's SetActive does, shows its three texts and
+	// Cancel closes it; the auto-potion toggle (not the first toggle) is pressed by its object's name.
+	[Fact]
+	public void ExitPopupOpensWithItsTextsAndTheAutoPotionToggleIsPressedByName()
+	{
+		Assert.Equal(new[] { "ko:Quit the game?", "ko:Quit", "ko:Cancel", "inactive", "True" }, Play("wait 3\ncall ExitPopup.gameObject.SetActive True\n"
+			+ "show ExitPopup.ContentLabel\nshow ExitPopup.YesLabel\nshow ExitPopup.NoLabel\ncall ExitPopup.OnClickCancle\nshow ExitPopup.gameObject\n"
+			+ "call UIToggle@AutoPotionToggle.OnClick\nshow AutoPotionToggle.bActive", null, Played));
+	}
 }

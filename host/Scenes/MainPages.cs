@@ -100,7 +100,8 @@ partial class MainScene
 			b.Add<UILabel>(b.Add("Slider", row, typeof(UISlider)), "Label");
 		}
 
-		// Collection book: punch cells (texture, name, button) and ten skin grids of ten cells (texture first).
+		// Collection book: punch cells (texture, name, button) and ten skin grids of ten cells (texture first); the buttons
+		// are named with the punch or skin they open (IllustratedBook.Init numbers the skin grids from firstSkin).
 		IllustratedBook book = b.Add<IllustratedBook>(ui, "IllustratedBook");
 		book.IllustratedBookPage = Off(b.Add("IllustratedBookPage", book.gameObject));
 		book.PunchParent = b.Add("PunchGrid", book.gameObject);
@@ -108,17 +109,19 @@ partial class MainScene
 			GameObject cell = b.Add("Punch" + (i + 1), book.PunchParent);
 			b.Add("Texture", cell, typeof(UITexture));
 			b.Add("Name", cell, typeof(UILabel));
-			b.Add("Btn", cell, typeof(UIButton), typeof(PunchSkinBtn));
+			b.Add("PunchBtn" + (i + 1), cell, typeof(UIButton), typeof(PunchSkinBtn));
 		}
-		foreach (string name in new string[] { "SkinNoviceParent", "SkinUsableParent", "SkinRareParent", "SkinUniqueParent", "SkinLegendParent",
-				"SkinAddParent1", "SkinAddParent2", "SkinAddParent3", "SkinAddParent4", "SkinAddParent5" }) {
-			GameObject grid = b.Add(name, book.gameObject);
+		string[] grids = { "SkinNoviceParent", "SkinUsableParent", "SkinRareParent", "SkinUniqueParent", "SkinLegendParent",
+				"SkinAddParent1", "SkinAddParent2", "SkinAddParent3", "SkinAddParent4", "SkinAddParent5" };
+		int[] firstSkin = { 1, 11, 21, 31, 41, 71, 51, 61, 81, 91 };
+		for (int g = 0; g < grids.Length; g++) {
+			GameObject grid = b.Add(grids[g], book.gameObject);
 			for (int i = 0; i < 10; i++) {
 				GameObject cell = b.Add("Skin" + i, grid);
 				b.Add("Texture", cell, typeof(UITexture));
-				b.Add("Btn", cell, typeof(UIButton), typeof(CharacterSkinBtn));
+				b.Add("SkinBtn" + (firstSkin[g] + i), cell, typeof(UIButton), typeof(CharacterSkinBtn));
 			}
-			typeof(IllustratedBook).GetField(name).SetValue(book, grid);
+			typeof(IllustratedBook).GetField(grids[g]).SetValue(book, grid);
 		}
 		book.SkinPieceBox = new GameObject[5];
 		for (int i = 0; i < 5; i++) book.SkinPieceBox[i] = b.Add("PieceBox" + i, book.gameObject, typeof(UISprite));
