@@ -321,4 +321,13 @@ public class GameJobsPlatformTests : IDisposable
 		Until(() => Show("GPGSManager.TitleLabel") == Lang(512));
 		Assert.Equal(Lang(513), Show("GPGSManager.stateText"));
 	}
+
+	// Job 16: before its time the fairy waits off screen with its collider off, so no tap reaches it.
+	[Fact]
+	public void FairyCannotBeTappedBeforeItsTime()
+	{
+		Server();
+		Boot();
+		Assert.Equal("(0.0, 1000.0, 0.0)\nFalse", Show("Fairy.transform.localPosition", "BoxCollider@Fairy.enabled"));
+	}
 }

@@ -160,8 +160,11 @@ partial class MainScene
 			b.Add("Icon", row, typeof(UITexture));
 		}
 
-		// Fairy: a tappable texture that moves between the positions of its Parents' children.
+		// Fairy: a tappable texture that moves between the positions of its Parents' children; until its first flight it
+		// waits where it waits between flights (off screen, its collider off, as ClickFairy leaves it).
 		Fairy fairy = b.Add("Fairy", ui, typeof(UITexture), typeof(BoxCollider), typeof(Fairy)).GetComponent<Fairy>();
+		fairy.transform.localPosition = new Vector3(0, 1000, 0);
+		fairy.GetComponent<BoxCollider>().enabled = false;
 		fairy.Parents = b.Add("FairyPositions", ui).transform;
 		for (int i = 0; i < 4; i++) b.Add("Pos" + i, fairy.Parents.gameObject).transform.localPosition = new Vector3(-300 + 200 * i, 200, 0);
 	}
