@@ -135,4 +135,12 @@ public class SamplesTests : IDisposable
 		Do("wait 0.5\ncall MapManager.SetMap 3\nwait 0.1");
 		Assert.Equal("inactive\nBG3\n (MadSocial.Editor.FbSetting)", Show("HitFXTest.gameObject", "UITexture.mainTexture.name", "FbSetting.instance"));
 	}
+
+	// Job 33: the Effects scene loads with no exception: the pools' Player copy finds the game's managers.
+	[Fact]
+	public void EffectsSceneLoadsWithNoException()
+	{
+		Start("Effects", "wait 0.1");
+		Assert.DoesNotContain("Exception", logged.ToString());
+	}
 }

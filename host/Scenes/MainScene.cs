@@ -16,7 +16,7 @@ using UnityEngine;
 partial class MainScene
 {
 	[Scene("Main")]
-	static void Build(SceneBuilder b)
+	internal static void Build(SceneBuilder b)
 	{
 		var cam = b.Add("Main Camera", typeof(Camera));
 		cam.tag = "MainCamera";

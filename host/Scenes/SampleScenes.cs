@@ -33,15 +33,14 @@ static class SampleScenes
 		b.Add("DsCrossPromoSample", typeof(DsCrossPromoSample));
 	}
 
-	// HitFX as the pools hand it out (ObjectPoolManager.Get HitFX), HitFXTest on an object of the HitFX pool's name (Free
-	// returns an object to the pool of its name), MapManager on the map's texture (SetMap), FbSetting.instance from a call.
+	// The game (scene Main), whose managers the pools' Player copy needs, with: HitFX as the pools hand it out
+	// (ObjectPoolManager.Get HitFX), HitFXTest on an object of the HitFX pool's name (Free returns an object to the pool of
+	// its name), MapManager on the map's texture (SetMap; the scene's first UITexture), FbSetting.instance from a call.
 	[Scene("Effects")]
 	static void Effects(SceneBuilder b)
 	{
-		b.Add<DataManager>();
-		b.Add<ObjectPoolManager>();
-		b.Add<UITextureSpriteManager>();
-		b.Add("HitFX", typeof(SpriteRenderer), typeof(HitFXTest));
 		b.Add("Map", typeof(UITexture), typeof(MapManager));
+		MainScene.Build(b);
+		b.Add("HitFX", typeof(SpriteRenderer), typeof(HitFXTest));
 	}
 }
