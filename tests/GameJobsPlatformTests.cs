@@ -280,20 +280,20 @@ public class GameJobsPlatformTests : IDisposable
 	{
 		Server();
 		Boot();
-		string pending = Path.Combine(save, "store_pending.txt");
+		Func<bool> pending = () => Store.Pending.Exists(l => l[0] == save && l[1] == "jewel1");
 		Do("call DataManager.SetPunchLevelServer 6\ncall Shop.OnClickJewelBuyBtn1\nwait 0.5");
-		Assert.False(File.Exists(pending) && File.ReadAllText(pending).Trim() != "");
+		Assert.False(pending());
 		UnityPurchasing.PaidForTests = true;
 		Do("call Shop.OnClickJewelBuyBtn1");
-		for (int i = 0; i < 200 && !(File.Exists(pending) && File.ReadAllText(pending).Contains("jewel1")); i++) { runner.Execute("wait 0.03"); Thread.Sleep(20); }
+		for (int i = 0; i < 200 && !pending(); i++) { runner.Execute("wait 0.03"); Thread.Sleep(20); }
 		UnityPurchasing.PaidForTests = false;
 		runner.End();
-		Assert.Contains("jewel1", File.ReadAllText(pending));
+		Assert.True(pending());
 		// A new process: MadIAP is a plain static singleton that would otherwise remember the transaction.
 		typeof(MadIAP).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		Boot();
-		Until(() => File.ReadAllText(pending).Trim() == "" && IAPMgr.instance._notYetConsumeIdList.Count == 0);
-		Assert.Equal("", File.ReadAllText(pending).Trim());
+		Until(() => !pending() && IAPMgr.instance._notYetConsumeIdList.Count == 0);
+		Assert.False(pending());
 		Assert.Empty(IAPMgr.instance._notYetConsumeIdList);
 	}
 

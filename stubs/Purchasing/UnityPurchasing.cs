@@ -1,13 +1,15 @@
 // Stands in for Unity IAP (UnityEngine.Purchasing): a local store. Products initialise with
 // metadata as the editor's fake store gives it; every purchase answers unpaid (failed). Only test
 // code may set PaidForTests: a paid purchase then gets a Google Play style receipt and stays pending
-// (kept in PUNCH_DATA/store_pending.txt, handed back at the next initialisation) until confirmed.
+// (held by this process for its save folder, handed back at the next initialisation) until confirmed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
 
 namespace UnityEngine.Purchasing {
 	public enum ProductType { Consumable, NonConsumable, Subscription }
@@ -98,7 +100,7 @@ namespace UnityEngine.Purchasing {
 
 	public static class UnityPurchasing {
 		// Set by tests alone: purchases then go through as paid.
-		public static bool PaidForTests;
+		internal static bool PaidForTests;
 
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) {
 			Store store = new Store { listener = listener };
@@ -107,15 +109,17 @@ namespace UnityEngine.Purchasing {
 			}
 			MainThread.Post(() => {
 				listener.OnInitialized(store, store);
-				foreach (string[] line in Store.ReadPending()) {
-					Product product = store.products.WithID(line[0]);
-					if (product != null) store.Deliver(product, line[1], line[2]);
+				foreach (string[] line in Store.Pending.Where(l => l[0] == Store.Save()).ToList()) {
+					Product product = store.products.WithID(line[1]);
+					if (product != null) store.Deliver(product, line[2], line[3]);
 				}
 			});
 		}
 	}
 
 	class Store : IStoreController, IExtensionProvider, IAppleExtensions {
+		// Pending purchases of this process: save folder, product id, transaction id, payload.
+		internal static readonly List<string[]> Pending = new List<string[]>();
 		public IStoreListener listener;
 		public ProductCollection products { get; } = new ProductCollection();
 
@@ -126,7 +130,7 @@ namespace UnityEngine.Purchasing {
 					return;
 				}
 				string transactionId = "GPA." + Guid.NewGuid().ToString("N");
-				WritePending(ReadPending().Append(new[] { product.definition.id, transactionId, payload ?? "" }));
+				Pending.Add(new[] { Save(), product.definition.id, transactionId, payload ?? "" });
 				Deliver(product, transactionId, payload ?? "");
 			});
 		}
@@ -145,7 +149,7 @@ namespace UnityEngine.Purchasing {
 		}
 
 		public void ConfirmPendingPurchase(Product product) {
-			WritePending(ReadPending().Where(l => l[1] != product.transactionID));
+			Pending.RemoveAll(l => l[2] == product.transactionID);
 		}
 
 		public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
@@ -154,19 +158,8 @@ namespace UnityEngine.Purchasing {
 			MainThread.Post(() => callback(true));
 		}
 
-		static string PendingFile() {
-			return Path.Combine(Environment.GetEnvironmentVariable("PUNCH_DATA") ?? "save", "store_pending.txt");
-		}
-
-		public static List<string[]> ReadPending() {
-			string file = PendingFile();
-			return File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('\t')).ToList() : new List<string[]>();
-		}
-
-		static void WritePending(IEnumerable<string[]> lines) {
-			string file = PendingFile();
-			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
-			File.WriteAllLines(file, lines.Select(l => string.Join("\t", l)).ToList());
+		public static string Save() {
+			return Path.GetFullPath(Environment.GetEnvironmentVariable("PUNCH_DATA") ?? "save");
 		}
 	}
 }
