@@ -140,6 +140,9 @@ public class Runner
 		var args = parts.Skip(1).ToArray();
 		var mi = type.GetMethods(Any).FirstOrDefault(x => x.Name == parts[0].Substring(dot + 1) && x.GetParameters().Length == args.Length)
 			?? throw new ArgumentException("No method " + parts[0] + " with " + args.Length + " arguments");
+		// The methods of Shop and IAPMgr that take one bool are the purchase results they hand to the store: only the store answers them.
+		if ((mi.DeclaringType == typeof(Shop) || mi.DeclaringType == typeof(IAPMgr)) && mi.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(bool) }))
+			throw new ArgumentException(parts[0] + " is a purchase's result: only the store answers a purchase");
 		object target = mi.IsStatic ? null : Target(type) ?? throw new ArgumentException("No " + type.Name + " in the scene");
 		var ps = mi.GetParameters();
 		try { mi.Invoke(target, args.Select((a, i) => Convert(a, ps[i].ParameterType)).ToArray()); }
