@@ -22,12 +22,11 @@ public class InvGameItem
 {
 	public enum Quality { Broken, Poor, Worn, Common, Sturdy, Fine, Improved, Superior, Rare, Enchanted, Epic, Legendary }
 
-	public int id;
 	public Quality quality = Quality.Common;
 	public int itemLevel = 1;
 	InvBaseItem mBaseItem;
 
-	public InvGameItem (int id, InvBaseItem baseItem) { this.id = id; mBaseItem = baseItem; }
+	public InvGameItem (int id, InvBaseItem baseItem) { mBaseItem = baseItem; }
 
 	public InvBaseItem baseItem { get { return mBaseItem; } }
 	public string name { get { return quality + " " + mBaseItem.name + " (level " + itemLevel + ")"; } }

@@ -57,11 +57,9 @@ namespace UnityEngine.Purchasing {
 	}
 
 	public class ProductMetadata {
-		public string localizedPriceString, localizedTitle, localizedDescription, isoCurrencyCode;
-		public decimal localizedPrice;
+		public string localizedPriceString, localizedTitle, localizedDescription;
 		public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice) {
 			localizedPriceString = priceString; localizedTitle = title; localizedDescription = description;
-			isoCurrencyCode = currencyCode; this.localizedPrice = localizedPrice;
 		}
 	}
 

@@ -262,13 +262,10 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
 		public void StopCoroutine(IEnumerator routine) { foreach (var c in Coroutine.all.Where(c => c.owner == this && c.root == routine).ToList()) c.Stop(); }
 		public void StopCoroutine(string methodName) { foreach (var c in Coroutine.all.Where(c => c.owner == this && c.method == methodName).ToList()) c.Stop(); }
-		public void StopAllCoroutines() { Coroutine.StopAll(this); }
 
 		public void Invoke(string methodName, float time) { EngineLoop.invokes.Add(new EngineLoop.Invocation { owner = this, method = methodName, due = Time.time + time, rate = -1 }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.invokes.Add(new EngineLoop.Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate }); }
 		public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking() { return EngineLoop.invokes.Any(i => i.owner == this); }
-		public bool IsInvoking(string methodName) { return EngineLoop.invokes.Any(i => i.owner == this && i.method == methodName); }
 	}
 }

@@ -14,18 +14,17 @@ namespace UnityEngine
 	public static partial class Time
 	{
 		public static float deltaTime { get; private set; }
-		static double t, ut;
+		static double t;
 		public static float time { get { return (float)t; } }
-		public static float realtimeSinceStartup { get { return (float)ut; } }
 		public static int frameCount { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		internal static void Reset() { deltaTime = 0; t = ut = 0; frameCount = 0; fixedDeltaTime = 0.02f; timeScale = 1f; }
+		internal static void Reset() { deltaTime = 0; t = 0; frameCount = 0; fixedDeltaTime = 0.02f; timeScale = 1f; }
 		internal static void Advance(float dt)
 		{
 			frameCount++;
 			deltaTime = dt * timeScale;
-			t += (double)dt * timeScale; ut += dt;
+			t += (double)dt * timeScale;
 		}
 	}
 
@@ -48,8 +47,6 @@ namespace UnityEngine
 		}
 		public static Vector3 mousePosition { get { return EngineLoop.PointerPosition; } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && held && !prevHeld; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && !held && prevHeld; }
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static int touchCount { get { return held || prevHeld ? 1 : 0; } }
 		public static Touch GetTouch(int index)
 		{

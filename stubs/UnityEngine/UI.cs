@@ -43,14 +43,11 @@ namespace UnityEngine.UI
 			public OptionData(string text) { this.text = text; }
 		}
 		public List<OptionData> options = new List<OptionData>();
-		/// <summary>Shows the chosen option's text (RefreshShownValue).</summary>
-		public Text captionText;
 		public int value;
 		public void AddOptions(List<OptionData> list) { options.AddRange(list); }
 		public void RefreshShownValue()
 		{
 			value = Math.Max(0, Math.Min(value, options.Count - 1));
-			if (captionText != null) captionText.text = options.Count > 0 ? options[value].text : "";
 		}
 	}
 }
