@@ -1,6 +1,6 @@
-// Stands in for the IGAWorks SDK behind the game's DsIgaworks wrapper: the app starts a session for
-// a user, and a notice pop-up asked for by its space key loads, shows and is closed on the next
-// frame (true; false when the session was not started).
+// Stands in for the IGAWorks SDK calls that src/DsIgaworks.cs makes, and nothing more: the session
+// start for a user, and the notice pop-up asked for by its space key, which shows and is closed on the
+// next frame (true; false when the session was not started).
 using System;
 using UnityEngine;
 

@@ -1,6 +1,7 @@
-// Shared by the stand-ins of the outside services (store, sign-in, ads, web view): an answer that a
-// service gives later is posted here from any thread and delivered on the main thread at the end of
-// the next frame, as Unity plug-ins answer; answers still waiting when the scene ends are dropped.
+// The engine stand-in's main-thread delivery, shared by the stand-ins of the outside services (store,
+// sign-in, ads, web view, IGAWorks): an answer that a service gives later is posted here from any thread
+// and delivered on the main thread at the end of the next frame, as Unity plug-ins answer; answers still
+// waiting when the scene ends are dropped.
 using System;
 using System.Collections.Generic;
 
