@@ -131,7 +131,8 @@ public class FreeReward : MonoBehaviour
         else
             nCurrentRewardIndex++;
 
-        DataManager.Instance.SaveData(DataManager.Instance.nRewardIndex = nCurrentRewardIndex, "nRewardIndex");
+        DataManager.Instance.nRewardIndex = nCurrentRewardIndex;
+        DataManager.Instance.SaveData(nCurrentRewardIndex, "nRewardIndex");
 
         // 받기 버튼 가리기
         RewardBtn.enabled = false;
