@@ -241,6 +241,7 @@ public partial class DataManager : MonoBehaviour
 
 	// What the other managers show of a level-up (DataManagerViews.cs).
 	partial void GoldPaid(long lCost);
+	partial void MaxPunchLevelRaised();
 	partial void PunchOpened(int nPunchIndex);
 	partial void AttackSpeedChanged();
 	partial void BunnoTouchChanged();
@@ -283,6 +284,7 @@ public partial class DataManager : MonoBehaviour
 		{
 			nMaxPunchLevel = nPunchLevel;
 			SaveData(nMaxPunchLevel, "nMaxPunchLevel");
+			MaxPunchLevelRaised();
 		}
 		// A new punch opens at the level its row names.
 		if (nMaxPunchIndex + 1 < arPunchIndex.Length && nMaxPunchLevel >= arPunchIndex[nMaxPunchIndex + 1])

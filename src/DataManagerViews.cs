@@ -1,6 +1,6 @@
 /*
- * DataManager's calls into the managers that show a level-up: the gold label, the player's
- * attack speed and rage gauge, the collection book's punches.
+ * DataManager's calls into the managers that show a level-up: the gold label, the gold buddies'
+ * locks, the player's attack speed and rage gauge, the collection book's punches.
  */
 public partial class DataManager
 {
@@ -8,6 +8,12 @@ public partial class DataManager
 	{
 		if (StageManager.Instance)
 			StageManager.Instance.GoldChange(-lCost);
+	}
+
+	partial void MaxPunchLevelRaised()
+	{
+		if (GoldBuddyManager.instance)
+			GoldBuddyManager.instance.GoldBuddyUpdate();
 	}
 
 	partial void PunchOpened(int nPunchIndex)

@@ -234,4 +234,15 @@ public class GameJobs8to13Tests
 		Assert.False(GoldBuddyManager.instance.buddy1Btn.enabled);
 		Assert.Equal(Color.gray, GoldBuddyManager.instance.buddy1Btn.defaultColor);
 	}
+
+	// Job 8: the punch level-up that reaches buddy 1's level unlocks it at once, not at the next start.
+	[Fact]
+	public void PunchLevelUpUnlocksTheGoldBuddyOfThatLevel()
+	{
+		var r = Boot("\"nPunchLevel\":99,\"nMaxPunchLevel\":99,\"lGold\":99999999");
+		Assert.False(GoldBuddyManager.instance.buddy1Btn.enabled);
+		r.Execute("call PunchLevelUpBtn.OnClickPunchLevelUpBtn");
+		Assert.True(GoldBuddyManager.instance.buddy1Btn.enabled);
+		Assert.Equal(DataManager.Instance.GetLanguage(241), GoldBuddyManager.instance.buddy1BtnLabel.text);
+	}
 }
