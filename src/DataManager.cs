@@ -245,6 +245,7 @@ public partial class DataManager : MonoBehaviour
 	partial void PunchOpened(int nPunchIndex);
 	partial void AttackSpeedChanged();
 	partial void BunnoTouchChanged();
+	partial void SkinGained();
 
 	// Pays the cost when the gold covers it and the level is under its cap; tells whether it did.
 	bool PayLevelUp(int nLevel, int nMax, long lCost)
@@ -402,6 +403,7 @@ public partial class DataManager : MonoBehaviour
 			nSkinCollectCount++;
 			SaveData(arSkin, "arSkin");
 			SaveData(nSkinCollectCount, "nSkinCollectCount");
+			SkinGained();
 		}
 		SaveData(ConvertDictionryToArray(dicCharacterSkinPiece, characterSkinSheet.dataArray.Length), "arCharacterSkinPiece");
 		if (bEquip)

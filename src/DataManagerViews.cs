@@ -1,6 +1,7 @@
 /*
- * DataManager's calls into the managers that show a level-up: the gold label, the gold buddies'
- * locks, the player's attack speed and rage gauge, the collection book's punches.
+ * DataManager's calls into the managers that show a level-up or a skin gained: the gold label,
+ * the gold buddies' locks, the player's attack speed and rage gauge, the collection book's
+ * punches, the achievement rows of the punch level and of the punches and skins collected.
  */
 public partial class DataManager
 {
@@ -14,6 +15,8 @@ public partial class DataManager
 	{
 		if (GoldBuddyManager.instance)
 			GoldBuddyManager.instance.GoldBuddyUpdate();
+		if (AchievementsPage.instance)
+			AchievementsPage.instance.UpdatePunchLevelCount();
 	}
 
 	partial void PunchOpened(int nPunchIndex)
@@ -23,6 +26,8 @@ public partial class DataManager
 			IllustratedBook.instance.EnablePunchSkin(nPunchIndex);
 			IllustratedBook.instance.SetExclamationMarkState(true);
 		}
+		if (AchievementsPage.instance)
+			AchievementsPage.instance.UpdatePunchIllustratedBookCount();
 	}
 
 	partial void AttackSpeedChanged()
@@ -35,5 +40,11 @@ public partial class DataManager
 	{
 		if (PlayerManager.Instance)
 			PlayerManager.Instance.UpdateMaxBunnoCount();
+	}
+
+	partial void SkinGained()
+	{
+		if (AchievementsPage.instance)
+			AchievementsPage.instance.UpdateSkinIllustratedBookCount();
 	}
 }

@@ -245,4 +245,24 @@ public class GameJobs8to13Tests
 		Assert.True(GoldBuddyManager.instance.buddy1Btn.enabled);
 		Assert.Equal(DataManager.Instance.GetLanguage(241), GoldBuddyManager.instance.buddy1BtnLabel.text);
 	}
+
+	// Job 12: the punch level, the punches opened and the skins owned that reach their rows' tiers make the rows
+	// claimable at once: punch level 100 opens punch 2 (the 10th collected), then skin 12's last piece is the 5th skin.
+	[Fact]
+	public void ReachedPunchAndCollectionRowsTurnClaimableAtOnce()
+	{
+		var r = Boot("\"nPunchLevel\":99,\"nMaxPunchLevel\":99,\"nPunchLevelCountIndex\":5,\"nPunchCollectCount\":9,"
+			+ "\"nSkinCollectCount\":4,\"lGold\":99999999");
+		var d = DataManager.Instance;
+		Func<int, UIButton> claim = i => AchievementsPage.instance.ParentGrid.transform.GetChild(i).GetComponentInChildren<UIButton>();
+		r.Execute("call AchievementsPage.OnClickAchievementsPageBtn");
+		Assert.False(claim(4).enabled || claim(9).enabled || claim(10).enabled);
+		r.Execute("call PunchLevelUpBtn.OnClickPunchLevelUpBtn");
+		Assert.True(claim(4).enabled);
+		Assert.True(claim(9).enabled);
+		for (int i = 0; i < d.characterSkinSheet.dataArray[12].Piece; i++)
+			r.Execute("call SkinPieceRewardPage.OnClickSkinReward 12");
+		Assert.Equal(5, d.nSkinCollectCount);
+		Assert.True(claim(10).enabled);
+	}
 }
