@@ -252,9 +252,9 @@ public partial class DataManager : MonoBehaviour
 	{
 		if (nLevel >= nMax || lGold < lCost)
 			return false;
-		GoldPaid(lCost);
 		lGold -= lCost;
 		SaveData(lGold, "lGold");
+		GoldPaid(lCost);
 		return true;
 	}
 

@@ -1,5 +1,5 @@
 /*
- * DataManager's calls into the managers that show a level-up or a skin gained: the gold label,
+ * DataManager's calls into the managers that show a level-up or a skin gained: the gold labels,
  * the gold buddies' locks, the player's attack speed and rage gauge, the collection book's
  * punches, the achievement rows of the punch level and of the punches and skins collected.
  */
@@ -9,6 +9,8 @@ public partial class DataManager
 	{
 		if (StageManager.Instance)
 			StageManager.Instance.GoldChange(-lCost);
+		if (ReinforcePage.instance)
+			ReinforcePage.instance.UpdateGold();
 	}
 
 	partial void MaxPunchLevelRaised()

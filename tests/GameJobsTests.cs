@@ -155,4 +155,15 @@ public class GameJobsTests
 			+ "call Shop.OnClickAutoTouchBtn\nwait 1\nshow GPGSManager.ResultBox\nshow GPGSManager.TitleLabel\ncall GPGSManager.OnClickCloseResultBox\n"
 			+ "call Shop.OnClickJewelBuyBtn1\nwait 1\nshow GPGSManager.ResultBox\nshow DataManager.nJewel", null, d => { Played(d); d.lGold = 10; }));
 	}
+
+	// Job 5: the upgrade page's gold label shows the gold left as soon as an upgrade is paid.
+	[Fact]
+	public void PaidUpgradeShowsTheGoldLeftOnTheUpgradePage()
+	{
+		string[] shown = Play("wait 3\ncall ReinforcePage.Active\nshow ReinforcePage.GoldLabel\ncall PunchLevelUpBtn.OnClickPunchLevelUpBtn\n"
+			+ "show DataManager.lGold\nshow ReinforcePage.GoldLabel", null, d => { Played(d); d.lGold = 4000; });
+		Assert.Equal("4,000", shown[0]);
+		Assert.True(long.Parse(shown[1]) < 4000);
+		Assert.Equal(long.Parse(shown[1]).ToString("#,###"), shown[2]);
+	}
 }
