@@ -166,4 +166,12 @@ public class GameJobsTests
 		Assert.True(long.Parse(shown[1]) < 4000);
 		Assert.Equal(long.Parse(shown[1]).ToString("#,###"), shown[2]);
 	}
+
+	// Job 18 (popups): a tap on the play area closes the jewel popup over play; the retry popup waits for its button.
+	[Fact]
+	public void PlayAreaTapClosesTheJewelPopupButNotTheRetryPopup()
+	{
+		Assert.Equal(new[] { "active", "inactive", "active" }, Play("wait 3\ncall hotTimePopup.hotTimeJewelCount 100\ncall RetryPop.ReteryPopUp\n"
+			+ "show hotTimePopup.gameObject\ncall PlayerManager.Onclick\nshow hotTimePopup.gameObject\nshow RetryPop.gameObject", null, Played));
+	}
 }
