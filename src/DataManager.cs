@@ -241,18 +241,20 @@ public partial class DataManager : MonoBehaviour
 
 	// What the other managers show of a level-up (DataManagerViews.cs).
 	partial void GoldPaid(long lCost);
+	partial void MaxPunchLevelRaised();
 	partial void PunchOpened(int nPunchIndex);
 	partial void AttackSpeedChanged();
 	partial void BunnoTouchChanged();
+	partial void SkinGained();
 
 	// Pays the cost when the gold covers it and the level is under its cap; tells whether it did.
 	bool PayLevelUp(int nLevel, int nMax, long lCost)
 	{
 		if (nLevel >= nMax || lGold < lCost)
 			return false;
-		GoldPaid(lCost);
 		lGold -= lCost;
 		SaveData(lGold, "lGold");
+		GoldPaid(lCost);
 		return true;
 	}
 
@@ -283,6 +285,7 @@ public partial class DataManager : MonoBehaviour
 		{
 			nMaxPunchLevel = nPunchLevel;
 			SaveData(nMaxPunchLevel, "nMaxPunchLevel");
+			MaxPunchLevelRaised();
 		}
 		// A new punch opens at the level its row names.
 		if (nMaxPunchIndex + 1 < arPunchIndex.Length && nMaxPunchLevel >= arPunchIndex[nMaxPunchIndex + 1])
@@ -400,6 +403,7 @@ public partial class DataManager : MonoBehaviour
 			nSkinCollectCount++;
 			SaveData(arSkin, "arSkin");
 			SaveData(nSkinCollectCount, "nSkinCollectCount");
+			SkinGained();
 		}
 		SaveData(ConvertDictionryToArray(dicCharacterSkinPiece, characterSkinSheet.dataArray.Length), "arCharacterSkinPiece");
 		if (bEquip)

@@ -144,4 +144,23 @@ public class GameJobsTests
 			+ "show ExitPopup.ContentLabel\nshow ExitPopup.YesLabel\nshow ExitPopup.NoLabel\ncall ExitPopup.OnClickCancle\nshow ExitPopup.gameObject\n"
 			+ "call UIToggle@AutoPotionToggle.OnClick\nshow AutoPotionToggle.bActive", null, Played));
 	}
+
+	// Job 5: the upgrade page's gold label shows the gold left as soon as an upgrade is paid.
+	[Fact]
+	public void PaidUpgradeShowsTheGoldLeftOnTheUpgradePage()
+	{
+		string[] shown = Play("wait 3\ncall ReinforcePage.Active\nshow ReinforcePage.GoldLabel\ncall PunchLevelUpBtn.OnClickPunchLevelUpBtn\n"
+			+ "show DataManager.lGold\nshow ReinforcePage.GoldLabel", null, d => { Played(d); d.lGold = 4000; });
+		Assert.Equal("4,000", shown[0]);
+		Assert.True(long.Parse(shown[1]) < 4000);
+		Assert.Equal(long.Parse(shown[1]).ToString("#,###"), shown[2]);
+	}
+
+	// Job 18 (popups): a tap on the play area closes the jewel popup over play; the retry popup waits for its button.
+	[Fact]
+	public void PlayAreaTapClosesTheJewelPopupButNotTheRetryPopup()
+	{
+		Assert.Equal(new[] { "active", "inactive", "active" }, Play("wait 3\ncall hotTimePopup.hotTimeJewelCount 100\ncall RetryPop.ReteryPopUp\n"
+			+ "show hotTimePopup.gameObject\ncall PlayerManager.Onclick\nshow hotTimePopup.gameObject\nshow RetryPop.gameObject", null, Played));
+	}
 }
