@@ -2,6 +2,7 @@
 // (wait, tap, key, call, show, pause, resume, quit). Tests use the same Runner.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -75,6 +76,8 @@ public class Runner
 				{
 					EngineLoop.PointerHeld = true; Frame();
 					EngineLoop.PointerHeld = false; if (!ended) Frame();
+					// NGUI sends the click to what lies under the touch: the scene's play area, where it has one.
+					if (!ended && GameObject.Find("TouchArea") is GameObject area) { Broadcast(new[] { area }, "OnClick"); Check(); }
 				}
 				break;
 			case "key":
@@ -105,9 +108,10 @@ public class Runner
 	void Frame() { EngineLoop.Frame(); Check(); }
 	void Check() { if (EngineLoop.QuitRequested) End(); }
 
-	static void Broadcast(string message, params object[] args)
+	static void Broadcast(string message, params object[] args) { Broadcast(EngineLoop.Objects.ToArray().Where(g => g.activeInHierarchy), message, args); }
+	static void Broadcast(IEnumerable<GameObject> objects, string message, params object[] args)
 	{
-		foreach (var m in EngineLoop.Objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToArray())
+		foreach (var m in objects.SelectMany(g => g.GetComponents<MonoBehaviour>()).ToArray())
 			EngineLoop.Send(m, message, args);
 		EngineLoop.Flush();
 	}

@@ -42,7 +42,8 @@ public partial class DataManager : MonoBehaviour
 	[HideInInspector] public long lGold;
 	[HideInInspector] public int nJewel, nBunnoPotion, nSpeedPotion, nDropPotion, iapPrice, nRewardIndex, nInitDay;
 	int nPunchLevel = 1, nAttackSpeedLevel, nCriticalChanceLevel, nCriticalDamageRateLevel, nBunnoTouchLevel, nBunnoTimeSecondLevel;
-	int nStage = 1;
+	// A chapter starts at stage 0, as a new chapter does after its boss (Enemy.cs) or boss mode (GameManager.cs).
+	int nStage;
 	[HideInInspector] public int nChapter = 1, nMaxPunchLevel = 1, nMaxPunchIndex = 1, nCurrentPunchIndex = 1, nCurrentCharacterSkinIndex;
 	[HideInInspector] public int nBuddy1Number, nBuddy2Number;
 	[HideInInspector] public int nBunnoUseCount, nEnemyKillCount, nBossModKillCount, nBossModechallengeCount, nPunchCollectCount, nSkinCollectCount, nPotionUseCount;

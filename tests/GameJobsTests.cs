@@ -20,7 +20,7 @@ public class GameJobsTests
 		return output.ToString().TrimEnd('\n').Split('\n');
 	}
 
-	// A save past the prologue, at chapter 1 stage 1.
+	// A save past the prologue, at chapter 1 stage 0.
 	static void Played(DataManager d) { d.bPrologue = true; d.bBossHideCheck = true; }
 
 	// The prologue from the boot: six typed lines, a board, a line, two boards and an upgrade, three lines, the popup.
@@ -39,18 +39,19 @@ public class GameJobsTests
 		Play(Prologue + "call StageManager.ClosePrologueEndpopup\ntap 30\nwait 2", save);
 		string[] resumed = Play("wait 3\nshow DataManager.bPrologue\nshow StageManager.PrologueTextBox\nshow StageManager.ChapterLabel\nshow DataManager.lGold", save);
 		Assert.Equal(new[] { "True", "inactive" }, resumed[..2]);
-		Assert.Equal("ko:Stage 4 /10", resumed[2]);
+		Assert.Equal("ko:Stage 3 /10", resumed[2]);
 		Assert.True(long.Parse(resumed[3]) > 0);
 	}
 
-	// Job 2: typed lines advanced by taps, three boards punched down, an upgrade, the end popup; closing it saves the
-	// prologue as seen, gives 30 speed potions and starts chapter 1.
+	// Job 2: typed lines advanced by taps, three boards punched down, an upgrade, the end popup, the boss time bar
+	// still full; closing the popup saves the prologue as seen, gives 30 speed potions and starts chapter 1.
 	[Fact]
 	public void PrologueEndsWithItsPopupAndThirtySpeedPotions()
 	{
-		Assert.Equal(new[] { "active", "True", "30", "ko:Stage 1 /10" },
-			Play(Prologue + "show StageManager.PrologueEndPopup\ncall StageManager.ClosePrologueEndpopup\nshow DataManager.bPrologue\n"
-				+ "show DataManager.nSpeedPotion\nshow StageManager.ChapterLabel"));
+		string[] shown = Play(Prologue + "show EnemyManager.BossTimeSlider.value\nshow StageManager.PrologueEndPopup\ncall StageManager.ClosePrologueEndpopup\n"
+			+ "show DataManager.bPrologue\nshow DataManager.nSpeedPotion\nshow StageManager.ChapterLabel");
+		Assert.True(float.Parse(shown[0]) > 0.9f);
+		Assert.Equal(new[] { "active", "True", "30", "ko:Stage 0 /10" }, shown[1..]);
 	}
 
 	// Job 3: taps throw punches that kill enemies, which drop gold and advance the stage.
@@ -59,7 +60,7 @@ public class GameJobsTests
 	{
 		string[] shown = Play("wait 3\ntap 30\nwait 2\nshow DataManager.lGold\nshow StageManager.ChapterLabel", null, Played);
 		Assert.True(long.Parse(shown[0]) > 0);
-		Assert.Equal("ko:Stage 3 /10", shown[1]);
+		Assert.Equal("ko:Stage 2 /10", shown[1]);
 	}
 
 	// Job 4: hits fill the rage gauge; a full gauge starts rage mode for its time (5 s at level 0), then it empties.
@@ -156,11 +157,11 @@ public class GameJobsTests
 		Assert.Equal(long.Parse(shown[1]).ToString("#,###"), shown[2]);
 	}
 
-	// Job 18 (popups): a tap on the play area closes the jewel popup over play; the retry popup waits for its button.
+	// Job 3 (popups): a tap on the play area closes the jewel popup over play; the retry popup waits for its button.
 	[Fact]
 	public void PlayAreaTapClosesTheJewelPopupButNotTheRetryPopup()
 	{
 		Assert.Equal(new[] { "active", "inactive", "active" }, Play("wait 3\ncall hotTimePopup.hotTimeJewelCount 100\ncall RetryPop.ReteryPopUp\n"
-			+ "show hotTimePopup.gameObject\ncall PlayerManager.Onclick\nshow hotTimePopup.gameObject\nshow RetryPop.gameObject", null, Played));
+			+ "show hotTimePopup.gameObject\ntap\nshow hotTimePopup.gameObject\nshow RetryPop.gameObject", null, Played));
 	}
 }

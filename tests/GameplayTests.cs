@@ -13,7 +13,7 @@ public class GameplayTests
 	public void KillAtStageNineBringsTheBossWhoseKillOpensTheNextChapter()
 	{
 		Assert.Equal("10\nactive\n2\ninactive", Run("{\"bPrologue\":true,\"nStage\":9,\"nPunchLevel\":30}",
-			"wait 3\ncall StageManager.StartChapter False\nwait 1\ntap 2\nwait 1.5\nshow DataManager.nStage\nshow EnemyManager.BossTimeSlider.gameObject\n"
+			"wait 3\ncall StageManager.StartChapter False\nwait 1\ntap\nwait 1.5\nshow DataManager.nStage\nshow EnemyManager.BossTimeSlider.gameObject\n"
 			+ "wait 1\ntap 10\nwait 1\nshow DataManager.nChapter\nshow BossBtn.gameObject"));
 	}
 

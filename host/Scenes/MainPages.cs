@@ -47,9 +47,9 @@ partial class MainScene
 		stage.textureObjL = Off(b.Add("TextureL", ui, typeof(UITexture)));
 		stage.textureObjR = Off(b.Add("TextureR", ui, typeof(UITexture)));
 
-		// The stage boss: its timer bar, and the labels EnemyManager hides in boss mode.
+		// The stage boss: its timer bar (on the menu bar, which the prologue hides), and the labels EnemyManager hides in boss mode.
 		enemy.bossBtn = bossBtn;
-		enemy.BossTimeSlider = Off(b.Add("BossTimeBar", ui, typeof(UISlider), typeof(BossTimeBar))).GetComponent<UISlider>();
+		enemy.BossTimeSlider = Off(b.Add("BossTimeBar", menu, typeof(UISlider), typeof(BossTimeBar))).GetComponent<UISlider>();
 		enemy.WarningObject = ((ChapterWarning)UnityEngine.Object.FindObjectOfType(typeof(ChapterWarning), true)).gameObject;
 		enemy.ChapterLabel = stage.ChapterLabel.gameObject;
 		enemy.StageLabel = stage.StageLabel.gameObject;
@@ -59,7 +59,8 @@ partial class MainScene
 		stage.AutoBtnPos.GetComponent<UIToggle>().onChange.Add(new EventDelegate(stage.AutoBtnPos.GetComponent<AutoClickToggle>(), "OnChangeToggle"));
 		GameObject autoPotion = b.Add("AutoPotionToggle", ui, typeof(UIToggle), typeof(AutoPotionToggle));
 		autoPotion.GetComponent<UIToggle>().onChange.Add(new EventDelegate(autoPotion.GetComponent<AutoPotionToggle>(), "OnChangeToggle"));
-		b.Add("TouchArea", ui, typeof(ButtonClickScript));
+		// The play area: a button under the taps (the host's `tap` clicks it), wired to PlayerManager.Onclick.
+		b.Add("TouchArea", ui, typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(gmObj.GetComponentInChildren<PlayerManager>(), "Onclick"));
 
 		// Home page: the menu entries (11, each with a label), the sound and music toggles (child 1 a sprite).
 		HomePage home = b.Add<HomePage>(ui, "HomePage");

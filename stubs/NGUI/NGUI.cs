@@ -42,6 +42,10 @@ public class UIButton : MonoBehaviour
 
 	/// <summary>Whether the button takes clicks (NGUI switches its collider).</summary>
 	public bool isEnabled { get { return enabled && mIsEnabled; } set { mIsEnabled = value; } }
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	// A click on the button runs its handlers.
+	void OnClick () { if (isEnabled) EventDelegate.Execute(onClick); }
 }
 
 public class UISlider : MonoBehaviour
