@@ -1,9 +1,9 @@
 // The Main scene's objects for the buddies, the boss mode, the collection book, the achievements and the shop that the
 // pages area does not hold: the boss-mode time bar starts active, as its Awake registers the instance that boss mode
-// uses (the first enemy hides it; the prologue hides the menu bar that holds it); the collection book's equip label is the label of its equip button. DataManager's
-// popups, which a tap on the play area closes (PlayerManager.Onclick), are those over play whose own close only hides
-// them: the reward pages of the premium pack, the ad and the auto touch, the jewel popup (hot time, promotion, mail)
-// and the review popup.
+// uses (the first enemy hides it; the prologue hides the menu bar that holds it); the collection book's equip label is
+// the label of its equip button. DataManager's popups, which a tap on the play area closes (PlayerManager.Onclick), are
+// those over play whose own close only hides them: the reward pages of the premium pack, the ad and the auto touch, the
+// jewel popup (hot time, promotion, mail) and the review popup.
 using UnityEngine;
 
 partial class MainScene
