@@ -10,7 +10,7 @@ public class DOTweenDemoTests
 	[Fact]
 	public void DemosMoveTheirTargetsOnTheGameClock()
 	{
-		var r = new Runner("DOTweenDemo", Path.Combine(Path.GetTempPath(), "punch-dotween-" + Guid.NewGuid().ToString("N")));
+		var r = new Runner("DOTweenDemo", TestSetup.Folder());
 		Assert.Equal("(-1.0, 0.0, 0.0)\n(0.0, 0.0, 0.0)\n(-2.5, 1.5, 0.0)\n(-0.5, 1.5, 0.0)\n(1.8, 1.5, 0.0)\n(-1.0, 0.0, 0.0)\n(4.0, 2.0, 0.0)\n(1.0, 0.2, 1.0)",
 			r.Run("show Basics.cubeA.position\nshow Sequences.target.position\nwait 0.5\nshow Basics.cubeA.position\nshow Basics.cubeB.position\n"
 				+ "show Sequences.target.position\nwait 1.5\nshow Basics.cubeA.position\nshow Sequences.target.position\nshow Sequences.target.localScale"));

@@ -4,8 +4,6 @@ using Xunit;
 
 public class DataManagerTests
 {
-	static string NewFolder() { return Path.Combine(Path.GetTempPath(), "punch-data-" + Guid.NewGuid().ToString("N")); }
-
 	static DataManager Load(string folder)
 	{
 		new Runner("Main", folder).Start(new StringWriter());
@@ -16,7 +14,7 @@ public class DataManagerTests
 	[Fact]
 	public void ANewDaySetsTheDailyFlag()
 	{
-		string folder = NewFolder(), before = Environment.GetEnvironmentVariable("PUNCH_DATA");
+		string folder = TestSetup.Folder(), before = Environment.GetEnvironmentVariable("PUNCH_DATA");
 		Environment.SetEnvironmentVariable("PUNCH_DATA", folder);
 		try
 		{

@@ -12,7 +12,7 @@ public class GameJobsPlatformTests : IDisposable
 	const string Player = "g00000000000000000001";
 	readonly StringWriter shown = new StringWriter(), logged = new StringWriter();
 	readonly TextWriter err = Console.Error;
-	readonly string save = Path.Combine(Path.GetTempPath(), "punch-jobsp-" + Guid.NewGuid().ToString("N"));
+	readonly string save = TestSetup.Folder();
 	IDisposable gs;
 	Runner runner;
 

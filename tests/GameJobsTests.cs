@@ -5,13 +5,11 @@ using Xunit;
 // The game's jobs (shared/JOBS.md 1-26) through the host's Main scene, one short test each, grouped by area.
 public class GameJobsTests
 {
-	static string NewSave() { return Path.Combine(Path.GetTempPath(), "punch-jobs-" + Guid.NewGuid().ToString("N")); }
-
 	// Runs the Main scene on the save folder; setup changes the loaded save before the first frame. Returns what
 	// `show` printed, one line each.
 	static string[] Play(string commands, string save = null, Action<DataManager> setup = null)
 	{
-		var r = new Runner("Main", save ?? NewSave());
+		var r = new Runner("Main", save ?? TestSetup.Folder());
 		var output = new StringWriter();
 		r.Start(output);
 		if (setup != null) setup(DataManager.Instance);
@@ -33,7 +31,7 @@ public class GameJobsTests
 	[Fact]
 	public void BootStartsThePrologueOnANewSaveAndResumesAnExistingOne()
 	{
-		string save = NewSave();
+		string save = TestSetup.Folder();
 		Assert.Equal(new[] { "inactive", "True", "active", "False" },
 			Play("wait 3\nshow GameManager.title\nshow GameManager.bInit\nshow StageManager.PrologueTextBox\nshow DataManager.bPrologue", save));
 		Play(Prologue + "call StageManager.ClosePrologueEndpopup\ntap 30\nwait 2", save);
@@ -96,7 +94,7 @@ public class GameJobsTests
 	[Fact]
 	public void HomePageChangesTheLanguageAndRestartsAndTheExitPopupQuits()
 	{
-		string save = NewSave();
+		string save = TestSetup.Folder();
 		Assert.Equal(new[] { "active", "ver : 1.0.0(1)" }, Play("wait 3\ncall HomePage.OnClickHomeBtn\nshow HomePage.HomePagePanel\nshow HomePage.verText\n"
 			+ "call HomePage.OnClcikEnglish\ncall HomePage.OnClickReStartBtn\nshow DataManager.languageType", save, Played));
 		Assert.Equal(new[] { "E_ENG" }, Play("wait 3\nshow DataManager.languageType\ncall ExitPopup.OnClickClose\nshow DataManager.languageType", save));

@@ -10,7 +10,7 @@ public class InventoryTests
 	[Fact]
 	public void ListedItemsAreEquippedSlotsSwapAndAClickEquipsARandomItem()
 	{
-		var r = new Runner("Inventory", Path.Combine(Path.GetTempPath(), "punch-inventory-" + Guid.NewGuid().ToString("N")));
+		var r = new Runner("Inventory", TestSetup.Folder());
 		var lines = r.Run("wait 0.1\nshow InvEquipment.equippedItems\nshow UIEquipmentSlot.label\nshow InvAttachmentPoint.mChild.name\nshow EquipItems\n"
 			+ "call UIStorageSlot.OnClick\ncall UIEquipmentSlot.OnClick\ncall UIStorageSlot.OnClick\nwait 0.1\n"
 			+ "show UIEquipmentSlot.label\nshow UIStorageSlot.label\nshow InvAttachmentPoint.mChild.name\nshow InvAttachmentPoint.transform.childCount\n"

@@ -25,7 +25,7 @@ public class PlatformTests
 	static string Buy()
 	{
 		UnityPurchasing.PaidForTests = true;
-		Runner r = new Runner("Main", Path.Combine(Path.GetTempPath(), "punch-platform-" + Guid.NewGuid().ToString("N")));
+		Runner r = new Runner("Main", TestSetup.Folder());
 		r.Start(TextWriter.Null);
 		foreach (string line in new[] { "wait 3", "call DataManager.SetPunchLevelServer 6", "call GPGSManager.OnClickCloseResultBox", "call Shop.OnClickJewelBuyBtn1" }) r.Execute(line);
 		GPGSManager gpgs = GPGSManager.instance;

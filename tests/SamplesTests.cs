@@ -31,7 +31,7 @@ public class SamplesTests : IDisposable
 
 	void Start(string scene, string commands = "")
 	{
-		runner = new Runner(scene, Path.Combine(Path.GetTempPath(), "punch-samples-" + Guid.NewGuid().ToString("N")));
+		runner = new Runner(scene, TestSetup.Folder());
 		runner.Start(shown);
 		Do(commands);
 	}

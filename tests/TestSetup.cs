@@ -7,10 +7,13 @@ using System.Net.Sockets;
 // The setup several test classes share.
 static class TestSetup
 {
+	// A new, not yet made folder under the temporary folder (a new save where PUNCH_DATA names it).
+	public static string Folder() { return Path.Combine(Path.GetTempPath(), "punch-" + Guid.NewGuid().ToString("N")); }
+
 	// A new save folder holding these saved values (Easy Save 2's File.txt; single quotes for double).
 	public static string Save(string json)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "punch-save-" + Guid.NewGuid().ToString("N"));
+		string dir = Folder();
 		Directory.CreateDirectory(dir);
 		File.WriteAllText(Path.Combine(dir, "File.txt"), json.Replace('\'', '"'));
 		return dir;
@@ -27,7 +30,7 @@ static class TestSetup
 		string file = Path.Combine(AppContext.BaseDirectory, "server-data.json");
 		if (data != null)
 		{
-			file = Path.Combine(Path.GetTempPath(), "punch-server-" + Guid.NewGuid().ToString("N") + ".json");
+			file = Folder() + ".json";
 			File.WriteAllText(file, ("{'services':{'punch':'YOUR_SERVICE_KEY'}," + data + "}").Replace('\'', '"'));
 		}
 		Environment.SetEnvironmentVariable("PUNCH_SERVER", "http://127.0.0.1:" + port);
