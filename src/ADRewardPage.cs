@@ -55,6 +55,10 @@ public class ADRewardPage : MonoBehaviour {
 
 	void Update () 
 	{
+        // Counts only once DataManager is ready, as Init waits for it, so the auto-close cannot
+        // hide the page (and stop Init) before Init has filled it.
+        if (true == (null == DataManager.Instance) || true != DataManager.Instance.bReady)
+            return;
         ftime += Time.deltaTime;
         if(ftime > 4.0f)
         {

@@ -311,7 +311,7 @@ public class AchievementsPage : MonoBehaviour
 		}
 		else
 		{
-			arAchivContent[5].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(207);
+			arAchivContent[5].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(208);
 		}
 		if (DataManager.Instance.nEnemyKillCountIndex > 10)
 		{
@@ -319,7 +319,7 @@ public class AchievementsPage : MonoBehaviour
 		}
 		else
 		{
-			arAchivContent[6].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(207);
+			arAchivContent[6].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(209);
 		}
 		if (DataManager.Instance.nBossModeKillCountIndex > 10)
 		{
@@ -327,7 +327,7 @@ public class AchievementsPage : MonoBehaviour
 		}
 		else
 		{
-			arAchivContent[7].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(207);
+			arAchivContent[7].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(209);
 		}
 		if (DataManager.Instance.nBossModeChallengeCountIndex > 10)
 		{
@@ -335,7 +335,7 @@ public class AchievementsPage : MonoBehaviour
 		}
 		else
 		{
-			arAchivContent[8].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(207);
+			arAchivContent[8].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(210);
 		}
 		if (DataManager.Instance.nPunchCollectCountIndex > 10)
 		{
@@ -343,7 +343,7 @@ public class AchievementsPage : MonoBehaviour
 		}
 		else
 		{
-			arAchivContent[9].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(207);
+			arAchivContent[9].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(211);
 		}
 		if (DataManager.Instance.nSkinCollectCountIndex > 10)
 		{
@@ -351,7 +351,7 @@ public class AchievementsPage : MonoBehaviour
 		}
 		else
 		{
-			arAchivContent[10].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(207);
+			arAchivContent[10].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(211);
 		}
 		if (DataManager.Instance.nPotionUseCountIndex > 10)
 		{
@@ -359,7 +359,7 @@ public class AchievementsPage : MonoBehaviour
 		}
 		else
 		{
-			arAchivContent[11].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(207);
+			arAchivContent[11].text = DataManager.Instance.GetLanguage(259) + DataManager.Instance.GetLanguage(212);
 		}
 		ParentGrid.transform.GetChild(0).transform.GetChild(2).GetComponentInChildren<UILabel>()
 			.text = string.Format(DataManager.Instance.GetLanguage(193) + " 50\r\n" + DataManager.Instance.GetLanguage(202));
@@ -481,6 +481,7 @@ public class AchievementsPage : MonoBehaviour
 			ParentGrid.transform.GetChild(4).transform.GetChild(2).GetComponentInChildren<UILabel>()
 				.text = DataManager.Instance.GetLanguage(259);
 			arSlider[4].GetComponentInChildren<UILabel>().text = DataManager.Instance.GetLanguage(259);
+			UpdateMark(4, false);
 			return;
 		}
 		arSlider[4].value = (float)DataManager.Instance.nMaxPunchLevel / (float)arPunchLevel[DataManager.Instance.nPunchLevelCountIndex];
@@ -509,6 +510,7 @@ public class AchievementsPage : MonoBehaviour
 			ParentGrid.transform.GetChild(5).transform.GetChild(2).GetComponentInChildren<UILabel>()
 				.text = DataManager.Instance.GetLanguage(259);
 			arSlider[5].GetComponentInChildren<UILabel>().text = DataManager.Instance.GetLanguage(259);
+			UpdateMark(5, false);
 			return;
 		}
 		arSlider[5].value = (float)DataManager.Instance.nBunnoUseCount / (float)arBunnoUse[DataManager.Instance.nBunnoCountIndex];
@@ -537,6 +539,7 @@ public class AchievementsPage : MonoBehaviour
 			ParentGrid.transform.GetChild(6).transform.GetChild(2).GetComponentInChildren<UILabel>()
 				.text = DataManager.Instance.GetLanguage(259);
 			arSlider[6].GetComponentInChildren<UILabel>().text = DataManager.Instance.GetLanguage(259);
+			UpdateMark(6, false);
 			return;
 		}
 		arSlider[6].value = (float)DataManager.Instance.nEnemyKillCount / (float)arEnemyKill[DataManager.Instance.nEnemyKillCountIndex];
@@ -565,6 +568,7 @@ public class AchievementsPage : MonoBehaviour
 			ParentGrid.transform.GetChild(7).transform.GetChild(2).GetComponentInChildren<UILabel>()
 				.text = DataManager.Instance.GetLanguage(259);
 			arSlider[7].GetComponentInChildren<UILabel>().text = DataManager.Instance.GetLanguage(259);
+			UpdateMark(7, false);
 			return;
 		}
 		arSlider[7].value = (float)DataManager.Instance.nBossModKillCount / (float)arBossModKill[DataManager.Instance.nBossModeKillCountIndex];
@@ -593,6 +597,7 @@ public class AchievementsPage : MonoBehaviour
 			ParentGrid.transform.GetChild(8).transform.GetChild(2).GetComponentInChildren<UILabel>()
 				.text = DataManager.Instance.GetLanguage(259);
 			arSlider[8].GetComponentInChildren<UILabel>().text = DataManager.Instance.GetLanguage(259);
+			UpdateMark(8, false);
 			return;
 		}
 		arSlider[8].value = (float)DataManager.Instance.nBossModechallengeCount / (float)arBossModechallenge[DataManager.Instance.nBossModeChallengeCountIndex];
@@ -621,6 +626,7 @@ public class AchievementsPage : MonoBehaviour
 			ParentGrid.transform.GetChild(9).transform.GetChild(2).GetComponentInChildren<UILabel>()
 				.text = DataManager.Instance.GetLanguage(259);
 			arSlider[9].GetComponentInChildren<UILabel>().text = DataManager.Instance.GetLanguage(259);
+			UpdateMark(9, false);
 			return;
 		}
 		arSlider[9].value = (float)DataManager.Instance.nPunchCollectCount / (float)arPunchCollect[DataManager.Instance.nPunchCollectCountIndex];
@@ -649,6 +655,7 @@ public class AchievementsPage : MonoBehaviour
 			ParentGrid.transform.GetChild(10).transform.GetChild(2).GetComponentInChildren<UILabel>()
 				.text = DataManager.Instance.GetLanguage(259);
 			arSlider[10].GetComponentInChildren<UILabel>().text = DataManager.Instance.GetLanguage(259);
+			UpdateMark(10, false);
 			return;
 		}
 		arSlider[10].value = (float)DataManager.Instance.nSkinCollectCount / (float)arSkinCollect[DataManager.Instance.nSkinCollectCountIndex];
@@ -677,6 +684,7 @@ public class AchievementsPage : MonoBehaviour
 			ParentGrid.transform.GetChild(11).transform.GetChild(2).GetComponentInChildren<UILabel>()
 				.text = DataManager.Instance.GetLanguage(259);
 			arSlider[11].GetComponentInChildren<UILabel>().text = DataManager.Instance.GetLanguage(259);
+			UpdateMark(11, false);
 			return;
 		}
 		arSlider[11].value = (float)DataManager.Instance.nPotionUseCount / (float)arPotionUse[DataManager.Instance.nPotionUseCountIndex];

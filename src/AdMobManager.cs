@@ -36,6 +36,7 @@ public class AdMobManager : MonoBehaviour {
         
          if (this.interstitialAd != null ) {
             if(this.interstitialAd.IsLoaded() == false || DataManager.Instance.bInterstitial) {
+                this.interstitialAd.Destroy();
                 this.RequestInterstitialAd();
                 DataManager.Instance.BlindSetting(false, false);
             }

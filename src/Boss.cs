@@ -69,7 +69,7 @@ public class Boss : MonoBehaviour {
         gold = DataManager.Instance.bossmodeSheet.dataArray[nBossId].Gold;
 
         if(EnemyManager.Instance.GetGoldDropState()) {
-            gold = (int)(gold * fGoldRate);
+            gold = (long)(gold * fGoldRate);
         }
         BossModeReward.instance.ChapterRewardEnable(gold,nBossId);
         Singleton<ObjectPoolManager>.Instance.Free(gameObject);
@@ -79,7 +79,7 @@ public class Boss : MonoBehaviour {
             gold /= 7;
             for (int i = 0; i < 7; i++) {
                 GameObject preservedGold = Singleton<ObjectPoolManager>.Instance.Get("Gold");
-                preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2(-5f - 1 / (i + 1),5f);
+                preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2(-5f - 1f / (i + 1),5f);
                 if(temp != 0) {
                     preservedGold.GetComponent<Gold>().lGold = gold + 1;
                     temp--;
@@ -93,7 +93,7 @@ public class Boss : MonoBehaviour {
             for (int i = 0; i < gold; i++) {
                 GameObject preservedGold = Singleton<ObjectPoolManager>.Instance.Get("Gold");
                 preservedGold.GetComponent<Gold>().lGold = 1;
-                preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2(-5f - 1 / (i + 1),5f);
+                preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2(-5f - 1f / (i + 1),5f);
             }
         
         }

@@ -23,7 +23,7 @@ public class BossBtn : MonoBehaviour{
     }
     public void OnClickBossBtn() {
         if (!bRetry) {
-            Color color = new Color(184 / 255f, 255, 211 / 255f);
+            Color color = new Color(184 / 255f, 255 / 255f, 211 / 255f);
             if (EnemyManager.Instance.bBossMode) {
                 PlayerManager.Instance.SetCharacterAttack(false);
                 SpeedBtn.instance.PotionStopState(false);

@@ -49,7 +49,7 @@ public class BossModeBtn : MonoBehaviour
 	/// <summary>
 	/// Passed unchanged as the first argument of every StartBossModeo call in Click.
 	/// </summary>
-	Color tempcolor=new Color(184.0f/255.0f,255.0f,211.0f/255.0f);
+	Color tempcolor=new Color(184.0f/255.0f,255.0f/255.0f,211.0f/255.0f);
 	/// <summary>
 	/// Unity calls Awake before the first OnEnable, so nBtnIndex is already parsed when OnEnable
 	/// reads it. The regex removes every non-digit from the object name before int.Parse reads the
@@ -685,8 +685,8 @@ public class BossModeBtn : MonoBehaviour
 
 	/// <summary>
 	/// Runs ActivebossBG, then charges this index's price if the player can afford it and starts
-	/// the battle. The attempt counter and achievement update at the end run once per click, after
-	/// the switch.
+	/// the battle. The attempt counter and achievement update at the end run after the switch, once
+	/// per click that the gem check does not refuse.
 	/// </summary>
 	public void Click()//보스모드만들기
 	{
@@ -716,10 +716,11 @@ public class BossModeBtn : MonoBehaviour
 				else
 				{
 					// When the player cannot afford it, the boss page is closed and the popup
-					// shown. The break leaves the switch here, so StartBossModeo is skipped.
+					// shown. The return leaves Click here, so neither StartBossModeo nor the
+					// attempt counter runs.
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				// Every call passes tempcolor, three texts chosen for this index, the shared
 				// BossModeText04 text, and nBtnIndex last.
@@ -739,7 +740,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText08), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText209), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText13), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -756,7 +757,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText09), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText210), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText12), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -774,7 +775,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText10), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText211), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText11), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -791,7 +792,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText15), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText212), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText21), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -808,7 +809,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText16), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText213), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText22), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -825,7 +826,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText17), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText214), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText23), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -842,7 +843,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText18), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText215), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText24), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -859,7 +860,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText19), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText216), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText20), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -877,7 +878,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText115), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText217), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText121), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -894,7 +895,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText116), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText218), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText122), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -911,7 +912,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText117), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText219), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText123), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -928,7 +929,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText118), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText220), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText124), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -945,7 +946,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText119), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText221), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText125), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -962,7 +963,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText120), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText222), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText126), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -979,7 +980,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText114), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText223), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText127), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -996,7 +997,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText179), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText180), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText181), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -1013,7 +1014,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText185), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText186), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText187), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
@@ -1030,7 +1031,7 @@ public class BossModeBtn : MonoBehaviour
 				{
 					BossModePage.instance.DisActive();
 					textPopup.SetActive(true);
-					break;
+					return;
 				}
 				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText189), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText190), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText191), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;

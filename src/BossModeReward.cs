@@ -54,16 +54,17 @@ public class BossModeReward : MonoBehaviour {
     }
 
     public void Update() {
+        if (!DataManager.Instance || !DataManager.Instance.bReady) return; // Init has not hidden the page yet.
         fTime += Time.deltaTime * fTimeDelay;
         if (fTime > 5) {
             ChapterRewardDisable();
         }
     }
     IEnumerator Init() {
-        if (!DataManager.Instance) {
+        while (!DataManager.Instance) {
             yield return new WaitForSeconds(1f);
         }
-        if (!DataManager.Instance.bReady) {
+        while (!DataManager.Instance.bReady) {
             yield return new WaitForSeconds(1f);
         }
         transform.gameObject.SetActive(false);

@@ -14,7 +14,7 @@ public class BossTimeBar : MonoBehaviour
 	/// </summary>
 	private float fTimeEnable;
 	private UISlider m_BossTimeBar;
-	private Color tempcolor = new Color(0.72156864f, 255f, 0.827451f);
+	private Color tempcolor = new Color(0.72156864f, 1f, 0.827451f);
 	private float fTimeLimit = 5f;
 
 	/// <summary>

@@ -78,7 +78,8 @@ public class BuddyShot : MonoBehaviour
 		// Direction from the shot toward the fixed local point (5.7, -0.7).
 		Vector3 dVec = new Vector3(5.7f, -0.7f) - transform.localPosition;
 		
-		Quaternion tDir = Quaternion.FromToRotation(transform.right, dVec);
+		// The orientation that faces dVec, which the current rotation is blended toward.
+		Quaternion tDir = Quaternion.FromToRotation(Vector3.right, dVec);
 		
 		// The blend factor grows with total game time and Lerp clamps it at 1; e.g. at Time.time
 		// 500 it is 0.5 per frame.

@@ -88,7 +88,7 @@ public class Enemy : MonoBehaviour {
             gold /= 7;
             for (int i = 0; i < 7; i++) {
                 GameObject preservedGold = Singleton<ObjectPoolManager>.Instance.Get("Gold");
-                preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2(-5f - 1 / (i + 1), 5f);
+                preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2(-5f - 1f / (i + 1), 5f);
                 if (temp != 0) {
                     preservedGold.GetComponent<Gold>().lGold = gold + 1;
                     temp--;
@@ -102,7 +102,7 @@ public class Enemy : MonoBehaviour {
             for (int i = 0; i < gold; i++) {
                 GameObject preservedGold = Singleton<ObjectPoolManager>.Instance.Get("Gold");
                 preservedGold.GetComponent<Gold>().lGold = 1;
-                preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2(-5f - 1 / (i + 1), 5f);
+                preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2(-5f - 1f / (i + 1), 5f);
             }
         }
 

@@ -68,7 +68,7 @@ public class EnemyManager : MonoBehaviour
 	int nCurrentArCount;
 	[HideInInspector]
 	public bool bCor;
-	private Color tempcolor = new Color(0.72156864f, 255f, 0.827451f);
+	private Color tempcolor = new Color(0.72156864f, 1f, 0.827451f);
 	public void OnClickRetry ()
 	{
 		nBossCount--;

@@ -190,6 +190,8 @@ public class FreeReward : MonoBehaviour
         CurrentRewardTexture.mainTexture = SpriteManager.Instance.GetSpriteJRBY()[arItemTextureIndex[nCurrentRewardIndex]].texture;
         CurrentRewardCount.text = arItemCount[nCurrentRewardIndex].ToString();
 
+        // The timer of an earlier enable keeps running while the panel is off; one timer counts.
+        CancelInvoke("UpdateRewardTimer");
         InvokeRepeating("UpdateRewardTimer", 0, 1);
 
         yield return null;

@@ -828,7 +828,7 @@ public class GameManager : MonoBehaviour {
 		Debug.Log("ResultConfirmMail Start  resJson : " + resJson);
 		
 		DMSimpleJSON.JSONNode aNode = DMSimpleJSON.JSON.Parse (resJson);
-		if (aNode == null) { return; }
+		if (aNode == null) { StartCoroutine(runNotYetConsum()); return; }
 
 		if(aNode["success"].AsBool) {
 			getMailComplete(mailItem);

@@ -241,7 +241,7 @@ public class GoldBuddyManager : MonoBehaviour
         }
         else
         {
-            if (nBuddy1LevelIndex!=0 && buddy1sheet.dataArray[nBuddy1LevelIndex].Goldcost < DataManager.Instance.lGold)
+            if (nBuddy1LevelIndex!=0 && buddy1sheet.dataArray[nBuddy1LevelIndex].Goldcost <= DataManager.Instance.lGold)
             {
                 buddy1Btn.enabled = true;
                 buddy1Btn.defaultColor = Color.white;
@@ -266,7 +266,7 @@ public class GoldBuddyManager : MonoBehaviour
         }
         else
         {
-            if (nBuddy2LevelIndex != 0 && buddy2sheet.dataArray[nBuddy2LevelIndex].Goldcost < DataManager.Instance.lGold)
+            if (nBuddy2LevelIndex != 0 && buddy2sheet.dataArray[nBuddy2LevelIndex].Goldcost <= DataManager.Instance.lGold)
             {
                 buddy2Btn.enabled = true;
                 buddy2Btn.defaultColor = Color.white;

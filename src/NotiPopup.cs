@@ -46,10 +46,8 @@ public class NotiPopup : MonoBehaviour {
 
 	void setContentsText(string title, string text) {
 
-		string str = "<b>Title</b>\ncomment";
-		string str1 = str.Replace ("Title", title);
-		string str2 = str1.Replace ("comment", text);
-		_uiText.text = str2;
+		string str = "<b>{0}</b>\n{1}";
+		_uiText.text = string.Format (str, title, text);
 	}
 
 	void setContentsBtn() {

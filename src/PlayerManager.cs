@@ -206,9 +206,8 @@ public class PlayerManager : MonoBehaviour
         }
 
         currentObj = Singleton<ObjectPoolManager>.Instance.Get("Player");
-        // The first frame is looked up by the language sheet's Eng entry at the current skin
-        // index.
-        Sprite[] temp = SpriteManager.Instance.GetChatacterSprite(DataManager.Instance.languageSheet.dataArray[DataManager.Instance.nCurrentCharacterSkinIndex].Eng);
+        // The first frame is looked up by the current skin's name, as Player does.
+        Sprite[] temp = SpriteManager.Instance.GetChatacterSprite(DataManager.Instance.characterSkinSheet.dataArray[DataManager.Instance.nCurrentCharacterSkinIndex].Skinname);
         currentObj.GetComponent<SpriteRenderer>().sprite = temp[0];
         currentObj.transform.SetParent(transform);
         currentObj.transform.position = transform.position;

@@ -33,6 +33,7 @@ public class ShopRewardPage : MonoBehaviour {
 
 	public void OnClickShopJewelRewardPageBtn (int nIndex)
 	{
+		TitleLabel.text = DataManager.Instance.GetLanguage(320);
 		texture.mainTexture = SpriteManager.Instance.GetSpriteJRBY()[0].texture;
 
 		switch(nIndex)
@@ -74,6 +75,7 @@ public class ShopRewardPage : MonoBehaviour {
 	{
 		DataManager.Instance.BlindSetting (true);
 
+		TitleLabel.text = DataManager.Instance.GetLanguage(320);
 		texture.mainTexture = SpriteManager.Instance.GetSpriteJRBY()[0].texture;
 
 		switch(nIndex)

@@ -34,7 +34,7 @@ public class Shot : MonoBehaviour {
 		{
 			transform.localScale = new Vector3(2f,2f,1f);
 			lDamage = DataManager.Instance.GetPunchDamage() + (long)((float)DataManager.Instance.GetPunchDamage() * DataManager.Instance.fAddAttackRate/100) +(long)((float)DataManager.Instance.GetPunchDamage()* DataManager.Instance.fAddBuddyAttackRate / 100);
-			lDamage = (int)((float)lDamage * (DataManager.Instance.GetCriticalDamageRate () + AddCriticalDmg/100f)); 
+			lDamage = (long)((float)lDamage * (DataManager.Instance.GetCriticalDamageRate () + AddCriticalDmg/100f)); 
 		}
 		else
 		{

@@ -57,7 +57,7 @@ public class StageManager : MonoBehaviour {
 
     private long _lAddGold;
 
-    private Color tempcolor = new Color(184f / 255f, 255f, 211f / 255f);
+    private Color tempcolor = new Color(184f / 255f, 255f / 255f, 211f / 255f);
 
     public void SetStageData(int nChapter, int nStage)
     {

@@ -64,14 +64,12 @@ public class TwoButtonPopup : MonoBehaviour
 
 	private void setContentsText(string title, string text)
 	{
-		// Builds "<b>Title</b>\ncomment" and then swaps in the placeholders, so title "Quit" and
-		// text "Sure?" give "<b>Quit</b>\nSure?".
+		// Puts the title and text straight into "<b>{0}</b>\n{1}", so title "Quit" and text
+		// "Sure?" give "<b>Quit</b>\nSure?", whatever words either holds.
 		var format = string.Format("<b>{0}</b>\n{1}", 
-                                   new string[]{"Title", "comment"});
+                                   new string[]{title, text});
 
-		var t = format.Replace("Title", title);
-		var c = t.Replace("comment", text);
-		this._uiText.text = c;
+		this._uiText.text = format;
 	}
 
 	private void setContentsBtn()

@@ -71,7 +71,7 @@ public class GameJobs8to13Tests
 	}
 
 	// Job 10: a mode locked by punch level stays shut and one dearer than the jewels brings the popup instead of a
-	// fight; the free mode 1 runs its bosses: a kill pays its gold, the timer running out brings the retry popup,
+	// fight (and counts no challenge); the free mode 1 runs its bosses: a kill pays its gold, the timer running out brings the retry popup,
 	// retry fights the same boss again, giving up returns to the main mode.
 	[Fact]
 	public void BossModeRunsItsBossesAndChecksLockAndJewels()
@@ -87,6 +87,7 @@ public class GameJobs8to13Tests
 		Assert.True(mode2.textPopup.activeSelf);
 		Assert.False(BossModePage.instance.gameObject.activeSelf);
 		Assert.Equal(10, d.nJewel);
+		Assert.Equal(0, d.nBossModechallengeCount);
 		Assert.False(EnemyManager.Instance.bBossMode);
 
 		r.Execute("call BossModePage.Active");
@@ -118,11 +119,12 @@ public class GameJobs8to13Tests
 		r.Execute("tap");
 		Assert.False(EnemyManager.Instance.bBossMode);
 		Assert.False(RetryPop.instance.gameObject.activeSelf);
-		Assert.Equal(2, d.nBossModechallengeCount);
+		Assert.Equal(1, d.nBossModechallengeCount);
 	}
 
 	// Job 11: an unowned skin cannot be equipped; an owned one is, its bonuses becoming DataManager's, and its piece
 	// boxes light up to its pieces; an unlocked punch is equipped and becomes the player's, a locked one stays shut.
+	// A save with a later skin equipped starts the player in it.
 	[Fact]
 	public void CollectionBookEquipsOwnedSkinsAndUnlockedPunches()
 	{
@@ -153,6 +155,11 @@ public class GameJobs8to13Tests
 		Assert.Equal(d.characterSheet.dataArray[d.arPunchIndex[2]].Punchnameeng, ((Sprite)typeof(Player).GetField("PunchSprite", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(UnityEngine.Object.FindObjectOfType(typeof(Player)))).name);
 		Assert.Equal(Color.green, punch(1).GetComponentInChildren<UIButton>().defaultColor);
 		Assert.Equal(Color.white, punch(0).GetComponentInChildren<UIButton>().defaultColor);
+
+		r.End();
+		Boot("\"nCurrentCharacterSkinIndex\":60");
+		Assert.True(PlayerManager.Instance.bInit);
+		Assert.Equal("skin60_0", PlayerManager.Instance.currentObj.GetComponent<SpriteRenderer>().sprite.name);
 	}
 
 	// Job 12: the daily row pays 50 jewels once, 20 minutes of play pay 1; a tier reached pays 3 jewels and moves to

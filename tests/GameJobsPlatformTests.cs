@@ -79,7 +79,10 @@ public class GameJobsPlatformTests : IDisposable
 		Server();
 		Boot();
 		Assert.Equal("inactive", Show("FreeReward.RewardReadyObj"));
-		Do("wait 10");
+		// Turned off and on again, the panel counts its 10 s anew at one second a second.
+		Do("wait 1\ncall FreeReward.gameObject.SetActive False\ncall FreeReward.gameObject.SetActive True\nwait 7");
+		Assert.Equal("inactive", Show("FreeReward.RewardReadyObj"));
+		Do("wait 3");
 		Assert.Equal("active", Show("FreeReward.RewardReadyObj"));
 		int jewels = Jewels;
 		Do("call FreeReward.OnClickWatchBtn\ncall FreeReward.OnClickWatchBtn");
@@ -236,27 +239,31 @@ public class GameJobsPlatformTests : IDisposable
 		Assert.Null(GameObject.Find("AcceptPrefabPopup"));
 	}
 
-	// Job 24: the SNS link pays 200 jewels once (its button hidden at the next start), Japanese pays 1000 once, and the
-	// VIP build pays 1000 once.
+	// Job 24: the SNS link pays 200 jewels once (its button hidden at the next start; its reward page's bonus title gives
+	// way to the purchase title for a shop buy after it), Japanese pays 1000 once, and the VIP build pays 1000 once.
 	[Fact]
 	public void OneTimeRewardsPayOnce()
 	{
 		Server();
 		Boot();
 		int jewels = Jewels;
-		Do("call GameManager.snsLinkRewardGo\nwait 3.1\ncall HomePage.OnClcikJap\ncall HomePage.OnClickReStartBtn");
-		Assert.Equal(jewels + 200, Jewels);
+		Do("call GameManager.snsLinkRewardGo\nwait 3.1");
+		Assert.Equal(Lang(317), Show("ShopRewardPage.TitleLabel"));
+		Do("call ShopRewardPage.OnClickDisactivePageBtn\ncall Shop.OnClickPotionBuyBtn1");
+		Assert.Equal(Lang(320), Show("ShopRewardPage.TitleLabel"));
+		Do("call HomePage.OnClcikJap\ncall HomePage.OnClickReStartBtn");
+		Assert.Equal(jewels + 175, Jewels);
 		Assert.True(EngineLoop.QuitRequested);
 		Boot();
-		Assert.Equal(jewels + 1200, Jewels);
+		Assert.Equal(jewels + 1175, Jewels);
 		Assert.Equal("inactive\nX 1000", Show("GameManager.snsLinkObj", "ShopRewardPage.JewelCountLabel"));
 		globalVal.googlePlus = true;
 		Boot();
 		Do("wait 1.5");
-		Assert.Equal(jewels + 2200, Jewels);
+		Assert.Equal(jewels + 2175, Jewels);
 		Boot();
 		Do("wait 1.5");
-		Assert.Equal(jewels + 2200, Jewels);
+		Assert.Equal(jewels + 2175, Jewels);
 	}
 
 	// Job 25: a paid buy cut off before its check stays pending, and the next boot checks it with the server and consumes it.
