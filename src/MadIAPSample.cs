@@ -97,7 +97,9 @@ public class MadIAPSample : MonoBehaviour {
 		}
 
 		// The coroutine is started by name so that StopCoroutine with the same name in
-		// onNotYetConsumeResult can end it. It is started even when the reported id is empty.
+		// onNotYetConsumeResult can end it. It is started even when the reported id is empty,
+		// and one already polling is stopped first, so one coroutine sends the queue's head.
+		StopCoroutine("runNotYetConsum");
 		StartCoroutine("runNotYetConsum");
 	}
 
@@ -164,9 +166,10 @@ public class MadIAPSample : MonoBehaviour {
 
     private void initBuyButton() {
         // Finds the button by its path under this object, so the path must match the scene
-        // hierarchy.
+        // hierarchy. Each init result wires it anew, so the earlier listener goes first.
         Transform buyTransform = transform.Find("Panel/Button1");
         Button buyButton = buyTransform.GetComponent<Button>();
+        buyButton.onClick.RemoveAllListeners();
         buyButton.onClick.AddListener(delegate { 
             clickBuyBtn(); 
         });

@@ -29,9 +29,9 @@ public class SamplesTests : IDisposable
 		Console.SetError(err);
 	}
 
-	void Start(string scene, string commands = "")
+	void Start(string scene, string commands = "", string save = null)
 	{
-		runner = new Runner(scene, TestSetup.Folder());
+		runner = new Runner(scene, save ?? TestSetup.Folder());
 		runner.Start(shown);
 		Do(commands);
 	}
@@ -107,6 +107,17 @@ public class SamplesTests : IDisposable
 		Do("resume");
 		Assert.Equal("True", ShowWhen("DsCrossPromotion._resDsPromotionRewardPaid.success", "True"));
 		Assert.Equal("User Cash : 100\nreward :100\ninactive", Show("DsCrossPromoSample._textUserCash", "DsCrossPromoSample._textGetReward", "DsCrossPromoSample._btnPromo"));
+	}
+
+	// A saved sample user that cannot be read is started anew, so the sample still shows its cash.
+	[Fact]
+	public void DsCrossPromoSampleStartsANewUserOverAnUnreadableSave()
+	{
+		string save = TestSetup.Folder();
+		Directory.CreateDirectory(save);
+		File.WriteAllText(Path.Combine(save, "PlayerPrefs.json"), "{\"s\":{\"sampleUser\":\"{not json\"}}");
+		Start("DsCrossPromoSample", "", save);
+		Assert.Equal("User Cash : 0", ShowWhen("DsCrossPromoSample._textUserCash", "User Cash : 0"));
 	}
 
 	// Job 30: InAppPurchaser, under GameManager, counts in the boot and initialises its own store; a buy goes to the store

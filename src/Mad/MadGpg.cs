@@ -135,9 +135,9 @@ namespace Mad {
 			_achievementDelegate = achievementDelegate;
             
 			Achievement achievement = PlayGamesPlatform.Instance.GetAchievement(achievementId);
-			// Incremental achievements advance by step. Others are reported at 100 percent, which
-			// unlocks them, and step is not used for them.
-			if (achievement.IsIncremental) {
+			// Incremental achievements advance by step. Others, and one the platform has not loaded,
+			// are reported at 100 percent, which unlocks them, and step is not used for them.
+			if (achievement != null && achievement.IsIncremental) {
 				PlayGamesPlatform.Instance.IncrementAchievement(achievementId, step, (success) => {
                     if (_achievementDelegate != null) {
                         _achievementDelegate.Invoke(success);

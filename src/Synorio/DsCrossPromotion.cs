@@ -63,7 +63,7 @@ namespace Synorio
         
         public static string ByteToString(byte[] strByte)
         {
-            string str = Encoding.Default.GetString(strByte);
+            string str = Encoding.UTF8.GetString(strByte);
             return str;
         }
 
@@ -339,8 +339,8 @@ namespace Synorio
                 { // DS Cross Promotion 보상 Callback func
                     _callbackReward(info.promoKey, reward);
                 }
+                deletePromotionInfo();      // kept until installed, so a later install is rewarded.
             }
-            deletePromotionInfo();
         }
         /*
          * request Cross Promotion Info.
@@ -479,14 +479,15 @@ namespace Synorio
         // request Cross Info callback
         private void onResponseDsPromotiomImage(byte[] responseData)
         {
-            _isCompletRequestImage = true;        // download image complete.
             if (responseData == null)
             {   // fail
                 _isSuccessDownloadImage = false;
+                _isCompletRequestImage = true;    // download image complete, after its result.
                 return;
             }
 
             _isSuccessDownloadImage = true;     // success
+            _isCompletRequestImage = true;        // download image complete.
             UnityMainThreadDispatcher.Instance().Enqueue(makeTexture(responseData));
         }
 

@@ -35,6 +35,11 @@ namespace Synorio
     /// a request is waiting.
     /// </summary>
     string _reqAsyncData;
+
+    /// <summary>
+    /// Guards the three request fields, so the worker takes a URL, body and callback set together.
+    /// </summary>
+    readonly object _reqLock = new object();
     
     public static HttpAsyncRequest create()
     {
@@ -110,13 +115,16 @@ namespace Synorio
         return false;
       }
 
-      _reqAsyncUrl = reqAsyncUrl;
+      lock (_reqLock)
+      {
+        _reqAsyncUrl = reqAsyncUrl;
 
-      // Mapping null to empty keeps the pending flag set, and `requestProc` later sends an empty
-      // body as a GET.
-      _reqAsyncData = reqData == null ? string.Empty : reqData;
+        // Mapping null to empty keeps the pending flag set, and `requestProc` later sends an empty
+        // body as a GET.
+        _reqAsyncData = reqData == null ? string.Empty : reqData;
 
-      _callbackAsyncRequest = callback;
+        _callbackAsyncRequest = callback;
+      }
 
       return true;
 
@@ -128,17 +136,25 @@ namespace Synorio
       {
         if (_reqAsyncData != null)
         {
-          requestProc(_reqAsyncUrl, _reqAsyncData);
-          // Cleared only after `requestProc` returns, so requests are handled strictly one at a
-          // time.
-          _reqAsyncData = null;
+          string reqAsyncUrl, reqAsyncData;
+          Action<byte[]> callback;
+          // Taken and cleared before `requestProc` runs, so requests are handled strictly one at a
+          // time and one made meanwhile waits for the next turn with its own callback.
+          lock (_reqLock)
+          {
+            reqAsyncUrl = _reqAsyncUrl;
+            reqAsyncData = _reqAsyncData;
+            callback = _callbackAsyncRequest;
+            _reqAsyncData = null;
+          }
+          requestProc(reqAsyncUrl, reqAsyncData, callback);
         }
 
         Thread.Sleep(1000);
       }
     }
 
-    private void requestProc(string url, string reqDataStr)
+    private void requestProc(string url, string reqDataStr, Action<byte[]> callback)
     {
       byte[] reqDataBytes = null;
 
@@ -177,7 +193,8 @@ namespace Synorio
           // Any status other than 200 gives the callback null, and the body is not read.
           if (httpWebRespond.StatusCode != HttpStatusCode.OK)
           {
-            toCallback(null);
+            httpWebRespond.Close();
+            toCallback(callback, null);
             return;
           }
 
@@ -197,33 +214,34 @@ namespace Synorio
             // zero-length 200 from an error.
             if (msDownloadData.Length > 0)
             {
-              toCallback(msDownloadData.ToArray());
+              toCallback(callback, msDownloadData.ToArray());
             }
             else
             {
-              toCallback(null);
+              toCallback(callback, null);
             }
           }
         }
         else
         {
-          toCallback(null);
+          toCallback(callback, null);
         }
       }
       catch (Exception e)
       {
         Debug.Log("HttpAyncRequest.requestProc Exception : " + e.Message);
 
-        toCallback(null);
+        toCallback(callback, null);
       }
     }
 
 
-    void toCallback(byte[] data)
+    void toCallback(Action<byte[]> callback, byte[] data)
     {
-      if (_callbackAsyncRequest != null)
+      // A request still running when the instance stops calls nothing back.
+      if (callback != null && _isThreadStop == false)
       {
-        _callbackAsyncRequest(data);
+        callback(data);
       }
     }
   }

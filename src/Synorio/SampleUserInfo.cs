@@ -96,6 +96,9 @@ namespace Synorio
 			catch( Exception e )
 			{
 				Debug.Log ("SampleUserInfoMgr.loadUserInfo Exception : " + e.Message );
+				// unreadable save -> new user info
+				_userInfo = new SampleUserInfo ();
+				_userInfo.userId = userId;
 			}
 		}
 

@@ -11,6 +11,7 @@ namespace UnityEngine.Events
 	{
 		[NonSerialized] List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
+		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
 	}
 }
