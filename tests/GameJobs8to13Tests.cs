@@ -71,8 +71,8 @@ public class GameJobs8to13Tests
 	}
 
 	// Job 10: a mode locked by punch level stays shut and one dearer than the jewels brings the popup instead of a
-	// fight (and counts no challenge); the free mode 1 runs its bosses: a kill pays its gold, the timer running out brings the retry popup,
-	// retry fights the same boss again, giving up returns to the main mode.
+	// fight (and counts no challenge); the free mode 1 runs its bosses: a kill pays its gold, the timer running out
+	// brings the retry popup, retry fights the same boss again, giving up returns to the main mode.
 	[Fact]
 	public void BossModeRunsItsBossesAndChecksLockAndJewels()
 	{
