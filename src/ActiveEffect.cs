@@ -1,14 +1,14 @@
 using UnityEngine;
 public class ActiveEffect : MonoBehaviour {
-    UISprite temp;
+    UISprite sprite;
     float fZrotation; // 발사각 Z 회전값.
     void Awake() {
-        temp = this.GetComponent<UISprite>();
+        sprite = this.GetComponent<UISprite>();
 
     }
     void Update () {// 공이 회전하는..
         
-        if(temp.enabled) {
+        if(sprite.enabled) {
             fZrotation -= 800 * Time.deltaTime;
             if (fZrotation < -360) {
                 fZrotation = 0;
