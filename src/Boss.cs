@@ -74,15 +74,15 @@ public class Boss : MonoBehaviour {
         BossModeReward.instance.ChapterRewardEnable(gold,nBossId);
         Singleton<ObjectPoolManager>.Instance.Free(gameObject);
 
-        long temp = gold % 7;
+        long remainder = gold % 7;
         if (gold > 7) {
             gold /= 7;
             for (int i = 0; i < 7; i++) {
                 GameObject preservedGold = Singleton<ObjectPoolManager>.Instance.Get("Gold");
                 preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2(-5f - 1f / (i + 1),5f);
-                if(temp != 0) {
+                if(remainder != 0) {
                     preservedGold.GetComponent<Gold>().lGold = gold + 1;
-                    temp--;
+                    remainder--;
                 }
                 else{
                     preservedGold.GetComponent<Gold>().lGold = gold;
@@ -108,18 +108,18 @@ public class Boss : MonoBehaviour {
             this.transform.DOMoveX(6,0.5f, false).From();
             
             PlayerManager.Instance.UpdateBunnoPlus();
-            GameObject text = Singleton<ObjectPoolManager>.Instance.Get("DamageText");
-            text.transform.position = new Vector3(5f, this.transform.position.y + 1.5f, -4f);
+            GameObject damageText = Singleton<ObjectPoolManager>.Instance.Get("DamageText");
+            damageText.transform.position = new Vector3(5f, this.transform.position.y + 1.5f, -4f);
             if (collision.transform.tag == "PlayerBullet") ltempDmg = collision.GetComponent<Shot>().lDamage;
             else ltempDmg = collision.GetComponent<BuddyShot>().lDamage;
 
-            text.GetComponent<TextMesh>().text = ltempDmg.ToString("#,###");
-            text.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-1.0f, 1.0f), UnityEngine.Random.Range(2.0f, 2.2f)) * 150.0f);
+            damageText.GetComponent<TextMesh>().text = ltempDmg.ToString("#,###");
+            damageText.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-1.0f, 1.0f), UnityEngine.Random.Range(2.0f, 2.2f)) * 150.0f);
             if (collision.transform.tag == "PlayerBullet") {
                 if (collision.transform.GetComponent<Shot>().bCritical) {
-                    text.GetComponent<TextMesh>().color = Color.red;
-                    text.GetComponent<TextMesh>().fontSize = 50;
-                    text.transform.localScale = new Vector3(3f, 3f, 1f);
+                    damageText.GetComponent<TextMesh>().color = Color.red;
+                    damageText.GetComponent<TextMesh>().fontSize = 50;
+                    damageText.transform.localScale = new Vector3(3f, 3f, 1f);
 
 
                     GameObject weakHitHx = Singleton<ObjectPoolManager>.Instance.Get("HitFX");
@@ -128,9 +128,9 @@ public class Boss : MonoBehaviour {
                     lHp = lHp - ltempDmg;
                 }
                 else {
-                    text.GetComponent<TextMesh>().color = Color.black;
-                    text.GetComponent<TextMesh>().fontSize = 50;
-                    text.transform.localScale = new Vector3(1f, 1f, 1f);
+                    damageText.GetComponent<TextMesh>().color = Color.black;
+                    damageText.GetComponent<TextMesh>().fontSize = 50;
+                    damageText.transform.localScale = new Vector3(1f, 1f, 1f);
 
                     GameObject normalHitHx = Singleton<ObjectPoolManager>.Instance.Get("HitFX");
                     normalHitHx.transform.position = collision.transform.position;
@@ -141,9 +141,9 @@ public class Boss : MonoBehaviour {
             }
             else {
                 if (collision.transform.GetComponent<BuddyShot>().bCritical) {
-                    text.GetComponent<TextMesh>().color = Color.red;
-                    text.GetComponent<TextMesh>().fontSize = 50;
-                    text.transform.localScale = new Vector3(3f, 3f, 1f);
+                    damageText.GetComponent<TextMesh>().color = Color.red;
+                    damageText.GetComponent<TextMesh>().fontSize = 50;
+                    damageText.transform.localScale = new Vector3(3f, 3f, 1f);
 
                     GameObject weakHitHx = Singleton<ObjectPoolManager>.Instance.Get("HitFX");
                     weakHitHx.transform.position = collision.transform.position;
@@ -152,9 +152,9 @@ public class Boss : MonoBehaviour {
                     lHp = lHp - ltempDmg;
                 }
                 else {
-                    text.GetComponent<TextMesh>().color = Color.black;
-                    text.GetComponent<TextMesh>().fontSize = 50;
-                    text.transform.localScale = new Vector3(1f, 1f, 1f);
+                    damageText.GetComponent<TextMesh>().color = Color.black;
+                    damageText.GetComponent<TextMesh>().fontSize = 50;
+                    damageText.transform.localScale = new Vector3(1f, 1f, 1f);
                     GameObject normalHitHx = Singleton<ObjectPoolManager>.Instance.Get("HitFX");
                     normalHitHx.transform.position = collision.transform.position;
                     normalHitHx.transform.localScale = new Vector3(1f, 1f, 1f);
