@@ -177,20 +177,20 @@ public class PrologueEnemy : MonoBehaviour
             lGold = lGold / 7;
             for (int i = 0; i < 7; i++)
             {
-                GameObject Gold = Singleton<ObjectPoolManager>.Instance.Get("Gold");
+                GameObject preservedGold = Singleton<ObjectPoolManager>.Instance.Get("Gold");
 
                 // 1 / (i + 1) is integer division, so the first coin gets x velocity -6 and every
                 // later coin gets -5.
-                Gold.GetComponent<Rigidbody2D>().velocity = new Vector2((-5 - (1 / (i + 1))), 5f);
+                preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2((-5 - (1 / (i + 1))), 5f);
 
                 if (checkGold != 0)
                 {
-                    Gold.GetComponent<global::Gold>().lGold = lGold + 1;
+                    preservedGold.GetComponent<Gold>().lGold = lGold + 1;
                     checkGold--;
                 }
                 else
                 {
-                    Gold.GetComponent<global::Gold>().lGold = lGold;
+                    preservedGold.GetComponent<Gold>().lGold = lGold;
                 }
             }
 
@@ -200,10 +200,10 @@ public class PrologueEnemy : MonoBehaviour
             // At 7 or below, each gold unit becomes its own coin worth 1.
             for (int i = 0; i < (int)(lGold); i++)
             {
-                GameObject Gold = Singleton<ObjectPoolManager>.Instance.Get("Gold");
-                Gold.GetComponent<global::Gold>().lGold = 1;
+                GameObject preservedGold = Singleton<ObjectPoolManager>.Instance.Get("Gold");
+                preservedGold.GetComponent<Gold>().lGold = 1;
 
-                Gold.GetComponent<Rigidbody2D>().velocity = new Vector2((-5 - (1 / (i + 1))), 5f);
+                preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2((-5 - (1 / (i + 1))), 5f);
             }
         }
 
