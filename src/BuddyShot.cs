@@ -22,8 +22,8 @@ public class BuddyShot : MonoBehaviour
 	{
 		fLifeTime = 0.0f;
 		transform.rotation = Quaternion.identity; 
-		float tempChance = Random.Range(0.0f, 1.0f);
-		if(fCriticalChance > tempChance)
+		float fRandomChance = Random.Range(0.0f, 1.0f);
+		if(fCriticalChance > fRandomChance)
 		{
 			bCritical = true;
 		}

@@ -289,11 +289,11 @@ public class StageManager : MonoBehaviour {
             bClick = true;
         }
 
-        fTemp += Time.deltaTime;
+        fBtnUpdateTime += Time.deltaTime;
 
-        if(fTemp > 1)
+        if(fBtnUpdateTime > 1)
         {
-            fTemp = 0;
+            fBtnUpdateTime = 0;
             if (ReinforcePage.instance)
             {
                 PunchLevelUpBtn.instance.UpdatePunchLevelUpBtn();
@@ -309,7 +309,7 @@ public class StageManager : MonoBehaviour {
     }
 
 
-    float fTemp = 0;
+    float fBtnUpdateTime = 0;
     public int _increaseGoldValue_Abs;
     public float _increaseGoldValue_frame = 0.1f;
 
@@ -1507,34 +1507,34 @@ public class StageManager : MonoBehaviour {
     }
     IEnumerator SetDialogueSkinEffectLabel_Cor(int nIndex)
     {
-        int nTemp = 0;
+        int nEffectCount = 0;
         string szText = string.Empty;
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Attackrate != 0)
         {
             szText += string.Format("{0}. {1} {2}% {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(129),
                 DataManager.Instance.characterSkinSheet.dataArray[nIndex].Attackrate,
                 DataManager.Instance.GetLanguage(130));
-            nTemp++;
+            nEffectCount++;
         }
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Attackspeed != 0)
         {
             szText += string.Format("{0}. {1} {2} {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(131),
                 DataManager.Instance.characterSkinSheet.dataArray[nIndex].Attackspeed,
                 DataManager.Instance.GetLanguage(130));
-            nTemp++;
+            nEffectCount++;
         }
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Criticalchance != 0)
         {
             szText += string.Format("{0}. {1} {2}% {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(324),
                 DataManager.Instance.characterSkinSheet.dataArray[nIndex].Criticalchance,
                 DataManager.Instance.GetLanguage(130));
-            nTemp++;
+            nEffectCount++;
         }
         if (DataManager.Instance.characterSkinSheet.dataArray[nIndex].Criticaldmgrat != "0")
         {
@@ -1544,82 +1544,82 @@ public class StageManager : MonoBehaviour {
             Debug.Log(arContent[1]);
 
             szText += string.Format("{0}. {1} {2}~{3}% {4}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(133),
                 arContent[0],arContent[1],
                 DataManager.Instance.GetLanguage(130));
-            nTemp++;
+            nEffectCount++;
         }
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Bunnotouch != 0)
         {
             szText += string.Format("{0}. {1} {2} {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(134),
                DataManager.Instance.characterSkinSheet.dataArray[nIndex].Bunnotouch,
                 DataManager.Instance.GetLanguage(137));
-            nTemp++;
+            nEffectCount++;
         }
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Bunnotime != 0)
         {
             szText += string.Format("{0}. {1} {2} {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(135),
                 DataManager.Instance.characterSkinSheet.dataArray[nIndex].Bunnotime,
                 DataManager.Instance.GetLanguage(235));
-            nTemp++;
+            nEffectCount++;
         }
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Goldrate != 0)
         {
             szText += string.Format("{0}. {1} {2}% {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(136),
                 DataManager.Instance.characterSkinSheet.dataArray[nIndex].Goldrate,
                 DataManager.Instance.GetLanguage(130));
-            nTemp++;
+            nEffectCount++;
         }
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Speedpotiontime != 0)
         {
             szText += string.Format("{0}. {1} {2}% {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(138),
                 DataManager.Instance.characterSkinSheet.dataArray[nIndex].Speedpotiontime,
                 DataManager.Instance.GetLanguage(130));
-            nTemp++;
+            nEffectCount++;
         }
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Bunnopotiontime != 0)
         {
             szText += string.Format("{0}. {1} {2}% {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(139),
                DataManager.Instance.characterSkinSheet.dataArray[nIndex].Bunnopotiontime,
                 DataManager.Instance.GetLanguage(130));
-            nTemp++;
+            nEffectCount++;
         }
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Droppotiontime != 0)
         {
             szText += string.Format("{0}. {1} {2}% {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(140),
                 DataManager.Instance.characterSkinSheet.dataArray[nIndex].Droppotiontime, DataManager.Instance.GetLanguage(130));
-            nTemp++;
+            nEffectCount++;
         }
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Allpotiontime != 0)
         {
             szText += string.Format("{0}. {1} {2}% {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(141),
                DataManager.Instance.characterSkinSheet.dataArray[nIndex].Allpotiontime,
                 DataManager.Instance.GetLanguage(130));
-            nTemp++;
+            nEffectCount++;
         }
         if(DataManager.Instance.characterSkinSheet.dataArray[nIndex].Bosstime != 0)
         {
             szText += string.Format("{0}. {1} {2} {3}\n",
-                (nTemp + 1),
+                (nEffectCount + 1),
                 DataManager.Instance.GetLanguage(142),
                 DataManager.Instance.characterSkinSheet.dataArray[nIndex].Bosstime,
                 DataManager.Instance.GetLanguage(235));
-            nTemp++;
+            nEffectCount++;
         }
         if(nIndex == 43)
         {
