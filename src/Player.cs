@@ -61,8 +61,7 @@ public class Player : MonoBehaviour
 
     public void UpdateIdlePunchSprite()
     {
-        Sprite tempSprite = SpriteManager.Instance.GetPunchSprite(DataManager.Instance.characterSheet.dataArray[DataManager.Instance.arPunchIndex[DataManager.Instance.nCurrentPunchIndex]].Punchnameeng);
-        IdlepunchSprite.sprite = tempSprite;
+        IdlepunchSprite.sprite = SpriteManager.Instance.GetPunchSprite(DataManager.Instance.characterSheet.dataArray[DataManager.Instance.arPunchIndex[DataManager.Instance.nCurrentPunchIndex]].Punchnameeng);
     }
 
     IEnumerator Init()

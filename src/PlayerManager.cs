@@ -207,8 +207,7 @@ public class PlayerManager : MonoBehaviour
 
         currentObj = Singleton<ObjectPoolManager>.Instance.Get("Player");
         // The first frame is looked up by the current skin's name, as Player does.
-        Sprite[] temp = SpriteManager.Instance.GetChatacterSprite(DataManager.Instance.characterSkinSheet.dataArray[DataManager.Instance.nCurrentCharacterSkinIndex].Skinname);
-        currentObj.GetComponent<SpriteRenderer>().sprite = temp[0];
+        currentObj.GetComponent<SpriteRenderer>().sprite = SpriteManager.Instance.GetChatacterSprite(DataManager.Instance.characterSkinSheet.dataArray[DataManager.Instance.nCurrentCharacterSkinIndex].Skinname)[0];
         currentObj.transform.SetParent(transform);
         currentObj.transform.position = transform.position;
 

@@ -25,8 +25,7 @@ public class Shot : MonoBehaviour {
 		{
 			char[] delimiterChars = {' ', ',', '.', ':', '\t','~'};
 
-			string text = DataManager.Instance.sAddCriticalDmgRat;
-			string[] words = text.Split (delimiterChars);
+			string[] words = DataManager.Instance.sAddCriticalDmgRat.Split (delimiterChars);
 			AddCriticalDmg = Random.Range (float.Parse (words[0]), float.Parse(words[1]));
 		}
 
