@@ -60,7 +60,7 @@ public class BossTimeBar : MonoBehaviour
 		// OnEnable refills the bar.
 		if (m_BossTimeBar.value <= 0f)
 		{
-			if ((bool)StageManager.Instance)
+			if (StageManager.Instance)
 			{
 				EnemyManager.Instance.EnemyDelete();
 				if (EnemyManager.Instance.bBossMode)
