@@ -40,11 +40,11 @@ public class GameManager : MonoBehaviour {
 	bool bBossModeChange;
 	bool bBossModeStart;
 	int nCount;
-	Color textcolor;
-	string text1;
-	string text2;
-	string text3;
-	string text4;
+	Color endColor;
+	string endTitle;
+	string endContents1;
+	string endContents2;
+	string endTouchText;
 
 	Color startColor;
 	string startTitle;
@@ -330,11 +330,11 @@ public class GameManager : MonoBehaviour {
 			StageManager.Instance.SetStageData(DataManager.Instance.GetCurrentChapter(), 0);
 			
 			BossBtn.instance.BossBtnDisable();
-			textcolor = screenColor;
-			text1 = titleText;
-			text2 = contents1String;
-			text3 = contents2String;
-			text4 = ScreenTouchLabelText;
+			endColor = screenColor;
+			endTitle = titleText;
+			endContents1 = contents1String;
+			endContents2 = contents2String;
+			endTouchText = ScreenTouchLabelText;
 			
 			Instance.LoadingImageSetting(screenColor,titleText ,contents1String, contents2String, ScreenTouchLabelText, Color.red);
 			Instance.LoadingImageEnable();
@@ -369,7 +369,7 @@ public class GameManager : MonoBehaviour {
 		EnemyManager.Instance.EndMode();
 		bBossModeChange = true;	
 		
-		Instance.LoadingImageSetting(textcolor,text1 ,text2, text3, DataManager.Instance.GetLanguage(74), Color.blue);
+		Instance.LoadingImageSetting(endColor,endTitle ,endContents1, endContents2, DataManager.Instance.GetLanguage(74), Color.blue);
 	}
 
 	
