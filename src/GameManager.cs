@@ -39,7 +39,7 @@ public class GameManager : MonoBehaviour {
 	DsCrossPromotion _dsPromotion;
 	bool bBossModeChange;
 	bool bBossModeStart;
-	int nCount;
+	int nBossModeIndex;
 	Color endColor;
 	string endTitle;
 	string endContents1;
@@ -178,7 +178,7 @@ public class GameManager : MonoBehaviour {
 		if( bBossModeStart && Input.GetMouseButtonDown(0) ) {
 			Instance.LoadingImageDisable();
 			
-			switch(nCount) {
+			switch(nBossModeIndex) {
 			case 1:
 				int[] startStage1 = {1,2,3,4};
 				int[] endStage1 = {2,3,4,5};
@@ -344,7 +344,7 @@ public class GameManager : MonoBehaviour {
 			Invoke("EndMode", 1.0f);
 		}
 	}
-	public void StartBossModeo(Color screenColor, string titleText, string contents1String, string contents2String, string ScreenTouchLabelText, int nCount) {
+	public void StartBossModeo(Color screenColor, string titleText, string contents1String, string contents2String, string ScreenTouchLabelText, int nBossModeIndex) {
 
 		BossModePage.instance.DisActive();
 		Instance.LoadingImageSetting(screenColor,titleText ,contents1String, contents2String, DataManager.Instance.GetLanguage(73), Color.red);
@@ -352,7 +352,7 @@ public class GameManager : MonoBehaviour {
 		EnemyManager.Instance.EnemyDelete();
 		PlayerManager.Instance.SetCharacterAttack(false);
 
-		this.nCount = nCount;
+		this.nBossModeIndex = nBossModeIndex;
 		startColor = screenColor;
 		startTitle = titleText;
 		startContents1 = contents1String;
