@@ -117,14 +117,14 @@ public class GameManager : MonoBehaviour {
 	void hotTimeCheck()
 	{
 		int currentDayTime = this.LOCAL_SECOND%86400;
-		int time1 = 60*60*4;
-		int time2 = 60*60*6;
+		int hotTime1Start = 60*60*4;
+		int hotTime1End = 60*60*6;
 
-		int time3 = 60*60*10 + 60*30;
-		int time4 = 60*60*12 + 30*60;
+		int hotTime2Start = 60*60*10 + 60*30;
+		int hotTime2End = 60*60*12 + 30*60;
 
-		int time5 = 60*60*21;
-		int time6 = 60*60*23;
+		int hotTime3Start = 60*60*21;
+		int hotTime3End = 60*60*23;
 
 		
 		
@@ -133,7 +133,7 @@ public class GameManager : MonoBehaviour {
 
 		int jewelCount = 100;
 		
-		if(!DataManager.Instance.hotTime1 && currentDayTime>=time1 && currentDayTime<=time2)
+		if(!DataManager.Instance.hotTime1 && currentDayTime>=hotTime1Start && currentDayTime<=hotTime1End)
 		{
 			DataManager.Instance.hotTime1 = true;
 			DataManager.Instance.SaveData(DataManager.Instance.hotTime1,"hotTime1");
@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour {
 			hotTimePopup.instance.hotTimeJewelCount(jewelCount);
 		}
 
-		if(!DataManager.Instance.hotTime2 && currentDayTime>=time3 && currentDayTime<=time4)
+		if(!DataManager.Instance.hotTime2 && currentDayTime>=hotTime2Start && currentDayTime<=hotTime2End)
 		{
 			DataManager.Instance.hotTime2 = true;
 			DataManager.Instance.SaveData(DataManager.Instance.hotTime2,"hotTime2");
@@ -149,7 +149,7 @@ public class GameManager : MonoBehaviour {
 			hotTimePopup.instance.hotTimeJewelCount(jewelCount);
 		}
 
-		if(!DataManager.Instance.hotTime3 && currentDayTime>=time5 && currentDayTime<=time6)
+		if(!DataManager.Instance.hotTime3 && currentDayTime>=hotTime3Start && currentDayTime<=hotTime3End)
 		{
 			DataManager.Instance.hotTime3 = true;
 			DataManager.Instance.SaveData(DataManager.Instance.hotTime3,"hotTime3");
