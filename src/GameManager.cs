@@ -373,7 +373,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	
-	public void LoadingImageSetting (Color screenColor, string titleText, string contents1String, string contents2String, string ScreenTouchLabelText, Color cor) {
+	public void LoadingImageSetting (Color screenColor, string titleText, string contents1String, string contents2String, string ScreenTouchLabelText, Color screenTouchColor) {
 		LoadingObj.GetComponent<UISprite>().color = screenColor;
 		TitleLabel.text = titleText;
 		ContentsLabel1.text = contents1String;
@@ -383,7 +383,7 @@ public class GameManager : MonoBehaviour {
 		Debug.Log("text color change");
 		Debug.Log("text color change");
 		Debug.Log("text color change");
-		ScreenTouchLabel.color = cor;
+		ScreenTouchLabel.color = screenTouchColor;
 	}
 	
 	public void LoadingImageEnable () {
