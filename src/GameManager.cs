@@ -759,7 +759,7 @@ public class GameManager : MonoBehaviour {
 			{
 				GameObject acceptObj = Resources.Load("accept/AcceptPrefabPopup") as GameObject;
 				
-				GameObject acceptObjInstance = GameObject.Instantiate(acceptObj) as GameObject;
+				GameObject acceptObjInstance = GameObject.Instantiate(acceptObj);
 				acceptObjInstance.name = "AcceptPrefabPopup";
 				acceptObjInstance.transform.parent = GameObject.Find("UI Root/Camera/Center").transform;
 				acceptObjInstance.transform.localScale = new Vector3(1, 1, 1);
