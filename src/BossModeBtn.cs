@@ -49,7 +49,7 @@ public class BossModeBtn : MonoBehaviour
 	/// <summary>
 	/// Passed unchanged as the first argument of every StartBossModeo call in Click.
 	/// </summary>
-	Color tempcolor=new Color(184.0f/255.0f,255.0f/255.0f,211.0f/255.0f);
+	Color screenColor=new Color(184.0f/255.0f,255.0f/255.0f,211.0f/255.0f);
 	/// <summary>
 	/// Unity calls Awake before the first OnEnable, so nBtnIndex is already parsed when OnEnable
 	/// reads it. The regex removes every non-digit from the object name before int.Parse reads the
@@ -698,7 +698,7 @@ public class BossModeBtn : MonoBehaviour
 			// The free challenge goes straight to the battle, with no gem check and no save of
 			// nJewel.
 			case 1:
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText01), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText02), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText03), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText01), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText02), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText03), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			case 2:
 
@@ -722,9 +722,9 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				// Every call passes tempcolor, three texts chosen for this index, the shared
+				// Every call passes screenColor, three texts chosen for this index, the shared
 				// BossModeText04 text, and nBtnIndex last.
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText05), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText208), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText14), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText05), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText208), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText14), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 20 gems, the price Init shows for index 3. The charge, save and fallback
 			// follow the same pattern as index 2.
@@ -742,7 +742,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText08), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText209), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText13), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText08), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText209), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText13), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 25 gems, which matches the label for index 4.
 			case 4:
@@ -759,7 +759,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText09), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText210), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText12), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText09), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText210), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText12), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 
 			// Costs 30 gems, which matches the label for index 5.
@@ -777,7 +777,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText10), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText211), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText11), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText10), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText211), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText11), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 35 gems, which matches the label for the first skin-piece challenge.
 			case 6:
@@ -794,7 +794,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText15), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText212), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText21), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText15), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText212), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText21), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 40 gems, which matches the label for index 7.
 			case 7:
@@ -811,7 +811,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText16), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText213), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText22), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText16), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText213), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText22), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 45 gems, which matches the label for index 8.
 			case 8:
@@ -828,7 +828,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText17), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText214), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText23), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText17), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText214), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText23), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 50 gems. With exactly 50 the balance reaches 0 and the battle starts.
 			case 9:
@@ -845,7 +845,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText18), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText215), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText24), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText18), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText215), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText24), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 55 gems, which matches the label for the second skin-piece challenge.
 			case 10:
@@ -862,7 +862,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText19), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText216), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText20), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText19), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText216), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText20), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// From index 11 to 20 the price is a flat 60 gems, matching the "60" that Init shows
 			// for each of them.
@@ -880,7 +880,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText115), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText217), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText121), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText115), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText217), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText121), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 60 gems. Only the texts passed to StartBossModeo differ from index 11.
 			case 12:
@@ -897,7 +897,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText116), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText218), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText122), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText116), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText218), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText122), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 60 gems, with the texts for index 13.
 			case 13:
@@ -914,7 +914,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText117), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText219), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText123), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText117), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText219), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText123), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 60 gems, with the texts for index 14.
 			case 14:
@@ -931,7 +931,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText118), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText220), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText124), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText118), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText220), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText124), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 60 gems, with the texts for index 15.
 			case 15:
@@ -948,7 +948,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText119), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText221), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText125), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText119), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText221), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText125), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 60 gems, with the texts for index 16.
 			case 16:
@@ -965,7 +965,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText120), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText222), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText126), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText120), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText222), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText126), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 60 gems, with the texts for index 17.
 			case 17:
@@ -982,7 +982,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText114), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText223), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText127), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText114), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText223), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText127), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 60 gems, with the texts for index 18.
 			case 18:
@@ -999,7 +999,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText179), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText180), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText181), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText179), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText180), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText181), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 60 gems, with the texts for index 19.
 			case 19:
@@ -1016,7 +1016,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText185), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText186), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText187), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText185), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText186), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText187), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// Costs 60 gems, with the texts for the last challenge.
 			case 20:
@@ -1033,7 +1033,7 @@ public class BossModeBtn : MonoBehaviour
 					textPopup.SetActive(true);
 					return;
 				}
-				GameManager.Instance.StartBossModeo(tempcolor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText189), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText190), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText191), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
+				GameManager.Instance.StartBossModeo(screenColor, DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText189), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText190), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText191), DataManager.Instance.GetLanguage((int)eLanguageText.BossModeText04), nBtnIndex);
 				break;
 			// An unknown index starts no battle, but the code after the switch still runs.
 			default:
