@@ -9,7 +9,7 @@ public class BossModeReward : MonoBehaviour {
     public UILabel DestroyMessageLabel;
     public UILabel CloseLabel;
     public UITexture SkinSprite;
-    int ntemp;
+    int nCharacterSkinIndex;
     float fTime;
     [HideInInspector]
     public float fTimeDelay = 1;
@@ -33,19 +33,19 @@ public class BossModeReward : MonoBehaviour {
         if (fChance <= DataManager.Instance.bossmodeSheet.dataArray[nSkinIndex].Piecechance) {
             SkinSpriteObj.SetActive(true);
             if( nSkinIndex <= 41) { // 일렉트릭.
-                ntemp = nSkinIndex + 1; // nId
+                nCharacterSkinIndex = nSkinIndex + 1; // nId
             } // 01234567 전사.
             else if(nSkinIndex <= 45){
-                ntemp = nSkinIndex + 2; // nId
+                nCharacterSkinIndex = nSkinIndex + 2; // nId
             }
             else if (nSkinIndex <= 46) { // 탱크.
-                ntemp = nSkinIndex + 3; // nId
+                nCharacterSkinIndex = nSkinIndex + 3; // nId
             }
             else {
-                ntemp = nSkinIndex + 4;
+                nCharacterSkinIndex = nSkinIndex + 4;
             }
             SkinSprite.mainTexture = SpriteManager.Instance.GetChatacterSprite(DataManager.Instance.bossmodeSheet.dataArray[nSkinIndex].Bossname)[0].texture;
-            DataManager.Instance.UpdateCharacterSkinState(ntemp, false); // 상점에서 구입가능 상태로 저장-> Active X
+            DataManager.Instance.UpdateCharacterSkinState(nCharacterSkinIndex, false); // 상점에서 구입가능 상태로 저장-> Active X
         }
         else {
             SkinSpriteObj.SetActive(false);
