@@ -11,7 +11,7 @@ public class Fairy : MonoBehaviour {
 	
 	private float fClickDelayTime;
 	
-	private GameObject obj;
+	private GameObject itemObj;
 	
 	private int nTouchCount = 3;
 	private int nCurrentTouchCount;
@@ -54,35 +54,35 @@ public class Fairy : MonoBehaviour {
 
 		if(nResult <= 30)
 		{
-			obj = ObjectPoolManager.Instance.Get ("UIItem");
-			obj.GetComponent<Item>().nItemIndex = 0;
-			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [0];
-			obj.transform.position = transform.position;
-			obj.GetComponent<Item> ().OnActiveFairy (posVec);
+			itemObj = ObjectPoolManager.Instance.Get ("UIItem");
+			itemObj.GetComponent<Item>().nItemIndex = 0;
+			itemObj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [0];
+			itemObj.transform.position = transform.position;
+			itemObj.GetComponent<Item> ().OnActiveFairy (posVec);
 		}
 		else if(nResult <= 40)
 		{
-			obj = ObjectPoolManager.Instance.Get ("UIItem");
-			obj.GetComponent<Item>().nItemIndex = 1;
-			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [1];
-			obj.transform.position = transform.position;
-			obj.GetComponent<Item> ().OnActiveFairy (posVec);
+			itemObj = ObjectPoolManager.Instance.Get ("UIItem");
+			itemObj.GetComponent<Item>().nItemIndex = 1;
+			itemObj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [1];
+			itemObj.transform.position = transform.position;
+			itemObj.GetComponent<Item> ().OnActiveFairy (posVec);
 		}
 		else if(nResult <= 55)
 		{
-			obj = ObjectPoolManager.Instance.Get ("UIItem");
-			obj.GetComponent<Item>().nItemIndex = 2;
-			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [2];
-			obj.transform.position = transform.position;
-			obj.GetComponent<Item> ().OnActiveFairy (posVec);
+			itemObj = ObjectPoolManager.Instance.Get ("UIItem");
+			itemObj.GetComponent<Item>().nItemIndex = 2;
+			itemObj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [2];
+			itemObj.transform.position = transform.position;
+			itemObj.GetComponent<Item> ().OnActiveFairy (posVec);
 		}
 		else if(nResult <= 70)
 		{
-			obj = ObjectPoolManager.Instance.Get ("UIItem");
-			obj.GetComponent<Item>().nItemIndex = 3;
-			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [3];
-			obj.transform.position = transform.position;
-			obj.GetComponent<Item> ().OnActiveFairy (posVec);
+			itemObj = ObjectPoolManager.Instance.Get ("UIItem");
+			itemObj.GetComponent<Item>().nItemIndex = 3;
+			itemObj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [3];
+			itemObj.transform.position = transform.position;
+			itemObj.GetComponent<Item> ().OnActiveFairy (posVec);
 		}
 		else if(nResult <= 90)
 		{
@@ -94,11 +94,11 @@ public class Fairy : MonoBehaviour {
 		}
 		else
 		{
-			GameObject tempObj = ObjectPoolManager.Instance.Get ("Gold");
-			tempObj.GetComponent<Gold>().lGold = DataManager.Instance.GetEnemyGold(false);
-			tempObj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [5];
-			tempObj.transform.position = transform.position;
-			tempObj.GetComponent<Gold> ().OnActiveFairy (posVec);
+			GameObject goldObj = ObjectPoolManager.Instance.Get ("Gold");
+			goldObj.GetComponent<Gold>().lGold = DataManager.Instance.GetEnemyGold(false);
+			goldObj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [5];
+			goldObj.transform.position = transform.position;
+			goldObj.GetComponent<Gold> ().OnActiveFairy (posVec);
 		}
 
 		//터치수 초기화
@@ -115,12 +115,12 @@ public class Fairy : MonoBehaviour {
 	{
 		for (int i = 0; i < nCount; i++) 
 		{
-			obj = ObjectPoolManager.Instance.Get ("UIItem");
-			obj.GetComponent<Item>().nItemIndex = 0;
-			obj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [0];
-			obj.transform.position = transform.position;
-			float fXTemp = UnityEngine.Random.Range(0.001f, 0.01f);
-			obj.GetComponent<Item> ().OnActiveFairy (new Vector3(posVec.x + fXTemp, posVec.y + fXTemp));
+			itemObj = ObjectPoolManager.Instance.Get ("UIItem");
+			itemObj.GetComponent<Item>().nItemIndex = 0;
+			itemObj.GetComponent<SpriteRenderer> ().sprite = SpriteManager.Instance.GetSpriteJRBY() [0];
+			itemObj.transform.position = transform.position;
+			float fOffset = UnityEngine.Random.Range(0.001f, 0.01f);
+			itemObj.GetComponent<Item> ().OnActiveFairy (new Vector3(posVec.x + fOffset, posVec.y + fOffset));
 			yield return new WaitForEndOfFrame ();
 		}
 		yield return null;
@@ -132,8 +132,8 @@ public class Fairy : MonoBehaviour {
 		transform.GetComponent<UITexture>().alpha = 255.0f/255.0f;	
 		nCurrentTouchCount = 0;
 	
-		int Num = UnityEngine.Random.Range(0,Parents.childCount);
-		transform.localPosition = movePos[Num];
+		int nPosIndex = UnityEngine.Random.Range(0,Parents.childCount);
+		transform.localPosition = movePos[nPosIndex];
 		transform.GetComponent<BoxCollider>().enabled = true;
 	}
 }
