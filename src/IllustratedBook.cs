@@ -150,29 +150,29 @@ public class IllustratedBook : MonoBehaviour
 			EquipBtn.GetComponentInChildren<UIButton>().isEnabled = false;
 		}
 
-		int nJ = 0;
+		int nEffectCount = 0;
 		//0
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Attackrate != 0f)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2}% {3}", nJ + 1, DataManager.Instance.GetLanguage(129), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Attackrate, DataManager.Instance.GetLanguage(130));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2}% {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(129), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Attackrate, DataManager.Instance.GetLanguage(130));
+			nEffectCount++;
 		}
 		else
 		{
@@ -180,25 +180,25 @@ public class IllustratedBook : MonoBehaviour
 		//1
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Attackspeed != 0f)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2} {3}", nJ + 1, DataManager.Instance.GetLanguage(131), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Attackspeed, DataManager.Instance.GetLanguage(130));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2} {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(131), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Attackspeed, DataManager.Instance.GetLanguage(130));
+			nEffectCount++;
 		}
 		else
 		{
@@ -206,25 +206,25 @@ public class IllustratedBook : MonoBehaviour
 		//2
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Criticalchance != 0f)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2}% {3}", nJ + 1, DataManager.Instance.GetLanguage(324), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Criticalchance, DataManager.Instance.GetLanguage(130));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2}% {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(324), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Criticalchance, DataManager.Instance.GetLanguage(130));
+			nEffectCount++;
 		}
 		else
 		{
@@ -236,25 +236,25 @@ public class IllustratedBook : MonoBehaviour
 			string criticaldmgrat = DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Criticaldmgrat;
 			string[] splitWords = criticaldmgrat.Split(splitChars);
 
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2}~{3}% {4}", nJ + 1, DataManager.Instance.GetLanguage(133), splitWords[0], splitWords[1], DataManager.Instance.GetLanguage(130));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2}~{3}% {4}", nEffectCount + 1, DataManager.Instance.GetLanguage(133), splitWords[0], splitWords[1], DataManager.Instance.GetLanguage(130));
+			nEffectCount++;
 		}
 		else
 		{
@@ -262,25 +262,25 @@ public class IllustratedBook : MonoBehaviour
 		//4
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bunnotouch != 0)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2} {3}", nJ + 1, DataManager.Instance.GetLanguage(134), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bunnotouch, DataManager.Instance.GetLanguage(137));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2} {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(134), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bunnotouch, DataManager.Instance.GetLanguage(137));
+			nEffectCount++;
 		}
 		else
 		{
@@ -288,25 +288,25 @@ public class IllustratedBook : MonoBehaviour
 		//5
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bunnotime != 0f)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2} {3}", nJ + 1, DataManager.Instance.GetLanguage(135), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bunnotime, DataManager.Instance.GetLanguage(235));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2} {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(135), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bunnotime, DataManager.Instance.GetLanguage(235));
+			nEffectCount++;
 		}
 		else
 		{
@@ -314,25 +314,25 @@ public class IllustratedBook : MonoBehaviour
 		//6
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Goldrate != 0f)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2}% {3}", nJ + 1, DataManager.Instance.GetLanguage(136), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Goldrate, DataManager.Instance.GetLanguage(130));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2}% {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(136), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Goldrate, DataManager.Instance.GetLanguage(130));
+			nEffectCount++;
 		}
 		else
 		{
@@ -340,25 +340,25 @@ public class IllustratedBook : MonoBehaviour
 		//7
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Speedpotiontime != 0f)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2}% {3}", nJ + 1, DataManager.Instance.GetLanguage(138), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Speedpotiontime, DataManager.Instance.GetLanguage(130));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2}% {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(138), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Speedpotiontime, DataManager.Instance.GetLanguage(130));
+			nEffectCount++;
 		}
 		else
 		{
@@ -366,25 +366,25 @@ public class IllustratedBook : MonoBehaviour
 		//8
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bunnopotiontime != 0f)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2}% {3}", nJ + 1, DataManager.Instance.GetLanguage(139), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bunnopotiontime, DataManager.Instance.GetLanguage(130));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2}% {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(139), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bunnopotiontime, DataManager.Instance.GetLanguage(130));
+			nEffectCount++;
 		}
 		else
 		{
@@ -392,25 +392,25 @@ public class IllustratedBook : MonoBehaviour
 		//9
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Droppotiontime != 0f)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2}% {3}", nJ + 1, DataManager.Instance.GetLanguage(140), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Droppotiontime, DataManager.Instance.GetLanguage(130));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2}% {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(140), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Droppotiontime, DataManager.Instance.GetLanguage(130));
+			nEffectCount++;
 		}
 		else
 		{
@@ -418,25 +418,25 @@ public class IllustratedBook : MonoBehaviour
 		//10
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Allpotiontime != 0f)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2}% {3}", nJ + 1, DataManager.Instance.GetLanguage(141), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Allpotiontime, DataManager.Instance.GetLanguage(130));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2}% {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(141), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Allpotiontime, DataManager.Instance.GetLanguage(130));
+			nEffectCount++;
 		}
 		else
 		{
@@ -444,25 +444,25 @@ public class IllustratedBook : MonoBehaviour
 		//11
 		if(DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bosstime != 0f)
 		{
-			UILabel Skin;
-			if(nJ == 0)
+			UILabel effectLabel;
+			if(nEffectCount == 0)
 			{
-				Skin = SkinEffectLabel1;
+				effectLabel = SkinEffectLabel1;
 			}
-			else if(nJ == 1)
+			else if(nEffectCount == 1)
 			{
-				Skin = SkinEffectLabel2;
+				effectLabel = SkinEffectLabel2;
 			}
-			else if(nJ == 2)
+			else if(nEffectCount == 2)
 			{
-				Skin = SkinEffectLabel3;
+				effectLabel = SkinEffectLabel3;
 			}
 			else
 			{
-				Skin = SkinEffectLabel4;
+				effectLabel = SkinEffectLabel4;
 			}
-			Skin.text = string.Format("{0}. {1} {2} {3}", nJ + 1, DataManager.Instance.GetLanguage(142), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bosstime, DataManager.Instance.GetLanguage(235));
-			nJ++;
+			effectLabel.text = string.Format("{0}. {1} {2} {3}", nEffectCount + 1, DataManager.Instance.GetLanguage(142), DataManager.Instance.characterSkinSheet.dataArray[nSkinIndex].Bosstime, DataManager.Instance.GetLanguage(235));
+			nEffectCount++;
 		}
 		else
 		{
