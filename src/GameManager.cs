@@ -39,12 +39,12 @@ public class GameManager : MonoBehaviour {
 	DsCrossPromotion _dsPromotion;
 	bool bBossModeChange;
 	bool bBossModeStart;
-	int nCount;
-	Color textcolor;
-	string text1;
-	string text2;
-	string text3;
-	string text4;
+	int nBossModeIndex;
+	Color endColor;
+	string endTitle;
+	string endContents1;
+	string endContents2;
+	string endTouchText;
 
 	Color startColor;
 	string startTitle;
@@ -117,14 +117,14 @@ public class GameManager : MonoBehaviour {
 	void hotTimeCheck()
 	{
 		int currentDayTime = this.LOCAL_SECOND%86400;
-		int time1 = 60*60*4;
-		int time2 = 60*60*6;
+		int hotTime1Start = 60*60*4;
+		int hotTime1End = 60*60*6;
 
-		int time3 = 60*60*10 + 60*30;
-		int time4 = 60*60*12 + 30*60;
+		int hotTime2Start = 60*60*10 + 60*30;
+		int hotTime2End = 60*60*12 + 30*60;
 
-		int time5 = 60*60*21;
-		int time6 = 60*60*23;
+		int hotTime3Start = 60*60*21;
+		int hotTime3End = 60*60*23;
 
 		
 		
@@ -133,7 +133,7 @@ public class GameManager : MonoBehaviour {
 
 		int jewelCount = 100;
 		
-		if(!DataManager.Instance.hotTime1 && currentDayTime>=time1 && currentDayTime<=time2)
+		if(!DataManager.Instance.hotTime1 && currentDayTime>=hotTime1Start && currentDayTime<=hotTime1End)
 		{
 			DataManager.Instance.hotTime1 = true;
 			DataManager.Instance.SaveData(DataManager.Instance.hotTime1,"hotTime1");
@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour {
 			hotTimePopup.instance.hotTimeJewelCount(jewelCount);
 		}
 
-		if(!DataManager.Instance.hotTime2 && currentDayTime>=time3 && currentDayTime<=time4)
+		if(!DataManager.Instance.hotTime2 && currentDayTime>=hotTime2Start && currentDayTime<=hotTime2End)
 		{
 			DataManager.Instance.hotTime2 = true;
 			DataManager.Instance.SaveData(DataManager.Instance.hotTime2,"hotTime2");
@@ -149,7 +149,7 @@ public class GameManager : MonoBehaviour {
 			hotTimePopup.instance.hotTimeJewelCount(jewelCount);
 		}
 
-		if(!DataManager.Instance.hotTime3 && currentDayTime>=time5 && currentDayTime<=time6)
+		if(!DataManager.Instance.hotTime3 && currentDayTime>=hotTime3Start && currentDayTime<=hotTime3End)
 		{
 			DataManager.Instance.hotTime3 = true;
 			DataManager.Instance.SaveData(DataManager.Instance.hotTime3,"hotTime3");
@@ -178,7 +178,7 @@ public class GameManager : MonoBehaviour {
 		if( bBossModeStart && Input.GetMouseButtonDown(0) ) {
 			Instance.LoadingImageDisable();
 			
-			switch(nCount) {
+			switch(nBossModeIndex) {
 			case 1:
 				int[] startStage1 = {1,2,3,4};
 				int[] endStage1 = {2,3,4,5};
@@ -330,11 +330,11 @@ public class GameManager : MonoBehaviour {
 			StageManager.Instance.SetStageData(DataManager.Instance.GetCurrentChapter(), 0);
 			
 			BossBtn.instance.BossBtnDisable();
-			textcolor = screenColor;
-			text1 = titleText;
-			text2 = contents1String;
-			text3 = contents2String;
-			text4 = ScreenTouchLabelText;
+			endColor = screenColor;
+			endTitle = titleText;
+			endContents1 = contents1String;
+			endContents2 = contents2String;
+			endTouchText = ScreenTouchLabelText;
 			
 			Instance.LoadingImageSetting(screenColor,titleText ,contents1String, contents2String, ScreenTouchLabelText, Color.red);
 			Instance.LoadingImageEnable();
@@ -344,7 +344,7 @@ public class GameManager : MonoBehaviour {
 			Invoke("EndMode", 1.0f);
 		}
 	}
-	public void StartBossModeo(Color screenColor, string titleText, string contents1String, string contents2String, string ScreenTouchLabelText, int nCount) {
+	public void StartBossModeo(Color screenColor, string titleText, string contents1String, string contents2String, string ScreenTouchLabelText, int nBossModeIndex) {
 
 		BossModePage.instance.DisActive();
 		Instance.LoadingImageSetting(screenColor,titleText ,contents1String, contents2String, DataManager.Instance.GetLanguage(73), Color.red);
@@ -352,7 +352,7 @@ public class GameManager : MonoBehaviour {
 		EnemyManager.Instance.EnemyDelete();
 		PlayerManager.Instance.SetCharacterAttack(false);
 
-		this.nCount = nCount;
+		this.nBossModeIndex = nBossModeIndex;
 		startColor = screenColor;
 		startTitle = titleText;
 		startContents1 = contents1String;
@@ -369,11 +369,11 @@ public class GameManager : MonoBehaviour {
 		EnemyManager.Instance.EndMode();
 		bBossModeChange = true;	
 		
-		Instance.LoadingImageSetting(textcolor,text1 ,text2, text3, DataManager.Instance.GetLanguage(74), Color.blue);
+		Instance.LoadingImageSetting(endColor,endTitle ,endContents1, endContents2, DataManager.Instance.GetLanguage(74), Color.blue);
 	}
 
 	
-	public void LoadingImageSetting (Color screenColor, string titleText, string contents1String, string contents2String, string ScreenTouchLabelText, Color cor) {
+	public void LoadingImageSetting (Color screenColor, string titleText, string contents1String, string contents2String, string ScreenTouchLabelText, Color screenTouchColor) {
 		LoadingObj.GetComponent<UISprite>().color = screenColor;
 		TitleLabel.text = titleText;
 		ContentsLabel1.text = contents1String;
@@ -383,7 +383,7 @@ public class GameManager : MonoBehaviour {
 		Debug.Log("text color change");
 		Debug.Log("text color change");
 		Debug.Log("text color change");
-		ScreenTouchLabel.color = cor;
+		ScreenTouchLabel.color = screenTouchColor;
 	}
 	
 	public void LoadingImageEnable () {
@@ -759,7 +759,7 @@ public class GameManager : MonoBehaviour {
 			{
 				GameObject acceptObj = Resources.Load("accept/AcceptPrefabPopup") as GameObject;
 				
-				GameObject acceptObjInstance = GameObject.Instantiate(acceptObj) as GameObject;
+				GameObject acceptObjInstance = GameObject.Instantiate(acceptObj);
 				acceptObjInstance.name = "AcceptPrefabPopup";
 				acceptObjInstance.transform.parent = GameObject.Find("UI Root/Camera/Center").transform;
 				acceptObjInstance.transform.localScale = new Vector3(1, 1, 1);
