@@ -545,14 +545,11 @@ public class GPGSManager : MonoBehaviour
     IEnumerator reStartCC()
     {
 		int end = 6;
-		string aa = "";
         while (true)
         {            
 			end--;
             yield return new WaitForSeconds(1.0f);
-		   aa = string.Format("{0}\n({1})",DataManager.Instance.GetLanguage(418),end);
-				
-		   stateText.text = aa;
+		   stateText.text = string.Format("{0}\n({1})",DataManager.Instance.GetLanguage(418),end);
 		   if (end==0)
 		   {
 				Debug.Log ("test!!!!!reStartCC end");

@@ -234,14 +234,11 @@ public class HomePage : MonoBehaviour {
 
 		UILabel lab = LabelTr.GetComponent<UILabel> ();
 		int end = 6;
-		string aa = string.Empty;
 		while(true)
 		{
 			end -= 1;
 			yield return new WaitForSeconds(1.0f);
-			aa = string.Format("{0}\n({1})", DataManager.Instance.GetLanguage(DataManager.NOTICE_LANGUAGE_DICTIONARY_TABLE.RESTART_GAME_TTEXT), end);
-
-			lab.text = aa;
+			lab.text = string.Format("{0}\n({1})", DataManager.Instance.GetLanguage(DataManager.NOTICE_LANGUAGE_DICTIONARY_TABLE.RESTART_GAME_TTEXT), end);
 
 			if (end == 0) 
 			{
