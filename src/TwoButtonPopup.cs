@@ -27,7 +27,7 @@ public class TwoButtonPopup : MonoBehaviour
 	public static GameObject create(string title, string text, SelectResult reseult)
 	{
 		GameObject prefab = Resources.Load("Prefabs/MadPlugin/TwoButtonPopup") as GameObject;
-		GameObject obj = GameObject.Instantiate(prefab) as GameObject;
+		GameObject obj = GameObject.Instantiate(prefab);
 
 		TwoButtonPopup dialog = obj.GetComponent<TwoButtonPopup>();
 		dialog._title = title;
@@ -66,10 +66,8 @@ public class TwoButtonPopup : MonoBehaviour
 	{
 		// Puts the title and text straight into "<b>{0}</b>\n{1}", so title "Quit" and text
 		// "Sure?" give "<b>Quit</b>\nSure?", whatever words either holds.
-		var format = string.Format("<b>{0}</b>\n{1}", 
-                                   new string[]{title, text});
-
-		this._uiText.text = format;
+		this._uiText.text = string.Format("<b>{0}</b>\n{1}", 
+                                          new string[]{title, text});
 	}
 
 	private void setContentsBtn()
