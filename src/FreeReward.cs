@@ -32,7 +32,7 @@ public class FreeReward : MonoBehaviour
     bool bRewardTimeReady;                      // 보상 받을 수 있는 상태인가
     UIButton RewardBtn;
 
-    GameObject TempObject;
+    GameObject ListItemObj;
 
     #region Awake
     public void Awake()
@@ -82,21 +82,21 @@ public class FreeReward : MonoBehaviour
 
     void PotionRewardTake(UnityAdsHelper.REWARDINDEX rewardIndex)
     {
-        int num = UnityEngine.Random.Range(1, 3);
+        int nPotionCount = UnityEngine.Random.Range(1, 3);
         switch (rewardIndex)
         {
             case UnityAdsHelper.REWARDINDEX.E_FREE_RWARD:
                 break;
             case UnityAdsHelper.REWARDINDEX.E_FREE_RED_POTION:
-                DataManager.Instance.AddBunnoPotion(num);
+                DataManager.Instance.AddBunnoPotion(nPotionCount);
                 BunnoBtn.instance.UpdateBunnoBtn();
                 break;
             case UnityAdsHelper.REWARDINDEX.E_FREE_BLUE_POTION:
-                DataManager.Instance.AddSpeedPotion(num);
+                DataManager.Instance.AddSpeedPotion(nPotionCount);
                 SpeedBtn.instance.UpdateSpeedBtn();
                 break;
             case UnityAdsHelper.REWARDINDEX.E_FREE_DROP_POTION:
-                DataManager.Instance.AddDropPotion(num);
+                DataManager.Instance.AddDropPotion(nPotionCount);
                 DropBtn.instance.UpdateDropBtn();
                 break;
             default:
@@ -174,11 +174,11 @@ public class FreeReward : MonoBehaviour
         // 보상 리스트 생성
         for (int i = 0; i < 9; i++)
         {
-            TempObject = ListParent.transform.GetChild(i).gameObject;
-            TempObject.SetActive(true);
-            TempObject.transform.GetChild(0).GetComponent<UILabel>().text = string.Format("{0} {1}", i + 1, DataManager.Instance.GetLanguage(247));
-            TempObject.transform.GetChild(1).GetComponent<UILabel>().text = string.Format("{0} {1}", arItemCount[i], DataManager.Instance.GetLanguage(288));
-            TempObject.transform.GetChild(2).GetComponent<UITexture>().mainTexture = SpriteManager.Instance.GetSpriteJRBY()[arItemTextureIndex[i]].texture;
+            ListItemObj = ListParent.transform.GetChild(i).gameObject;
+            ListItemObj.SetActive(true);
+            ListItemObj.transform.GetChild(0).GetComponent<UILabel>().text = string.Format("{0} {1}", i + 1, DataManager.Instance.GetLanguage(247));
+            ListItemObj.transform.GetChild(1).GetComponent<UILabel>().text = string.Format("{0} {1}", arItemCount[i], DataManager.Instance.GetLanguage(288));
+            ListItemObj.transform.GetChild(2).GetComponent<UITexture>().mainTexture = SpriteManager.Instance.GetSpriteJRBY()[arItemTextureIndex[i]].texture;
         }
 
         while (!GameManager.Instance.GetInitState())
