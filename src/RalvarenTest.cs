@@ -74,10 +74,10 @@ public class RalvarenTest : MonoBehaviour {
         // still awaited, not which request it answers.
         _cur_post_id = _post_id; // 글키를 만들어놓기
 
-        Coupon Temp = new Coupon();
-        Temp.coupon = CouponString;
-        Temp.userId = UserIDString;
-        string json = JsonUtility.ToJson(Temp, false);
+        Coupon request = new Coupon();
+        request.coupon = CouponString;
+        request.userId = UserIDString;
+        string json = JsonUtility.ToJson(request, false);
         Debug.Log(json);
         MadRalvarenRest.Instance.post(_cur_post_id, "confirmCoupon", json);
     }
