@@ -24,7 +24,7 @@ public class EquipItems : MonoBehaviour
 				eq = gameObject.AddComponent<InvEquipment>();
 			}
 
-			int itemCount = 12;
+			int qualityCount = 12;
 
 			for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
 			{
@@ -36,7 +36,7 @@ public class EquipItems : MonoBehaviour
 					InvGameItem gi = new InvGameItem(id, baseItem);
 					// Integer Random.Range excludes its maximum, so quality is drawn from 0
 					// through 11.
-					gi.quality = (InvGameItem.Quality)Random.Range(0, itemCount);
+					gi.quality = (InvGameItem.Quality)Random.Range(0, qualityCount);
 					gi.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 					eq.Equip(gi);
 				}

@@ -19,13 +19,13 @@ public class EquipRandomItem : MonoBehaviour
 		var items = InvDatabase.list[0].items;
 		if (items.Count == 0) return;
 
-		int itemCount = 12;
+		int qualityCount = 12;
 		// Integer Random.Range excludes the count, so index is always a valid list position.
 		int index = Random.Range(0, items.Count);
 		InvBaseItem baseItem = items[index];
 
 		InvGameItem gi = new InvGameItem(index, baseItem);
-		gi.quality = (InvGameItem.Quality)Random.Range(0, itemCount);
+		gi.quality = (InvGameItem.Quality)Random.Range(0, qualityCount);
 		gi.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 		equipment.Equip(gi);
 	}
