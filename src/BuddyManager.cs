@@ -19,7 +19,7 @@ public class BuddyManager : MonoBehaviour
 	/// <summary>
 	/// Index i here, ClockCountLabel[i] and Buddy(i+1) all refer to the same companion.
 	/// </summary>
-	private UIButton[] UIButton;
+	private UIButton[] BuddyBtn;
 	private UILabel[] ClockCountLabel;
 	public UILabel BuddyTimer1;
 	public UILabel BuddyTimer2;
@@ -36,14 +36,14 @@ public class BuddyManager : MonoBehaviour
 	private void Awake()
 	{
 		instance = this;
-		UIButton = new UIButton[4];
+		BuddyBtn = new UIButton[4];
 		ClockCountLabel = new UILabel[4];
 		for (int i = 0; i < 4; i++)
 		{
 			// The label is taken from inside the button, so each button must hold its own count
 			// label.
-			UIButton[i] = BuddyParents.transform.GetChild(i).GetComponentInChildren<UIButton>();
-			ClockCountLabel[i] = UIButton[i].transform.GetComponentInChildren<UILabel>();
+			BuddyBtn[i] = BuddyParents.transform.GetChild(i).GetComponentInChildren<UIButton>();
+			ClockCountLabel[i] = BuddyBtn[i].transform.GetComponentInChildren<UILabel>();
 		}
 		Buddy1 = base.transform.GetChild(0).gameObject;
 		Buddy2 = base.transform.GetChild(1).gameObject;
@@ -60,7 +60,7 @@ public class BuddyManager : MonoBehaviour
 	public void ActiveBuddy1()
 	{
 		Buddy1.SetActive(true);
-		UIButton[0].isEnabled = false;
+		BuddyBtn[0].isEnabled = false;
 		nBuddyTime1 = 110;
 		ClockCountLabel[0].text = nBuddyTime1 + DataManager.Instance.GetLanguage(318);
 		// The string must match the method name exactly; the first tick comes one second after
@@ -89,7 +89,7 @@ public class BuddyManager : MonoBehaviour
 	public void ActiveBuddy2()
 	{
 		Buddy2.SetActive(true);
-		UIButton[1].isEnabled = false;
+		BuddyBtn[1].isEnabled = false;
 		nBuddyTime2 = 300;
 		ClockCountLabel[1].text = nBuddyTime2 + DataManager.Instance.GetLanguage(318);
 		InvokeRepeating("BuddyCount2", 1f, 1f);
@@ -111,7 +111,7 @@ public class BuddyManager : MonoBehaviour
 	public void ActiveBuddy3()
 	{
 		Buddy3.SetActive(true);
-		UIButton[2].isEnabled = false;
+		BuddyBtn[2].isEnabled = false;
 		nBuddyTime3 = 500;
 		ClockCountLabel[2].text = nBuddyTime3 + DataManager.Instance.GetLanguage(318);
 		InvokeRepeating("BuddyCount3", 1f, 1f);
@@ -136,7 +136,7 @@ public class BuddyManager : MonoBehaviour
 	public void ActiveBuddy4()
 	{
 		Buddy4.SetActive(true);
-		UIButton[3].isEnabled = false;
+		BuddyBtn[3].isEnabled = false;
 		nBuddyTime4 = 600;
 		ClockCountLabel[3].text = nBuddyTime4 + DataManager.Instance.GetLanguage(318);
 		InvokeRepeating("BuddyCount4", 1f, 1f);
@@ -172,11 +172,11 @@ public class BuddyManager : MonoBehaviour
 		// button disabled.
 		if (DataManager.Instance.nJewel >= 40 && !Buddy1.activeSelf)
 		{
-			UIButton[0].isEnabled = true;
+			BuddyBtn[0].isEnabled = true;
 		}
 		else
 		{
-			UIButton[0].isEnabled = false;
+			BuddyBtn[0].isEnabled = false;
 		}
 	}
 
@@ -184,11 +184,11 @@ public class BuddyManager : MonoBehaviour
 	{
 		if (DataManager.Instance.nJewel >= 30 && !Buddy2.activeSelf)
 		{
-			UIButton[1].isEnabled = true;
+			BuddyBtn[1].isEnabled = true;
 		}
 		else
 		{
-			UIButton[1].isEnabled = false;
+			BuddyBtn[1].isEnabled = false;
 		}
 	}
 
@@ -196,11 +196,11 @@ public class BuddyManager : MonoBehaviour
 	{
 		if (DataManager.Instance.nJewel >= 35 && !Buddy3.activeSelf)
 		{
-			UIButton[2].isEnabled = true;
+			BuddyBtn[2].isEnabled = true;
 		}
 		else
 		{
-			UIButton[2].isEnabled = false;
+			BuddyBtn[2].isEnabled = false;
 		}
 	}
 
@@ -209,11 +209,11 @@ public class BuddyManager : MonoBehaviour
 		// Uses the same 35-jewel threshold as companion 3, matching the price BuddyPage deducts.
 		if (DataManager.Instance.nJewel >= 35 && !Buddy4.activeSelf)
 		{
-			UIButton[3].isEnabled = true;
+			BuddyBtn[3].isEnabled = true;
 		}
 		else
 		{
-			UIButton[3].isEnabled = false;
+			BuddyBtn[3].isEnabled = false;
 		}
 	}
 }
