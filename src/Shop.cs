@@ -222,13 +222,13 @@ public class Shop : MonoBehaviour
 
 		iapPriceSet ();
 
-		string facebookId = string.Empty;
-		facebookId = NuclickerSocial.instance.getGpgUserId();
+		string gpgUserId = string.Empty;
+		gpgUserId = NuclickerSocial.instance.getGpgUserId();
 
 		if (DataManager.Instance.restore) {
 			GameManager.Instance.restoreObj.SetActive (false);
 		} else {
-			if (facebookId == "0" || facebookId == string.Empty) {
+			if (gpgUserId == "0" || gpgUserId == string.Empty) {
 				GameManager.Instance.restoreObj.SetActive (false);
 			} else {
 				GameManager.Instance.restoreObj.SetActive (false);
@@ -363,8 +363,8 @@ public class Shop : MonoBehaviour
 	}
 
 	public void OnClickSkinBuyBtn(){
-		string facebookId = string.Empty;
-		facebookId = NuclickerSocial.instance.getGpgUserId();
+		string gpgUserId = string.Empty;
+		gpgUserId = NuclickerSocial.instance.getGpgUserId();
 
 		if (DataManager.Instance.GetPunchLevel() < 50) {
 			MessagePopup.instance.OnClickActiveLevelBtn ();
