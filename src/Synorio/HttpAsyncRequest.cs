@@ -43,11 +43,11 @@ namespace Synorio
     
     public static HttpAsyncRequest create()
     {
-      var obj = new HttpAsyncRequest();
+      var request = new HttpAsyncRequest();
 
-      obj.init();
+      request.init();
 
-      return obj;
+      return request;
     }
 
     ~HttpAsyncRequest()

@@ -35,11 +35,11 @@ namespace Synorio
 		public static WebViewPopup create(string url, string checkNotContainUrlForClosed, Action<bool> closedCallback)
     {
       var prefabObj = Instantiate(Resources.Load("DsPromotion/WebViewPopup"));
-      var obj = ((GameObject)prefabObj).GetComponent<WebViewPopup>();
+      var popup = ((GameObject)prefabObj).GetComponent<WebViewPopup>();
 
-      obj.init(url, checkNotContainUrlForClosed, closedCallback);
+      popup.init(url, checkNotContainUrlForClosed, closedCallback);
 
-      return obj;
+      return popup;
     }
 
     void init(string url, string checkNotContainUrlForClosed, Action<bool> closedCallback)
