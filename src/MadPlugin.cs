@@ -34,10 +34,10 @@ public class MadPlugin : MonoBehaviour {
             }
             
             if (_instance == null) {
-                GameObject product = new GameObject();
-                product.name = "MadPlugin";
-                DontDestroyOnLoad(product);
-                _instance = (MadPlugin)product.AddComponent(typeof(MadPlugin));
+                GameObject container = new GameObject();
+                container.name = "MadPlugin";
+                DontDestroyOnLoad(container);
+                _instance = (MadPlugin)container.AddComponent(typeof(MadPlugin));
                 created = true;
             }
             
