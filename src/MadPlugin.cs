@@ -73,9 +73,7 @@ public class MadPlugin : MonoBehaviour {
 
     //패키지 여부 확인(설치되어 있는가)
     public bool isInstalledPackage(string packageName) {
-        bool isInstalled = false;
-        isInstalled = pluginObj.Call<bool>("isInstalledPackage", packageName);
-        return isInstalled;
+        return pluginObj.Call<bool>("isInstalledPackage", packageName);
     }
 
     //핸드폰 sha값 얻음 (인증용?)
@@ -143,44 +141,30 @@ public class MadPlugin : MonoBehaviour {
 	/// fetched in init.
 	/// </summary>
 	public string getLanguage() {
-		string result = string.Empty;
-		result = androidLocale.Call<string>("getLanguage");
-		return result;
+		return androidLocale.Call<string>("getLanguage");
 	}
 	
 	public string getISO3Language() {
-		string result = string.Empty;
-		result = androidLocale.Call<string>("getISO3Language");
-		return result;
+		return androidLocale.Call<string>("getISO3Language");
 	}
 	
 	public string getDisplayLanguage() {
-		string result = string.Empty;
-		result = androidLocale.Call<string>("getDisplayLanguage");
-		return result;
+		return androidLocale.Call<string>("getDisplayLanguage");
 	}
 	
 	public string getCountry() {
-		string result = string.Empty;
-		result = androidLocale.Call<string>("getCountry");
-		return result;
+		return androidLocale.Call<string>("getCountry");
 	}
 	
 	public string getISO3Country() {
-		string result = string.Empty;
-		result = androidLocale.Call<string>("getISO3Country");
-		return result;
+		return androidLocale.Call<string>("getISO3Country");
 	}
 	
 	public string getDisplayCountry() {
-		string result = string.Empty;
-		result = androidLocale.Call<string>("getDisplayCountry");
-		return result;
+		return androidLocale.Call<string>("getDisplayCountry");
 	}
 	
 	public string getLocaleToString() {
-		string result = string.Empty;
-		result = androidLocale.Call<string>("toString");
-		return result;
+		return androidLocale.Call<string>("toString");
 	}
 }
