@@ -63,14 +63,12 @@ namespace Synorio
         
         public static string ByteToString(byte[] strByte)
         {
-            string str = Encoding.UTF8.GetString(strByte);
-            return str;
+            return Encoding.UTF8.GetString(strByte);
         }
 
         public static byte[] StringToByte(string str)
         {
-            byte[] StrByte = Encoding.UTF8.GetBytes(str);
-            return StrByte;
+            return Encoding.UTF8.GetBytes(str);
         }
         #region CreateGameObjectAndReturnSelf
         public static DsCrossPromotion create(string serviceName,
@@ -410,8 +408,7 @@ namespace Synorio
                         res.promoKey = _dsCrossPromoInfo.detail.promoKey;
 						// Error. this application was installed this terminal.
 						string packageName = _dsCrossPromoInfo.detail.packageName;
-						bool isInstalled = false;						
-						isInstalled = MadPlugin.instance.isInstalledPackage( packageName );
+						bool isInstalled = MadPlugin.instance.isInstalledPackage( packageName );
 						if ( isInstalled == true )
 						{
 							res.failInfo = -10;

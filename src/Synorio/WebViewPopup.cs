@@ -89,8 +89,7 @@ namespace Synorio
 
       Vector2 canvasSize = _canvasRectForWebview.rect.size;
       float scaleRate = canvasSize.x > canvasSize.y ? canvasSize.x : canvasSize.y;
-      float activeBtnSize = citeriaSize * scaleRate / standardBaseWidthSize;
-      return activeBtnSize;
+      return citeriaSize * scaleRate / standardBaseWidthSize;
     }
 
 		public void showWebviewPopup()
