@@ -35,11 +35,11 @@ namespace Synorio
 		public static WebViewPopup create(string url, string checkNotContainUrlForClosed, Action<bool> closedCallback)
     {
       var prefabObj = Instantiate(Resources.Load("DsPromotion/WebViewPopup"));
-      var obj = ((GameObject)prefabObj).GetComponent<WebViewPopup>();
+      var popup = ((GameObject)prefabObj).GetComponent<WebViewPopup>();
 
-      obj.init(url, checkNotContainUrlForClosed, closedCallback);
+      popup.init(url, checkNotContainUrlForClosed, closedCallback);
 
-      return obj;
+      return popup;
     }
 
     void init(string url, string checkNotContainUrlForClosed, Action<bool> closedCallback)
@@ -89,8 +89,7 @@ namespace Synorio
 
       Vector2 canvasSize = _canvasRectForWebview.rect.size;
       float scaleRate = canvasSize.x > canvasSize.y ? canvasSize.x : canvasSize.y;
-      float activeBtnSize = citeriaSize * scaleRate / standardBaseWidthSize;
-      return activeBtnSize;
+      return citeriaSize * scaleRate / standardBaseWidthSize;
     }
 
 		public void showWebviewPopup()
