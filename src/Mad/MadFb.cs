@@ -42,7 +42,7 @@ namespace Mad {
                 if (_instance == null) {
                     _instance = FindObjectOfType(typeof(MadFb)) as MadSocialInterface;
                     if (_instance != null) {
-                        _container = ((MonoBehaviour)_instance).gameObject;
+                        _container = _instance.gameObject;
                     }
                     isCreate = true;
                 }
