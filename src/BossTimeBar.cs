@@ -14,7 +14,7 @@ public class BossTimeBar : MonoBehaviour
 	/// </summary>
 	private float fTimeEnable;
 	private UISlider m_BossTimeBar;
-	private Color tempcolor = new Color(0.72156864f, 1f, 0.827451f);
+	private Color screenColor = new Color(0.72156864f, 1f, 0.827451f);
 	private float fTimeLimit = 5f;
 
 	/// <summary>
@@ -24,7 +24,7 @@ public class BossTimeBar : MonoBehaviour
 	{
 		m_BossTimeBar.value = 0f;
 		Debug.Log("원래 모드로 돌아오는 것");
-		GameManager.Instance.ReturnMainMode(tempcolor, DataManager.Instance.GetLanguage(75), string.Empty, string.Empty, DataManager.Instance.GetLanguage(73));
+		GameManager.Instance.ReturnMainMode(screenColor, DataManager.Instance.GetLanguage(75), string.Empty, string.Empty, DataManager.Instance.GetLanguage(73));
 	}
 
 	public void Awake()

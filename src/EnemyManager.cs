@@ -68,7 +68,7 @@ public class EnemyManager : MonoBehaviour
 	int nCurrentArCount;
 	[HideInInspector]
 	public bool bCor;
-	private Color tempcolor = new Color(0.72156864f, 1f, 0.827451f);
+	private Color screenColor = new Color(0.72156864f, 1f, 0.827451f);
 	public void OnClickRetry ()
 	{
 		nBossCount--;
@@ -515,7 +515,7 @@ public class EnemyManager : MonoBehaviour
 			BunnoBtn.instance.PotionStopState(true);
 			DropBtn.instance.PotionStopState(true);
 			PlayerManager.Instance.PunchState(true);
-			GameManager.Instance.ReturnMainMode(tempcolor,DataManager.Instance.GetLanguage(75),string.Empty ,string.Empty, 
+			GameManager.Instance.ReturnMainMode(screenColor,DataManager.Instance.GetLanguage(75),string.Empty ,string.Empty, 
 			                                   DataManager.Instance.GetLanguage(73));
 			return;
 		}

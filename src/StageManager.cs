@@ -57,7 +57,7 @@ public class StageManager : MonoBehaviour {
 
     private long _lAddGold;
 
-    private Color tempcolor = new Color(184f / 255f, 255f / 255f, 211f / 255f);
+    private Color screenColor = new Color(184f / 255f, 255f / 255f, 211f / 255f);
 
     public void SetStageData(int nChapter, int nStage)
     {
@@ -376,7 +376,7 @@ public class StageManager : MonoBehaviour {
             if (nIndex == 2)
             {
                 BossModeReward.instance.gameObject.SetActive(false);
-                GameManager.Instance.ReturnMainMode(tempcolor, DataManager.Instance.GetLanguage(75), string.Empty, string.Empty, DataManager.Instance.GetLanguage(73));
+                GameManager.Instance.ReturnMainMode(screenColor, DataManager.Instance.GetLanguage(75), string.Empty, string.Empty, DataManager.Instance.GetLanguage(73));
                 yield return null;
             }
             if (!EnemyManager.Instance.bossBtn.activeSelf)
@@ -497,7 +497,7 @@ public class StageManager : MonoBehaviour {
         if (nIndex == 2)
         {
             BossModeReward.instance.gameObject.SetActive(false);
-            GameManager.Instance.ReturnMainMode(tempcolor, DataManager.Instance.GetLanguage(75), string.Empty, string.Empty, DataManager.Instance.GetLanguage(73));
+            GameManager.Instance.ReturnMainMode(screenColor, DataManager.Instance.GetLanguage(75), string.Empty, string.Empty, DataManager.Instance.GetLanguage(73));
             yield return null;
         }
         if (!EnemyManager.Instance.bossBtn.activeSelf)
