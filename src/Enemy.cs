@@ -83,15 +83,15 @@ public class Enemy : MonoBehaviour {
         long gold = DataManager.Instance.GetEnemyGold(EnemyManager.Instance.GetGoldDropState());
         Singleton<ObjectPoolManager>.Instance.Free(gameObject);
 
-        long temp = gold % 7;
+        long remainder = gold % 7;
         if (gold > 7) {
             gold /= 7;
             for (int i = 0; i < 7; i++) {
                 GameObject preservedGold = Singleton<ObjectPoolManager>.Instance.Get("Gold");
                 preservedGold.GetComponent<Rigidbody2D>().velocity = new Vector2(-5f - 1f / (i + 1), 5f);
-                if (temp != 0) {
+                if (remainder != 0) {
                     preservedGold.GetComponent<Gold>().lGold = gold + 1;
-                    temp--;
+                    remainder--;
                 }
                 else {
                     preservedGold.GetComponent<Gold>().lGold = gold;
@@ -125,8 +125,8 @@ public class Enemy : MonoBehaviour {
             this.transform.DOMoveX(6, 0.5f, false).From();
 
             PlayerManager.Instance.UpdateBunnoPlus();
-            GameObject text = Singleton<ObjectPoolManager>.Instance.Get("DamageText");
-            text.transform.position = new Vector3(5f, this.transform.position.y + 1.5f, -4f);
+            GameObject damageText = Singleton<ObjectPoolManager>.Instance.Get("DamageText");
+            damageText.transform.position = new Vector3(5f, this.transform.position.y + 1.5f, -4f);
             bool bCritical;
             if (collision.transform.tag == "PlayerBullet") {
                 ltempDmg = collision.GetComponent<Shot>().lDamage;
@@ -137,11 +137,11 @@ public class Enemy : MonoBehaviour {
                 bCritical = collision.GetComponent<BuddyShot>().bCritical;
             }
 
-            text.GetComponent<TextMesh>().text = ltempDmg.ToString("#,###");
-            text.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-1.0f, 1.0f), UnityEngine.Random.Range(2.0f, 2.2f)) * 150.0f);
-            text.GetComponent<TextMesh>().color = bCritical ? Color.red : Color.black;
-            text.GetComponent<TextMesh>().fontSize = 50;
-            text.transform.localScale = bCritical ? new Vector3(3f, 3f, 1f) : new Vector3(1f, 1f, 1f);
+            damageText.GetComponent<TextMesh>().text = ltempDmg.ToString("#,###");
+            damageText.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-1.0f, 1.0f), UnityEngine.Random.Range(2.0f, 2.2f)) * 150.0f);
+            damageText.GetComponent<TextMesh>().color = bCritical ? Color.red : Color.black;
+            damageText.GetComponent<TextMesh>().fontSize = 50;
+            damageText.transform.localScale = bCritical ? new Vector3(3f, 3f, 1f) : new Vector3(1f, 1f, 1f);
 
             GameObject hitFx = Singleton<ObjectPoolManager>.Instance.Get("HitFX");
             hitFx.transform.position = collision.transform.position;
