@@ -36,7 +36,7 @@ public class AttackSpeedUpBtn : MonoBehaviour
         NextSpeedGoldCostLabel.text = DataManager.Instance.GetLanguage(435) + DataManager.Instance.GetSpeedLevelUpCost().ToString("#,###") + DataManager.Instance.GetLanguage(436);
 
         long gold = DataManager.Instance.GetGold();
-        long p = DataManager.Instance.GetSpeedLevelUpCost();
+        long cost = DataManager.Instance.GetSpeedLevelUpCost();
 
         // Level 100 is the cap and greys out the button whatever the gold. Below the cap, the
         // button is enabled only when gold covers the cost.
@@ -45,7 +45,7 @@ public class AttackSpeedUpBtn : MonoBehaviour
             LevelUpBtn.enabled = false;
             LevelUpBtn.defaultColor = Color.gray;
         }
-        else if (p <= gold)
+        else if (cost <= gold)
         {
             LevelUpBtn.defaultColor = Color.white;
             LevelUpBtn.enabled = true;

@@ -36,7 +36,7 @@ public class BunnoCountUpBtn : MonoBehaviour {
         NextBunnoCountCostLabel.text = DataManager.Instance.GetLanguage(435) + DataManager.Instance.GetBunnoTouchLevelUpCostGold().ToString("#,###") + DataManager.Instance.GetLanguage(436);
 
         long gold = DataManager.Instance.GetGold();
-        long p = DataManager.Instance.GetBunnoTouchLevelUpCostGold();
+        long cost = DataManager.Instance.GetBunnoTouchLevelUpCostGold();
 
         // Level 10 is the cap. Below the cap, the button is enabled only when gold is at least the
         // cost, so a cost of 500 with 499 gold stays grey.
@@ -45,7 +45,7 @@ public class BunnoCountUpBtn : MonoBehaviour {
             LevelUpBtn.enabled = false;
             LevelUpBtn.defaultColor = Color.gray;
         }
-        else if (p <= gold)
+        else if (cost <= gold)
         {
             LevelUpBtn.defaultColor = Color.white;
             LevelUpBtn.enabled = true;

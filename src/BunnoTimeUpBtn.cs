@@ -35,14 +35,14 @@ public class BunnoTimeUpBtn : MonoBehaviour
         NextGoldCostLabel.text = DataManager.Instance.GetLanguage(435) + DataManager.Instance.GetBunnoTimeLevelUpCostGold().ToString("#,###") + DataManager.Instance.GetLanguage(436);
 
         long gold = DataManager.Instance.GetGold();
-        long p = DataManager.Instance.GetBunnoTimeLevelUpCostGold();
+        long cost = DataManager.Instance.GetBunnoTimeLevelUpCostGold();
 
         if (DataManager.Instance.GetBunnoTimeLevel() >= 30)
         {
             LevelUpBtn.enabled = false;
             LevelUpBtn.defaultColor = Color.gray;
         }
-        else if (p <= gold)
+        else if (cost <= gold)
         {
             LevelUpBtn.defaultColor = Color.white;
             LevelUpBtn.enabled = true;

@@ -35,14 +35,14 @@ public class CriticalChanceUpBtn : MonoBehaviour
         NextGoldCostLabel.text = DataManager.Instance.GetLanguage(435) + DataManager.Instance.GetCriticalChanceLevelUPCost().ToString("#,###") + DataManager.Instance.GetLanguage(436);
 
         long gold = DataManager.Instance.GetGold();
-        long p = DataManager.Instance.GetCriticalChanceLevelUPCost();
+        long cost = DataManager.Instance.GetCriticalChanceLevelUPCost();
 
         if (DataManager.Instance.GetCriticalChanceLevel() >= 10)
         {
             LevelUpBtn.enabled = false;
             LevelUpBtn.defaultColor = Color.gray;
         }
-        else if (p <= gold)
+        else if (cost <= gold)
         {
             LevelUpBtn.defaultColor = Color.white;
             LevelUpBtn.enabled = true;

@@ -35,14 +35,14 @@ public class CriticalRateUpBtn : MonoBehaviour
         NextGoldCostLabel.text = DataManager.Instance.GetLanguage(435) + DataManager.Instance.GetCriticalDamageRateCostGold().ToString("#,###") + DataManager.Instance.GetLanguage(436);
 
         long gold = DataManager.Instance.GetGold();
-        long p = DataManager.Instance.GetCriticalDamageRateCostGold();
+        long cost = DataManager.Instance.GetCriticalDamageRateCostGold();
 
         if (DataManager.Instance.GetCriticalRateLevel() >= 10)
         {
             LevelUpBtn.enabled = false;
             LevelUpBtn.defaultColor = Color.gray;
         }
-        else if (p <= gold)
+        else if (cost <= gold)
         {
             LevelUpBtn.defaultColor = Color.white;
             LevelUpBtn.enabled = true;

@@ -35,14 +35,14 @@ public class PunchLevelUpBtn : MonoBehaviour
         NextGoldCostLabel.text = DataManager.Instance.GetLanguage(435) + DataManager.Instance.GetPunchLevelUpCost().ToString("#,###") + DataManager.Instance.GetLanguage(436);
 
         long gold = DataManager.Instance.GetGold();
-        long p = DataManager.Instance.GetPunchLevelUpCost();
+        long cost = DataManager.Instance.GetPunchLevelUpCost();
 
         if (DataManager.Instance.GetPunchLevel() >= 1600)
         {
             LevelUpBtn.enabled = false;
             LevelUpBtn.defaultColor = Color.gray;
         }
-        else if (p <= gold)
+        else if (cost <= gold)
         {
             LevelUpBtn.defaultColor = Color.white;
             LevelUpBtn.enabled = true;
